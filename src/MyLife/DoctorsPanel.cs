@@ -1,0 +1,394 @@
+using System.Collections.Generic;
+using Localization;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace MyLife
+{
+    /// <summary>
+    /// Doctor screen: a paid consultation with one of two named doctors, or a healer's elixir whose
+    /// outcome is decided in GetWitchDoctor.
+    /// </summary>
+    public class DoctorsPanel : Panel
+    {
+        /// <summary>
+        /// 1 gives a male name, 2 a female name; any other value, or a missing name database, gives
+        /// an empty string or null.
+        /// </summary>
+        public string GetAllName(int i)
+        {
+            // Both names are drawn on every call, though only one is returned.
+            string name = string.Empty;
+            var db = Singleton<Database>.Instance.GetDatabase<NameDatabase>();
+            string n1 = db?.GetRandomMaleName();
+            string n2 = db?.GetRandomFemaleName();
+            switch (i)
+            {
+                case 1:
+                    name = n1;
+                    break;
+
+                case 2:
+                    name = n2;
+                    break;
+            }
+
+            return name;
+        }
+
+        public string GetName1()
+        {
+            return GetAllName(1);
+        }
+        public string GetName2()
+        {
+            return GetAllName(2);
+        }
+
+        /// <summary>
+        /// 1 opens the medical doctor and 2 the healer; other values do nothing.
+        /// </summary>
+        public void SwitchDoctorType(int t)
+        {
+            switch (t)
+            {
+                case 1:
+                    DoctorAction(Doctors.MedicalDoctor);
+                    break;
+
+                case 2:
+                    DoctorAction(Doctors.WitchDoctor);
+                    break;
+            }
+        }
+        private void DoctorAction(Doctors doc)
+        {
+            string[] all = new string[] { L.GetString("神仙土"), L.GetString("铃兰散"), L.GetString("九转丹"), L.GetString("海龙液") };
+            switch (doc)
+            {
+                case Doctors.MedicalDoctor:
+                    string t = L.GetString("医生");
+                    string c = L.GetString("请问您要咨询哪一位医生？");
+                    string ft = L.GetString("咨询费：¥");
+                    int f = 50;
+                    string o1 = GetName1() + L.GetString("医生");
+                    string o2 = GetName2() + L.GetString("医生");
+                    ShowTreatmentPanel(t, c, ft, f, o1, o2, doc, string.Empty);
+                    break;
+                case Doctors.WitchDoctor:
+                    // Range with int bounds excludes the upper bound, so r is 0..3 and always
+                    // indexes the four entries of all.
+                    var r = UnityEngine.Random.Range(0, 4);
+                    string t1 = L.GetString("方士");
+                    string c1 = L.GetString("方士给你提供了") + all[r];
+                    string ft1 = L.GetString("花费：¥");
+                    int f1 = 204;
+                    string o3 = L.GetString("求取仙药");
+                    string o4 = L.GetString("我再想想");
+                    // The chosen elixir name goes last so the death message can name what was
+                    // taken.
+                    ShowTreatmentPanel(t1, c1, ft1, f1, o3, o4, doc, all[r]);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Builds the offer dialog. The fee line is shown only to players older than 17, matching
+        /// the age checks that decide who pays.
+        /// </summary>
+        private void ShowTreatmentPanel(string title, string info, string cast, int price, string option1, string option2, Doctors doc, string i)
+        {
+            GameObject obj = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialog, MonoSingleton<GameCanvas>.Instance().DialogContainer);
+            Transform t = obj.transform.Find("Dialog");
+            t.Find("Header").GetComponent<Text>().text = L.GetString("医生");
+            t.Find("Title").GetComponent<Text>().text = title;
+            Transform c = t.Find("Content");
+            Text text = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, c);
+            text.text = info;
+            if (Singleton<UserInfo>.Instance.Me.Age > 17)
+            {
+                Text text1 = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, c);
+                text1.text = cast + price;
+            }
+
+            var optionContainer = t.Find("OptionContainer");
+            Button btn = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
+            btn.transform.Find("Text").GetComponent<Text>().text = option1;
+            btn.gameObject.SetActive(true);
+            Button btn1 = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
+            btn1.transform.Find("Text").GetComponent<Text>().text = option2;
+            btn1.gameObject.SetActive(true);
+            switch (doc)
+            {
+                case Doctors.MedicalDoctor:
+
+                    btn.GetComponent<Button>().onClick.AddListener(() =>
+                    {
+                        // The illness list is read when the button is clicked, not when the dialog
+                        // is built, so it reflects the current state.
+                        Doctor(Singleton<UserInfo>.Instance.Me.Sicks, option1, price, obj);
+                    });
+                    btn1.GetComponent<Button>().onClick.AddListener(() =>
+                    {
+                        Doctor(Singleton<UserInfo>.Instance.Me.Sicks, option2, price, obj);
+                    });
+                    break;
+                case Doctors.WitchDoctor:
+                    btn.GetComponent<Button>().onClick.AddListener(() =>
+                    {
+                        GetWitchDoctor(info, price, obj, i);
+                    });
+                    // The healer needs only one accept button; the second option is hidden and the
+                    // shared "think again" button below serves as the cancel.
+                    btn1.gameObject.SetActive(false);
+                    break;
+            }
+            Button btn2 = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
+            btn2.transform.Find("Text").GetComponent<Text>().text = L.GetString("我再想想");
+            btn2.GetComponent<Button>().onClick.AddListener(() =>
+            {
+                DestroyCus(obj);
+            });
+
+            MonoSingleton<Dialog>.Instance().AddLast(obj, AnimType.Scale);
+        }
+
+        private void DestroyCus(GameObject cus)
+        {
+            Destroy(cus);
+        }
+        /// <summary>
+        /// Charges the consultation fee, then either reports good health or lists a cure button for
+        /// each illness.
+        /// </summary>
+        private void Doctor(List<string> sicks, string doctorname, int fee, GameObject cus)
+        {
+            // Players aged 17 or younger never pay, so they never hit this failure.
+            if (Singleton<UserInfo>.Instance.Money < fee && Singleton<UserInfo>.Instance.Me.Age > 17)
+            {
+                Debug.Log("cccccccccc");
+                GameObject noo = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
+                Transform t = noo.transform.Find("Dialog");
+                t.Find("Header").GetComponent<Text>().text = L.GetString("医疗");
+                t.Find("Title").GetComponent<Text>().text = L.GetString("咨询失败");
+                Transform c = t.Find("Content");
+
+                Text text = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, c);
+                text.text = Utility.Text.Format(L.GetString("你所拥有的钱不足以支付{0}的咨询费"), doctorname);
+
+                Text text1 = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, c);
+                text1.text = L.GetString("咨询费：¥") + fee;
+
+
+                Text text2 = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, c);
+                text2.text = L.GetString("可用余额：¥") + Singleton<UserInfo>.Instance.Money;
+                Destroy(cus);
+                MonoSingleton<Dialog>.Instance().AddLast(noo, AnimType.Scale);
+            }
+            else
+            {
+                if (Singleton<UserInfo>.Instance.Me.Age > 17)
+                {
+                    // The fee is taken before diagnosis, so it is paid even when the player turns
+                    // out healthy.
+                    Singleton<UserInfo>.Instance.UpdateMoney(-fee);
+                }
+
+                if (sicks.Count < 1)
+                {
+                    GameObject obj = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
+                    Transform t = obj.transform.Find("Dialog");
+                    t.Find("Header").GetComponent<Text>().text = L.GetString("医疗");
+                    t.Find("Title").GetComponent<Text>().text = doctorname;
+                    Transform c = t.Find("Content");
+
+                    Text text = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, c);
+                    text.text = Utility.Text.Format(L.GetString("{0}诊断你当前健康，并未得病"), doctorname);
+                    MonoSingleton<Dialog>.Instance().AddLast(obj, AnimType.Scale);
+                }
+                else
+                {
+                    GameObject obj = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialog, MonoSingleton<GameCanvas>.Instance().DialogContainer);
+                    Transform t = obj.transform.Find("Dialog");
+                    t.Find("Header").GetComponent<Text>().text = L.GetString("医院");
+                    t.Find("Title").GetComponent<Text>().text = doctorname;
+                    Transform c = t.Find("Content");
+
+                    // The cure buttons capture this variable itself, not its current value. By the
+                    // time one is clicked, it holds the price drawn last in the loop below, so
+                    // every cure costs that amount, not the price shown beside its own illness.
+                    float price = 0;
+
+                    var optionContainer = t.Find("OptionContainer");
+                    // The buttons come before the price lines so that price is already final when
+                    // a click reads it.
+                    foreach (string sickName in sicks)
+                    {
+                        Button s = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
+                        s.transform.Find("Text").GetComponent<Text>().text = sickName;
+
+                        s.GetComponent<Button>().onClick.AddListener(() =>
+                        {
+                            CureInfo(sickName, obj, doctorname, price);
+                        });
+                    }
+
+                    Text text = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, c);
+                    text.text = Utility.Text.Format(L.GetString("{0}根据诊断，提出了以下治疗方案"), doctorname);
+                    var sd = Singleton<Database>.Instance.GetDatabase<SickDatabase>();
+                    foreach (var item in sicks)
+                    {
+                        var sick = sd?.GetSick(item);
+                        // Illnesses missing from the database get a button but no price line.
+                        if (sick == null) continue;
+                        // Range with float bounds can return the upper bound. The shown price is
+                        // truncated, e.g. 123.9 is shown as 123.
+                        price = UnityEngine.Random.Range(sick.RangePrice.x, sick.RangePrice.y);
+                        Text getPrice = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, c);
+                        if (Singleton<UserInfo>.Instance.Me.Age > 17)
+                        {
+                            getPrice.text = item + "：¥" + (int)price;
+                        }
+                        else
+                        {
+                            getPrice.text = item;
+                        }
+                    }
+                    
+                    Button go = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
+                    go.transform.Find("Text").GetComponent<Text>().text = L.GetString("我再想想");
+                    go.GetComponent<Button>().onClick.AddListener(() =>
+                    {
+                        DestroyCus(obj);
+                    });
+                    MonoSingleton<Dialog>.Instance().AddLast(obj, AnimType.Scale);
+                }
+                // The offer dialog closes only after the follow-up dialog has been queued.
+                Destroy(cus);
+            }
+        }
+
+        /// <summary>
+        /// Tries to cure one illness: the money check, then the roll, then payment only on success.
+        /// </summary>
+        private void CureInfo(string sickName, GameObject cus, string docname, float price)
+        {
+            Destroy(cus);
+            var sd = Singleton<Database>.Instance.GetDatabase<SickDatabase>();
+            var sick = sd?.GetSick(sickName);
+
+            // The money check compares against the unrounded price, while a successful cure
+            // charges the truncated amount.
+            if (Singleton<UserInfo>.Instance.Money < price && Singleton<UserInfo>.Instance.Me.Age > 17)
+            {
+                GameObject obj = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
+                Transform t = obj.transform.Find("Dialog");
+                t.Find("Header").GetComponent<Text>().text = L.GetString("医疗");
+                t.Find("Title").GetComponent<Text>().text = L.GetString("钱不够");
+                Transform c = t.Find("Content");
+                Text text = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, c);
+                text.text = Utility.Text.Format(L.GetString("你所拥有的钱不足以支付{0}的治疗费"), docname);
+                MonoSingleton<Dialog>.Instance().AddLast(obj, AnimType.Scale);
+            }
+            else
+            {
+                HideAllPanel();
+                // Range gives 0..99, so a CureProbability of 30 succeeds on 30 of the 100 values;
+                // 0 never succeeds and 100 or more always does.
+                int curePro = Random.Range(0, 100);
+                // An illness missing from the database always fails.
+                if (sick?.CureProbability != null &&  curePro < sick?.CureProbability)
+                {
+                    GameObject obj = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
+                    Transform t = obj.transform.Find("Dialog");
+                    t.Find("Header").GetComponent<Text>().text = L.GetString("医疗");
+                    t.Find("Title").GetComponent<Text>().text = L.GetString("治疗成功");
+                    Transform c = t.Find("Content");
+                    Text text = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, c);
+                    text.text = Utility.Text.Format(L.GetString("{0}的治疗非常成功，你不再患有{1}"), docname, sickName);
+                    string m = Utility.Text.Format(L.GetString("{0}的治疗非常成功，我不再患有{1}"), docname, sickName);
+                    MonoSingleton<HistoryRecord>.Instance().Append(m);
+                    Singleton<UserInfo>.Instance.Me.Cure(sickName);
+                    if (Singleton<UserInfo>.Instance.Me.Age > 17)
+                    {
+                        // Payment is taken only when the cure succeeds; a failed treatment is
+                        // free.
+                        Singleton<UserInfo>.Instance.UpdateMoney(-(int)price);
+                    }
+                    MonoSingleton<Dialog>.Instance().AddLast(obj, AnimType.Scale);
+                }
+                else
+                {
+                    GameObject obj = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
+                    Transform t = obj.transform.Find("Dialog");
+                    t.Find("Header").GetComponent<Text>().text = L.GetString("医疗");
+                    t.Find("Title").GetComponent<Text>().text = L.GetString("治疗失败");
+                    Transform c = t.Find("Content");
+                    Text text = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, c);
+                    text.text = Utility.Text.Format(L.GetString("{0}治疗失败了"), docname);
+                    string m = Utility.Text.Format(L.GetString("{0}治疗失败了，我依然患有{1}"), docname, sickName);
+                    MonoSingleton<HistoryRecord>.Instance().Append(m);
+                    MonoSingleton<Dialog>.Instance().AddLast(obj, AnimType.Scale);
+                }
+            }
+
+            // 出随机事件
+            if (MersenneTwister.MT19937.Real2() < 0.4f)
+            {
+                // This 40% event roll also runs when the player could not afford the cure.
+                MonoSingleton<EventTimeline>.Instance().RandomForEvent("Medical");
+            }
+        }
+        // 巫医治疗
+        private void GetWitchDoctor(string s, int price, GameObject cus, string i)
+        {
+            // The offer dialog is closed first, whatever the outcome.
+            Destroy(cus);
+            // Unlike the doctors, the healer charges players of every age.
+            if (Singleton<UserInfo>.Instance.Money < price)
+            {
+                GameObject obj = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
+                Transform t = obj.transform.Find("Dialog");
+                t.Find("Header").GetComponent<Text>().text = L.GetString("医疗");
+                t.Find("Title").GetComponent<Text>().text = L.GetString("钱不够");
+                Transform c = t.Find("Content");
+                Text text = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, c);
+                text.text = L.GetString("你所拥有的钱不足以支付治疗的费用");
+                MonoSingleton<Dialog>.Instance().AddLast(obj, AnimType.Scale);
+            }
+            else
+            {
+                Singleton<UserInfo>.Instance.UpdateMoney(-price);
+                // Real2 returns [0,1), so result is 0..99 and values below 80 kill: 80% death, 20%
+                // no effect. The money is spent either way.
+                int result = (int)(MersenneTwister.MT19937.Real2() * 100);
+                if (result < 80)
+                {
+                    Singleton<UserInfo>.Instance.Me.Dead(Utility.Text.Format(L.GetString("服下了{0}"), i));
+                    // After death both this panel and the activities panel close, so the player
+                    // cannot keep using them.
+                    HidePanel();
+                    MonoSingleton<GameCanvas>.Instance().Activities.HidePanel();
+                }
+                else
+                {
+                    GameObject obj = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
+                    Transform t = obj.transform.Find("Dialog");
+                    t.Find("Header").GetComponent<Text>().text = L.GetString("医疗");
+                    t.Find("Title").GetComponent<Text>().text = L.GetString("方士");
+                    Transform c = t.Find("Content");
+                    Text text = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, c);
+                    text.text = Utility.Text.Format(L.GetString("你吃下了{0},但是并没有什么用"), s);
+                    string m = Utility.Text.Format(L.GetString("我吃下了{0},但是并没有什么用"), s);
+                    MonoSingleton<HistoryRecord>.Instance().Append(m);
+                    MonoSingleton<Dialog>.Instance().AddLast(obj, AnimType.Scale);
+                }
+            }
+        }
+
+        public void NotGet(GameObject customBg)
+        {
+            Destroy(customBg);
+        }
+    }
+}
