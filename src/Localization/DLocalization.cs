@@ -10,6 +10,7 @@ namespace Localization
     {
         Dictionary,
         Custom,
+        None,
     }
 
     /// <summary>

@@ -300,7 +300,7 @@ namespace MyLife
         [Button("播放声音", ButtonSizes.Medium)]
         public void PlaySound(SoundModuleType soundGroupName, AudioEnum audioEnum)
         {
-            if (audioEnum == AudioEnum.none) return;
+            if (audioEnum == AudioEnum.None) return;
             for (int i = 0; i < SoundGroups.Length; i++)
             {
                 if (SoundGroups[i].SoundModuleType.Equals(soundGroupName) && SoundGroups[i].Helper != null)
@@ -324,7 +324,7 @@ namespace MyLife
         }
         public void PlayUISound(AudioEnum audioEnum)
         {
-            if (audioEnum == AudioEnum.none)
+            if (audioEnum == AudioEnum.None)
             {
                 return;
             }

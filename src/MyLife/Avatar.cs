@@ -118,7 +118,7 @@ namespace MyLife
                 {
                     // These two stages have no per-race folders. Every sprite in the gender/stage
                     // folder is added once for each race, with the same image.
-                    if (ageStage == AgeStage.Dead || ageStage == AgeStage._0岁)
+                    if (ageStage == AgeStage.Dead || ageStage == AgeStage.Infant)
                     {
                         var sprites = Resources.LoadAll<Sprite>(Utility.Text.Format("UI/Icon/People/{0}/{1}", gender, ageStage));
                         foreach (var sprite in sprites)

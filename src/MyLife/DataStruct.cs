@@ -844,7 +844,7 @@ namespace MyLife
 		[Description("约会对象性别")]
 		public bool DatingGender(Gender gender)
 		{
-			if (m_Person.Sexuality == Sexuality.Heterosexuality)
+			if (m_Person.Sexuality == Sexuality.Heterosexual)
 			{
 				return m_Person.Gender != gender;
 			}

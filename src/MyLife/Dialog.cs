@@ -80,7 +80,7 @@ namespace MyLife
             List.AddLast(newNode);
         }
 
-        public void AddLast(GameObject newDialog, AnimType animType)
+        public void AddLast(GameObject newDialog, AnimType animType = AnimType.Scale)
         {
             List.AddLast(new DialogObj(newDialog, animType));
         }

@@ -33,7 +33,7 @@ namespace MyLife
             m_ShowCount = 0;
             UserInfo.Instance.Score = 0;
             MonoSingleton<Dialog>.Instance().ShowResultDialog(
-                type == ExamType.AcademicTestForTheJuniorHighSchoolStudents ? Localization.L.GetString("中考") : Localization.L.GetString("高考"),
+                type == ExamType.TheAcademicTestForTheJuniorHighSchoolStudents ? Localization.L.GetString("中考") : Localization.L.GetString("高考"),
                 Localization.L.GetString("考试要来了，不要紧张哦"), Display.AddLast);
             for (int i = 0; i < 5; i++)
             {
@@ -46,7 +46,7 @@ namespace MyLife
             Question question;
             switch (type)
             {
-                case ExamType.AcademicTestForTheJuniorHighSchoolStudents:
+                case ExamType.TheAcademicTestForTheJuniorHighSchoolStudents:
                     // Redraws until an unused question is found; the loop never ends if the pool
                     // holds fewer than five distinct questions.
                     do
@@ -168,7 +168,7 @@ namespace MyLife
             });
             // The junior exam moves the player to a randomly named high school numbered 1 to 10
             // and forces an "Examination" event.
-            if (type == ExamType.AcademicTestForTheJuniorHighSchoolStudents)
+            if (type == ExamType.TheAcademicTestForTheJuniorHighSchoolStudents)
             {
                 MonoSingleton<HistoryRecord>.Instance().Append(Localization.L.GetString("我中考考了{0}分"), UserInfo.Instance.Score);
                 MonoSingleton<HistoryRecord>.Instance().Append(Localization.L.GetString("我从{0}毕业了"), UserInfo.Instance.Me.OtherSchoolName);

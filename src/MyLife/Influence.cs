@@ -364,14 +364,36 @@ namespace MyLife
 
 
         /// <summary>
-        /// Has an empty body, so events using it change nothing.
+        /// Hires the player into the job the way JobPanel does, then shows the title and content.
         /// </summary>
         [Description("给工作（工作，标题，内容）")]
 
         public static void GiveJob(JobPara job, string title="title",string content= "content")
 
         {
+            CompanyDatabase companyDatabase = Singleton<Database>.Instance.GetDatabase<CompanyDatabase>();
+            Job newJob = companyDatabase?.GetJob(job.Job);
+            if (newJob == null)
+            {
+                return;
+            }
 
+            UserInfo info = Singleton<UserInfo>.Instance;
+            if (info.Me.Job != null)
+            {
+                info.RemoveIncome(Utility.Text.Format("{0}{1}", info.Me.Company, companyDatabase.GetJob(info.Me.Job).Name));
+                info.Me.JobTime = 0;
+            }
+
+            int salary = UnityEngine.Random.Range(newJob.Salary.x, newJob.Salary.y);
+            info.Me.Job = newJob.InstanceID;
+            info.Me.Company = job.CompanyName;
+            info.Me.Money = salary;
+            info.LastJobMoney = salary;
+            info.AppendIncome(Utility.Text.Format("{0}{1}", job.CompanyName, newJob.Name), salary);
+            MonoSingleton<Status>.Instance().SwitchLifeStatues(LifeStatus.Employed);
+            HistoryRecord.Instance().Append(Utility.Text.Format("我得到了{0}的{1}一职", job.CompanyName, newJob.Name));
+            Dialog.Instance().ShowResultDialog(title, content, Display.AddLast);
         }
 
 

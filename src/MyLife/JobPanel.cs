@@ -4,7 +4,7 @@ using System.Linq;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using static MyLife.Utility.Text;
+using static Utility.Text;
 using Rect = UnityEngine.Rect;
 
 namespace MyLife

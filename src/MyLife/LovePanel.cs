@@ -14,7 +14,7 @@ namespace MyLife
         public void Date()
         {
             Person person;
-            if (UserInfo.Instance.Me.Sexuality == Sexuality.Hetero)
+            if (UserInfo.Instance.Me.Sexuality == Sexuality.Heterosexual)
             {
                 // 如果为异性恋，则异性
                 person = UserInfo.Instance.Me.Gender == Gender.Male
@@ -157,7 +157,7 @@ namespace MyLife
             Person person;
             if (success)
             {
-                if (UserInfo.Instance.Me.Sexuality == Sexuality.Hetero)
+                if (UserInfo.Instance.Me.Sexuality == Sexuality.Heterosexual)
                 {
                     // 如果为异性恋，则异性
                     person = UserInfo.Instance.Me.Gender == Gender.Male

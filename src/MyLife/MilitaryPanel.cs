@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using static MyLife.Utility.Text;
+using static Utility.Text;
 
 namespace MyLife
 {

@@ -276,8 +276,8 @@ namespace MyLife
                 header.GetComponent<Text>().text = Localization.L.GetString("通知");
                 Transform cusTxt = dialog.Find("Content");
                 UnityEngine.UI.Text customTxt = UnityEngine.Object.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, cusTxt);
-                Transform type = dialog.Find("Title");
-                type.GetComponent<Text>().text = Localization.L.GetString("整容");
+                Transform title = dialog.Find("Title");
+                title.GetComponent<Text>().text = Localization.L.GetString("整容");
                 customTxt.text = Utility.Text.Format(Localization.L.GetString("今年已进行过整容，先修养一段时间吧"));
                 MonoSingleton<Dialog>.Instance().AddLast(customBgTapDestroy, AnimType.Scale);
         }

@@ -63,14 +63,6 @@ namespace MyLife
         Dead,
     }
 
-    public enum AlternativeDoctor
-    {
-        Acupuncture,
-        Chiropractor,
-        HomeopathicDoctor,
-        ColonHydrotherapy,
-    }
-
     /// <summary>
     /// Member names are Chinese identifiers; their string form appears in ToString and in
     /// name-based parsing.
@@ -154,6 +146,7 @@ namespace MyLife
     {
         Male,
         Female,
+        None,
     }
 
     public enum PayCourtTo

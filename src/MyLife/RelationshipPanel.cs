@@ -1349,7 +1349,7 @@ namespace MyLife
         /// Rolls for a pregnancy between the player and lover. active controls whether a failure
         /// shows a message.
         /// </summary>
-        public void HaveABaby(Person lover, bool active)
+        public void HaveABaby(Person lover, bool active = false)
         {
             if (lover.BeingPregnant ||
                 UserInfo.Instance.Me.BeingPregnant)

@@ -39,14 +39,4 @@ namespace MyLife
         门铃声,
         隐藏界面,
     }
-
-    /// <summary>
-    /// Separate channels, so music, sounds and UI sounds can be controlled independently.
-    /// </summary>
-    public enum SoundModuleType
-    {
-        Music,
-        Sound,
-        UISound,
-    }
 }

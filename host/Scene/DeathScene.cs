@@ -1,0 +1,101 @@
+using MyLife;
+using UnityEngine;
+using UnityEngine.UI;
+using static Host.SceneParts;
+
+namespace Host
+{
+    // The tombstone, the graveyard, the leaderboards and the new-life canvas shown at death.
+    public static class DeathScene
+    {
+        public static void Build(Transform canvas)
+        {
+            var death = SceneKit.Panel<DeathPanel>("DeathPanel", canvas);
+            var tomb = SceneKit.Node("Tomb", death.transform).transform;
+            SceneKit.Image("Image", tomb);
+            SceneKit.Label("NameText", tomb);
+            SceneKit.Label("AgeText", tomb);
+            SceneKit.Label("DiedYearText", tomb);
+            var content = Scroll(tomb);
+            foreach (var name in new[] { "WorthText", "ResidenceText", "CancerText", "EducationText", "LoverText", "ChildrensText", "GrandChildrensText", "PrisonText" })
+            {
+                SceneKit.Label(name, content);
+            }
+            Bar("Happiness", content, "快乐");
+            Bar("Karma", content, "善行");
+            SceneKit.Label("FamilyText", content);
+            SceneKit.Label("EvaluateText", content);
+            SceneKit.Button("HistoryButton", tomb, "生平").gameObject.SetActive(false);
+
+            var history = SceneKit.Node("HistoryRecord", death.transform, false);
+            Scroll(history.transform, out var historyScroll);
+            SceneKit.Label("Text", historyScroll.viewport).gameObject.SetActive(false);
+            SceneKit.Button("Close", history.transform, "关闭", () => history.SetActive(false));
+            Close(death);
+
+            var tombPanel = SceneKit.Panel<TombPanel>("TombPanel", canvas);
+            SceneKit.Label("Title", tombPanel.transform, "墓地");
+            Scroll(tombPanel.transform, out var tombScroll);
+            Row("Tomb", tombScroll.viewport, false, "Name", "Age", "Time");
+            Close(tombPanel);
+
+            BuildRank(canvas, death);
+
+            // Status shows this at death (GameCanvas.NewlifeGameObject) and hides it when the new life begins.
+            var startLife = SceneKit.Panel<StartLifeCanvas>("StartLifeCanvas", canvas);
+            SceneKit.Button("StartSecondLife", startLife.transform, "开始新人生", startLife.StartSecondLife);
+        }
+
+        private static void BuildRank(Transform canvas, DeathPanel death)
+        {
+            var rank = SceneKit.Panel<Rank>("Rank", canvas);
+            SceneKit.Label("Title", rank.transform, "排行榜");
+            var tabs = SceneKit.Node("Tabs", rank.transform).transform;
+            var pages = new[] { "Worth", "Age", "Sweeters", "HookTime" };
+            var labels = new[] { "财富榜", "长寿榜", "恋人榜", "一夜情榜" };
+            var loads = new UnityEngine.Events.UnityAction[] { rank.GetWorthRank, rank.GetAgeRank, rank.GetSweetersRank, rank.GetHookTimeRank };
+            var pageObjects = new GameObject[pages.Length];
+            for (int i = 0; i < pages.Length; i++)
+            {
+                var page = SceneKit.Node(pages[i] + "Rank", rank.transform, false);
+                var content = Scroll(page.transform);
+                var template = Row(pages[i] + "RankPre", content, false, "Rank", "Name", "Age");
+                SceneKit.Set(rank, pages[i] + "RankPre", template);
+                SceneKit.Set(rank, pages[i] + "Content", content.gameObject);
+                pageObjects[i] = page;
+            }
+            for (int i = 0; i < pages.Length; i++)
+            {
+                int shown = i;
+                SceneKit.Button(pages[i], tabs, labels[i], () =>
+                {
+                    for (int k = 0; k < pageObjects.Length; k++)
+                    {
+                        pageObjects[k].SetActive(k == shown);
+                    }
+                    loads[shown]();
+                });
+            }
+            SceneKit.Set(rank, "Loading", SceneKit.Label("Loading", rank.transform, "加载中…").gameObject);
+            rank.Loading.SetActive(false);
+            SceneKit.Set(rank, "DeathPanel", death.gameObject);
+            Close(rank);
+        }
+
+        // A bar as the tomb shows it: "Text" label and "Frame/Image" fill.
+        private static void Bar(string name, Transform parent, string label)
+        {
+            var bar = SceneKit.Node(name, parent).transform;
+            SceneKit.Label("Text", bar, label);
+            SceneKit.Image("Image", SceneKit.Image("Frame", bar).transform);
+        }
+
+        // The tombstone offers sharing.
+        public static void Link(Transform canvas)
+        {
+            var share = Find<SharePanel>(canvas, "SharePanel");
+            var button = SceneKit.Button("Share", canvas.Find("DeathPanel"), "分享", share.ShowPanel);
+            button.transform.SetSiblingIndex(canvas.Find("DeathPanel/Close").GetSiblingIndex());
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace JalneRen
+{
+    /// <summary>
+    /// Sent to the market SDK by name.
+    /// </summary>
+    public enum MarketsPlatform
+    {
+        AndroidOffical,
+        Oppo,
+        Vivo,
+    }
+}
