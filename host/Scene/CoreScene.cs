@@ -302,20 +302,12 @@ namespace Host
     // Stands in for the blink clip's closing Animation Event (Blink.Status(0)).
     public class BlinkClipEnd : MonoBehaviour
     {
-        private const float ClipLength = 1f;
-        private float m_Time;
-
-        private void OnEnable()
-        {
-            m_Time = 0;
-        }
-
         private void Update()
         {
-            m_Time += Time.deltaTime;
-            if (m_Time >= ClipLength)
+            Blink blink = GetComponent<Blink>();
+            if (blink.BlinkAnimator.GetCurrentAnimatorStateInfo(0).normalizedTime >= 1f)
             {
-                GetComponent<Blink>().Status(0);
+                blink.Status(0);
             }
         }
     }

@@ -24,7 +24,6 @@ namespace MyLife
         public SystemLanguage Language
         {
             get { return m_Data.Language; }
-            set { m_Data.Language = value; Save(); }
         }
 
         public string PlayerId

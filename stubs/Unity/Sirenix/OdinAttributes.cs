@@ -54,6 +54,8 @@ namespace Sirenix.OdinInspector
     public class ListDrawerSettingsAttribute : Attribute
     {
         public string CustomAddFunction;
+        public string CustomRemoveElementFunction;
+        public string OnTitleBarGUI;
         public bool Expanded;
         public bool ShowIndexLabels;
         public string ListElementLabelName;

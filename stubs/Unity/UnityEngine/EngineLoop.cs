@@ -76,6 +76,7 @@ namespace UnityEngine
             s_InFrame = false;
             Time.s_Time = 0;
             Time.s_FrameCount = 0;
+            Time.timeScale = 1f;
             Resources.s_Cache.Clear();
             SceneManagement.SceneManager.ResetState();
             Application.IsQuitting = false;

@@ -225,16 +225,20 @@ namespace UnityEngine
     {
         private readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
 
-        internal Material(string name)
+        public Material(Shader shader)
         {
-            this.name = name;
+            this.shader = shader;
+            name = shader.name;
         }
 
         public Material(Material source)
         {
+            shader = source.shader;
             name = source.name;
             m_Floats = new Dictionary<string, float>(source.m_Floats);
         }
+
+        public Shader shader { get; }
 
         public void SetFloat(string name, float value)
         {
@@ -244,6 +248,15 @@ namespace UnityEngine
         public float GetFloat(string name)
         {
             return m_Floats.TryGetValue(name, out float value) ? value : 0f;
+        }
+    }
+
+    // Shaders are only names here.
+    public sealed class Shader : Object
+    {
+        public static Shader Find(string name)
+        {
+            return new Shader { name = name };
         }
     }
 

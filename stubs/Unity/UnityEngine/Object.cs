@@ -165,21 +165,25 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            return FindObjectsOfType<T>().FirstOrDefault();
+            return FindObjectOfType<T>(false);
+        }
+
+        public static T FindObjectOfType<T>(bool includeInactive) where T : Object
+        {
+            return (T)FindObjectsOfType(typeof(T), includeInactive).FirstOrDefault();
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            return FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
+            return FindObjectsOfType(typeof(T), false).Cast<T>().ToArray();
         }
 
-        public static Object[] FindObjectsOfType(Type type)
+        // Objects of the scene hierarchy in order; inactive ones only when asked for.
+        public static Object[] FindObjectsOfType(Type type, bool includeInactive = false)
         {
-            if (type == typeof(GameObject))
-            {
-                return EngineLoop.s_Roots.ToArray().SelectMany(r => r.GetComponentsInChildren<Transform>(false)).Select(t => (Object)t.gameObject).ToArray();
-            }
-            return EngineLoop.s_Components.Where(c => !c.m_Destroyed && type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy).Cast<Object>().ToArray();
+            var found = EngineLoop.s_Roots.ToArray().SelectMany(r => r.GetComponentsInChildren<Transform>(includeInactive));
+            return type == typeof(GameObject) ? found.Select(t => (Object)t.gameObject).ToArray()
+                : found.SelectMany(t => t.GetComponents<Component>()).Where(type.IsInstanceOfType).Cast<Object>().ToArray();
         }
 
         private static GameObject CloneTree(GameObject original, Transform parent)

@@ -22,7 +22,7 @@ namespace UnityEngine.UI
 
         public virtual Material defaultMaterial
         {
-            get { return s_DefaultMaterial ?? (s_DefaultMaterial = new Material("Default UI Material")); }
+            get { return s_DefaultMaterial ?? (s_DefaultMaterial = new Material(Shader.Find("UI/Default"))); }
         }
 
         public virtual Material material
