@@ -48,7 +48,7 @@ namespace Host
             }
         }
 
-        private static string Execute(string line)
+        public static string Execute(string line)
         {
             if (line.Length == 0)
             {
@@ -96,7 +96,7 @@ namespace Host
         }
 
         // Runs frames until the screen stays the same for a few frames (the dialog queue has settled).
-        private static void Settle()
+        public static void Settle()
         {
             string last = null;
             int quiet = 0;
