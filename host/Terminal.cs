@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -15,6 +16,7 @@ namespace Host
         private const int MinFrames = 3;
         private const int QuietFrames = 5;
         private const int MaxFrames = 600;
+        private const int QuietMilliseconds = 60;
 
         private static readonly List<Button> s_Buttons = new List<Button>();
         private static readonly List<InputField> s_InputFields = new List<InputField>();
@@ -95,20 +97,32 @@ namespace Host
             return "commands: <n> click, t <n> <text>, d <n> <k>, q";
         }
 
-        // Runs frames until the screen stays the same for a few frames (the dialog queue has settled).
+        // Runs frames until the screen stays the same for a few frames and a moment of real time (the dialog queue has
+        // settled and a pending web request has had time to answer).
         public static void Settle()
         {
             string last = null;
             int quiet = 0;
+            var quietSince = DateTime.UtcNow;
             for (int frame = 0; frame < MaxFrames && !Application.IsQuitting; frame++)
             {
                 EngineLoop.Frame();
                 string screen = Render();
-                quiet = screen == last ? quiet + 1 : 0;
-                last = screen;
-                if (frame >= MinFrames && quiet >= QuietFrames)
+                if (screen != last)
+                {
+                    quiet = 0;
+                    quietSince = DateTime.UtcNow;
+                    last = screen;
+                    continue;
+                }
+                quiet++;
+                if (frame >= MinFrames && quiet >= QuietFrames && (DateTime.UtcNow - quietSince).TotalMilliseconds >= QuietMilliseconds)
                 {
                     break;
+                }
+                if (quiet >= QuietFrames)
+                {
+                    Thread.Sleep(5);
                 }
             }
         }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using Host;
 using MyLife;
@@ -40,10 +41,20 @@ namespace Tests
             Restart();
         }
 
-        // Quits and launches again on the same save folder.
+        // Quits and launches again on the same save folder: a new process keeps no singleton.
         public static void Restart()
         {
             EngineLoop.Reset();
+            foreach (Type type in typeof(UserInfo).Assembly.GetTypes())
+            {
+                for (Type t = type; t != null; t = t.BaseType)
+                {
+                    if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Singleton<>) && !type.IsAbstract)
+                    {
+                        t.GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+                    }
+                }
+            }
             Rank.Domain = (Environment.GetEnvironmentVariable("MYLIFE_RANK_URL") ?? "http://127.0.0.1:5123").TrimEnd('/');
             Errors = string.Empty;
             SceneManager.LoadScene("Start");

@@ -214,14 +214,9 @@ namespace MyLife
                     t.Find("Title").GetComponent<Text>().text = doctorname;
                     Transform c = t.Find("Content");
 
-                    // The cure buttons capture this variable itself, not its current value. By the
-                    // time one is clicked, it holds the price drawn last in the loop below, so
-                    // every cure costs that amount, not the price shown beside its own illness.
-                    float price = 0;
+                    var prices = new Dictionary<string, float>();
 
                     var optionContainer = t.Find("OptionContainer");
-                    // The buttons come before the price lines so that price is already final when
-                    // a click reads it.
                     foreach (string sickName in sicks)
                     {
                         Button s = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
@@ -229,7 +224,7 @@ namespace MyLife
 
                         s.GetComponent<Button>().onClick.AddListener(() =>
                         {
-                            CureInfo(sickName, obj, doctorname, price);
+                            CureInfo(sickName, obj, doctorname, prices.GetValueOrDefault(sickName));
                         });
                     }
 
@@ -243,7 +238,7 @@ namespace MyLife
                         if (sick == null) continue;
                         // Range with float bounds can return the upper bound. The shown price is
                         // truncated, e.g. 123.9 is shown as 123.
-                        price = UnityEngine.Random.Range(sick.RangePrice.x, sick.RangePrice.y);
+                        float price = prices[item] = UnityEngine.Random.Range(sick.RangePrice.x, sick.RangePrice.y);
                         Text getPrice = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, c);
                         if (Singleton<UserInfo>.Instance.Me.Age > 17)
                         {
@@ -378,8 +373,8 @@ namespace MyLife
                     t.Find("Title").GetComponent<Text>().text = L.GetString("方士");
                     Transform c = t.Find("Content");
                     Text text = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, c);
-                    text.text = Utility.Text.Format(L.GetString("你吃下了{0},但是并没有什么用"), s);
-                    string m = Utility.Text.Format(L.GetString("我吃下了{0},但是并没有什么用"), s);
+                    text.text = Utility.Text.Format(L.GetString("你吃下了{0},但是并没有什么用"), i);
+                    string m = Utility.Text.Format(L.GetString("我吃下了{0},但是并没有什么用"), i);
                     MonoSingleton<HistoryRecord>.Instance().Append(m);
                     MonoSingleton<Dialog>.Instance().AddLast(obj, AnimType.Scale);
                 }

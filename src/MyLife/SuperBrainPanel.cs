@@ -170,12 +170,8 @@ namespace MyLife
                     tempTitle.onClick.AddListener(delegate
                     {
                         Destroy(dialog);
-                        RealAnswer();
-                        // The correct-answer count is increased after RealAnswer has already run,
-                        // so RealAnswer sees the value from before this answer. After the fifth
-                        // correct answer the count is 4 at that check; the prize dialog first
-                        // appears on the sixth correct answer.
                         Singleton<UserInfo>.Instance.RightNumber++;
+                        RealAnswer();
                     });
                 }
                 else
@@ -212,8 +208,6 @@ namespace MyLife
 
         public void RealAnswer()
         {
-            // Because the count is increased after this check, values above 14 are first seen on
-            // the sixteenth correct answer.
             if (Singleton<UserInfo>.Instance.RightNumber > 14)
             {
                 GiveBestMoney();
