@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -16,7 +18,6 @@ namespace Host
         private const int MinFrames = 3;
         private const int QuietFrames = 5;
         private const int MaxFrames = 600;
-        private const int QuietMilliseconds = 60;
 
         private static readonly List<Button> s_Buttons = new List<Button>();
         private static readonly List<InputField> s_InputFields = new List<InputField>();
@@ -97,34 +98,52 @@ namespace Host
             return "commands: <n> click, t <n> <text>, d <n> <k>, q";
         }
 
-        // Runs frames until the screen stays the same for a few frames and a moment of real time (the dialog queue has
-        // settled and a pending web request has had time to answer).
-        public static void Settle()
+        // Runs frames until the screen stays the same for a few frames (the dialog queue has settled) and no coroutine
+        // waits on a web request.
+        private static void Settle()
         {
             string last = null;
             int quiet = 0;
-            var quietSince = DateTime.UtcNow;
             for (int frame = 0; frame < MaxFrames && !Application.IsQuitting; frame++)
             {
                 EngineLoop.Frame();
                 string screen = Render();
-                if (screen != last)
+                quiet = screen == last ? quiet + 1 : 0;
+                last = screen;
+                if (!WaitingForWeb())
                 {
-                    quiet = 0;
-                    quietSince = DateTime.UtcNow;
-                    last = screen;
-                    continue;
+                    if (frame >= MinFrames && quiet >= QuietFrames)
+                    {
+                        break;
+                    }
                 }
-                quiet++;
-                if (frame >= MinFrames && quiet >= QuietFrames && (DateTime.UtcNow - quietSince).TotalMilliseconds >= QuietMilliseconds)
-                {
-                    break;
-                }
-                if (quiet >= QuietFrames)
+                else
                 {
                     Thread.Sleep(5);
                 }
             }
+        }
+
+        // The engine stand-in keeps its coroutines internal; a coroutine whose current yield keeps waiting (a WWW) is
+        // waiting on the network.
+        private static bool WaitingForWeb()
+        {
+            const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+            var coroutines = typeof(EngineLoop).GetField("s_Coroutines", flags)?.GetValue(null) as IEnumerable;
+            if (coroutines == null)
+            {
+                return false;
+            }
+            foreach (object coroutine in coroutines)
+            {
+                Type type = coroutine.GetType();
+                if (type.GetField("m_Done", flags)?.GetValue(coroutine) is false
+                    && type.GetField("m_Wait", flags)?.GetValue(coroutine) is CustomYieldInstruction wait && wait.keepWaiting)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         public static string Render()

@@ -46,6 +46,8 @@ namespace UnityEngine
             }
         }
 
+        private static readonly HashSet<string> s_Loading = new HashSet<string>();
+
         public static Object Load(string path)
         {
             return Load(path, typeof(Object));
@@ -69,7 +71,19 @@ namespace UnityEngine
                 s_Cache[full] = loaded = new List<Object>();
             }
             loaded.RemoveAll(a => a == null);
-            var asset = loaded.Find(systemTypeInstance.IsInstanceOfType) ?? LoadFile(full, systemTypeInstance);
+            var asset = loaded.Find(systemTypeInstance.IsInstanceOfType);
+            // A load of a file that is still being read (a constructor inside it loading it again) finds nothing.
+            if (asset == null && s_Loading.Add(full))
+            {
+                try
+                {
+                    asset = LoadFile(full, systemTypeInstance);
+                }
+                finally
+                {
+                    s_Loading.Remove(full);
+                }
+            }
             if (asset != null && !loaded.Contains(asset))
             {
                 loaded.Add(asset);
