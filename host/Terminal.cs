@@ -100,7 +100,7 @@ namespace Host
 
         // Runs frames until the screen stays the same for a few frames (the dialog queue has settled) and no coroutine
         // waits on a web request.
-        private static void Settle()
+        public static void Settle()
         {
             string last = null;
             int quiet = 0;

@@ -1,0 +1,47 @@
+using Host;
+using MyLife;
+using Xunit;
+using static Tests.Harness;
+
+namespace Tests
+{
+    public class EventTests
+    {
+        [Fact]
+        public void ARandomEventFiresOnSomeVisitsAndAppliesItsResults()
+        {
+            NewGame();
+            UserInfo.Instance.Me.Happiness = 50;
+            bool fired = false;
+            for (int i = 0; i < 200 && !fired; i++)
+            {
+                fired = EventTimeline.Instance().RandomForEvent("YogaGym");
+            }
+            Assert.True(fired);
+            Assert.True(UserInfo.Instance.Me.Happiness > 50);
+        }
+
+        [Fact]
+        public void AnEventWhoseConditionFailsNeverFires()
+        {
+            NewGame();
+            UserInfo.Instance.Me.Looks = 10;
+            for (int i = 0; i < 100; i++)
+            {
+                EventTimeline.Instance().RandomForEvent("Cosmetic");
+            }
+            Assert.DoesNotContain("整容后我的回头率变高了", UserInfo.Instance.Records);
+        }
+
+        [Fact]
+        public void AForcedEventFiresTheTreeWhoseConditionsPass()
+        {
+            NewGame();
+            UserInfo.Instance.Score = 95;
+            EventTimeline.Instance().MustRandomForEvent("Examination");
+            Terminal.Settle();
+            Assert.Contains("我考上了重点高中", UserInfo.Instance.Records);
+            Assert.Contains("考上重点高中", Screen);
+        }
+    }
+}
