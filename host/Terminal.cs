@@ -1,8 +1,6 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -110,7 +108,7 @@ namespace Host
                 string screen = Render();
                 quiet = screen == last ? quiet + 1 : 0;
                 last = screen;
-                if (!WaitingForWeb())
+                if (!EngineLoop.WaitingOutside)
                 {
                     if (frame >= MinFrames && quiet >= QuietFrames)
                     {
@@ -122,28 +120,6 @@ namespace Host
                     Thread.Sleep(5);
                 }
             }
-        }
-
-        // The engine stand-in keeps its coroutines internal; a coroutine whose current yield keeps waiting (a WWW) is
-        // waiting on the network.
-        private static bool WaitingForWeb()
-        {
-            const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
-            var coroutines = typeof(EngineLoop).GetField("s_Coroutines", flags)?.GetValue(null) as IEnumerable;
-            if (coroutines == null)
-            {
-                return false;
-            }
-            foreach (object coroutine in coroutines)
-            {
-                Type type = coroutine.GetType();
-                if (type.GetField("m_Done", flags)?.GetValue(coroutine) is false
-                    && type.GetField("m_Wait", flags)?.GetValue(coroutine) is CustomYieldInstruction wait && wait.keepWaiting)
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         public static string Render()

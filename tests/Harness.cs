@@ -94,17 +94,8 @@ namespace Tests
         {
             for (int i = 0; i < years; i++)
             {
-                while (CloseDialogs())
-                {
-                }
                 Click("下一年");
             }
-        }
-
-        // Clicks the first button of the topmost dialog, if one is open; returns whether it did.
-        public static bool CloseDialogs()
-        {
-            return false;
         }
 
         private static int Find(string label)

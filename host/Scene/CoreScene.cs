@@ -1,4 +1,3 @@
-using System.Reflection;
 using MyLife;
 using UnityEngine;
 using UnityEngine.UI;
@@ -151,7 +150,7 @@ namespace Host
             gameCanvas.DrivinglicensePanel = Panel<DrivingLicensePanel>("DrivingLicensePanel", canvas, true);
 
             var audioManager = Panel<AudioManager>("AudioManager", canvas, true);
-            audioManager.SoundGroups = new SoundGroup[3];
+            audioManager.SoundGroups = new SoundGroup[(int)SoundModuleType.Max];
             for (int i = 0; i < audioManager.SoundGroups.Length; i++)
             {
                 object group = new SoundGroup();

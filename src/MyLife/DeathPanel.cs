@@ -19,9 +19,7 @@ namespace MyLife
             avatar.sprite = MyLife.Singleton<Database>.Instance.GetDatabase<AvatarDatabase>()?.GetSprite(info.DeadImageId);
             header.Find("NameText").GetComponent<Text>().text = info.Name;
             header.Find("AgeText").GetComponent<Text>().text = Utility.Text.Format(L.GetString("年龄：{0}岁"), info.DeadAge);
-            // This string is not localised, and the date shown is the device's current date, not a
-            // date stored in TombInfo.
-            header.Find("DiedYearText").GetComponent<Text>().text = Utility.Text.Format("死亡时间：{0}年{1}月{2}日", DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
+            header.Find("DiedYearText").GetComponent<Text>().text = info.DeadTime;
             header.Find("Scroll View/Viewport/Content/WorthText").GetComponent<Text>().text = Utility.Text.FormatNumber(L.GetString("资产：¥{0}"), info.Worth);
             header.Find("Scroll View/Viewport/Content/ResidenceText").GetComponent<Text>().text = Utility.Text.Format(L.GetString("户籍：{0}"), info.Residence);
             header.Find("Scroll View/Viewport/Content/CancerText").GetComponent<Text>().text = Utility.Text.Format(L.GetString("职业：{0}"), info.Cancer);
@@ -29,14 +27,13 @@ namespace MyLife
             header.Find("Scroll View/Viewport/Content/LoverText").GetComponent<Text>().text = Utility.Text.Format(L.GetString("爱人数：{0}"), info.Lovers);
             header.Find("Scroll View/Viewport/Content/ChildrensText").GetComponent<Text>().text = Utility.Text.Format(L.GetString("子女数：{0}"), info.Childrens);
             header.Find("Scroll View/Viewport/Content/GrandChildrensText").GetComponent<Text>().text = Utility.Text.Format(L.GetString("孙儿数：{0}"), info.GrandChildrens);
-            // Whether the prison line shows depends on UserInfo.AllPrisonYears, while the number
-            // shown comes from info.Prisons.
-            if (Singleton<UserInfo>.Instance.AllPrisonYears == 0)
+            if (info.Prisons == 0)
             {
                 header.Find("Scroll View/Viewport/Content/PrisonText").gameObject.SetActive(false);
             }
             else
             {
+                header.Find("Scroll View/Viewport/Content/PrisonText").gameObject.SetActive(true);
                 header.Find("Scroll View/Viewport/Content/PrisonText").GetComponent<Text>().text = Utility.Text.Format(
                 L.GetString("曾获刑期：{0}年"), info.Prisons);
             }

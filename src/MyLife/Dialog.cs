@@ -557,9 +557,9 @@ namespace MyLife
                 subject = Localization.L.GetString(string.Empty);
             }
 
-            // Under 16 the education is always middle school. From 16 up it is high school or the
+            // From 6 to 15 the education is middle school. From 16 up it is high school or the
             // named university.
-            if (Singleton<UserInfo>.Instance.Me.Age < 16)
+            else if (Singleton<UserInfo>.Instance.Me.Age < 16)
             {
                 education = Localization.L.GetString("中学");
                 subject = Localization.L.GetString("学习基础知识");

@@ -93,6 +93,7 @@ namespace MyLife
                         (Format("{0}{1}", Singleton<UserInfo>.Instance.Me.Company,
                             Singleton<Database>.Instance.GetDatabase<CompanyDatabase>()?.GetJob(Singleton<UserInfo>.Instance.Me.Job).Name));
                         Singleton<UserInfo>.Instance.Me.JobTime = 0;
+                        Singleton<UserInfo>.Instance.Me.Job = null;
                     }
 
                     MonoSingleton<HistoryRecord>.Instance().Append(Format(

@@ -35,10 +35,10 @@ namespace MyLife
         private int m_Breast1 = 65000;
         private int m_Breast2 = 78000;
         /// <summary>
-        /// Shows only the procedures for the current gender. This assumes all three objects begin
-        /// inactive in the scene, because only one side is switched on here.
+        /// Shows only the procedures for the current gender, each time the panel opens (a new life
+        /// may have the other gender).
         /// </summary>
-        void Start()
+        void OnEnable()
         {
             // Cleared so a stale procedure name from an earlier session is not shown before
             // ActionNumber sets it.
@@ -47,10 +47,13 @@ namespace MyLife
             {
                 Brazilian.SetActive(true);
                 BrazilianLift.SetActive(true);
+                Penisp.SetActive(false);
             }
             else
             {
                 Penisp.SetActive(true);
+                Brazilian.SetActive(false);
+                BrazilianLift.SetActive(false);
             }
         }
         void Update()

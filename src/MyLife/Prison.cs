@@ -19,7 +19,7 @@ namespace MyLife {
 				Singleton<UserInfo>.Instance.RemoveIncome(
 					Utility.Text.Format("{0}{1}", Singleton<UserInfo>.Instance.Me.Company,
 						Singleton<Database>.Instance.GetDatabase<CompanyDatabase>()
-							?.GetJob(Singleton<UserInfo>.Instance.Me.Job)));
+							?.GetJob(Singleton<UserInfo>.Instance.Me.Job)?.Name));
                 Singleton<UserInfo>.Instance.Me.JobTime = 0;
                 Singleton<UserInfo>.Instance.Me.Company = null;
                 Singleton<UserInfo>.Instance.Me.Job = null;
@@ -63,9 +63,10 @@ namespace MyLife {
             Singleton<UserInfo>.Instance.UpdateHappiness(100);
 
 			// isLawer is checked before isEscape, so a release after a won appeal is logged as an
-			// acquittal even if isEscape is also set. Neither flag is cleared here.
+			// acquittal even if isEscape is also set.
 			if( Singleton<UserInfo>.Instance.isLawer == true)
             {
+				Singleton<UserInfo>.Instance.isLawer = false;
 				string history = Localization.L.GetString("我胜诉了，无罪释放了");
 				MonoSingleton<HistoryRecord>.Instance().Append(history);
 				Singleton<UserInfo>.Instance.PrisinYears = 0;
@@ -341,7 +342,6 @@ namespace MyLife {
 				Dialog1.Find("Title").GetComponent<Text>().text = Localization.L.GetString("逃狱");
 				Transform Content1 = Dialog1.Find("Content");
 				// isEscape is set before LeavePrison so the release branch logs an escape.
-				// isEscape is not cleared here, but LeavePrison checks isLawer first.
 				Singleton<UserInfo>.Instance.isEscape = true;
 				MonoSingleton<Dialog>.Instance().AddLast(customBg1, AnimType.Scale);
 				LeavePrison();

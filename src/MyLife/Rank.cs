@@ -444,6 +444,7 @@ namespace MyLife
             }
             else
             {
+                DeathPanel.transform.Find("Tomb/Scroll View/Viewport/Content/PrisonText").gameObject.SetActive(true);
                 DeathPanel.transform.Find("Tomb/Scroll View/Viewport/Content/PrisonText").GetComponent<Text>().text = Utility.Text.Format(L.GetString("曾获刑期：{0}年"), info.Prisons);
             }
             // fillAmount is clamped by Unity to the range 0..1, so values outside that range show

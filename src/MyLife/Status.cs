@@ -926,10 +926,9 @@ namespace MyLife {
                     string r = L.GetString("我逃役了");
                     MonoSingleton<HistoryRecord>.Instance().Append(r);
                     MonoSingleton<Dialog>.Instance().AddLast(customBg, AnimType.Scale);
+                    Singleton<UserInfo>.Instance.RemoveIncome(Utility.Text.Format("{0}{1}", companyname, jobname));
                     Singleton<UserInfo>.Instance.Me.Military = null;
                     Singleton<UserInfo>.Instance.Me.MilitaryRank = null;
-                    // Military and MilitaryRank are cleared, but the military income entry is not
-                    // removed on this path.
                     MonoSingleton<Status>.Instance().SwitchLifeStatues ( LifeStatus.Unemployed);
                     Singleton<UserInfo>.Instance.LastJobMoney = 0;
                 }else {

@@ -438,8 +438,8 @@ namespace MyLife
                 GameCanvas.Instance().Graduate();
             }
 
-            // Release happens when the served years reach one less than the sentence.
-            if (PrisinYears == AlreadyPrisonYears+1)
+            // Release happens when the served years reach the sentence.
+            if (isAlreadyEnterPerson && PrisinYears == AlreadyPrisonYears)
             {
                 Prison.Instance().LeavePrison();
             }

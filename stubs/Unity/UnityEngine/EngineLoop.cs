@@ -21,6 +21,12 @@ namespace UnityEngine
             get { return s_Roots.Select(t => t.gameObject).ToList(); }
         }
 
+        // Whether a running coroutine waits on something outside the frame loop (a web request).
+        public static bool WaitingOutside
+        {
+            get { return s_Coroutines.Any(c => !c.m_Done && c.WaitsOutside); }
+        }
+
         public static void Frame()
         {
             s_InFrame = true;

@@ -177,6 +177,11 @@ namespace UnityEngine
             m_Stack.Push(routine);
         }
 
+        internal bool WaitsOutside
+        {
+            get { return m_Wait is CustomYieldInstruction custom && custom.keepWaiting; }
+        }
+
         internal bool Ready
         {
             get
