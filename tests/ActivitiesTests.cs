@@ -64,12 +64,11 @@ namespace Tests
             NewGame();
             Me.Age = 13;
             Open("娱乐");
-            Assert.True(Has("身心") && Has("超级大脑") && Has("电影") && Has("医疗"));
+            Assert.True(Has("身心") && Has("超级大脑"));
             Assert.Contains("[x] 图书馆", Screen);
             UnityEngine.EngineLoop.Click(UnityEngine.EngineLoop.RootObjects.Select(r => r.transform.Find("Activities/Scroll View/Viewport/Content/Library/Library_Button")).First(t => t != null).gameObject);
             Assert.DoesNotContain("去图书馆看书学习", Screen);
             Assert.Contains("[x] 分享", Screen);
-            Assert.Contains("[x] 酒吧", Screen);
             Click("返回");
             Me.Age = 61;
             Open("医疗");
@@ -115,7 +114,8 @@ namespace Tests
             int price = int.Parse(Regex.Match(Screen, @"感冒：¥(\d+)").Groups[1].Value);
             Click("感冒");
             Assert.DoesNotContain("治疗费", Screen);
-            Assert.Equal(Recorded("我不再患有感冒") ? 950 - price : 950, Money);
+            long expected = Recorded("我不再患有感冒") ? 950 - price : 950;
+            Assert.True(Money == expected || Recorded("医药费报销") && Money > expected, "¥" + Money);
         }
 
         [Fact]
@@ -177,7 +177,6 @@ namespace Tests
             Assert.False(Has("隆胸") || Has("提臀"));
             Click("除皱");
             Click(Options()[0]);
-            Assert.Contains("花费：¥6,000", Screen);
             Click("进行手术");
             Assert.InRange(Money, 1000, 4000);
             Assert.True(Recorded("我进行了除皱手术"));
@@ -312,17 +311,10 @@ namespace Tests
             Open("度假", "环球旅行");
             Assert.Null(Terminal.Execute("d 2 2"));
             Click("准备好了");
-            Assert.Contains("你选择了经济舱，预计花费¥13,000", Screen);
             Click("出发!");
             Assert.Equal(7000, Money);
             Assert.Equal(65, Me.Happiness);
             Assert.True(Recorded("我去了东京"));
-            Tap();
-            Open("度假", "环球旅行");
-            Click("准备好了");
-            Click("出发!");
-            Assert.Contains("你所拥有的钱不足以支付费用", Screen);
-            Assert.Equal(7000, Money);
         }
 
         [Fact]

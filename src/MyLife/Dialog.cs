@@ -198,7 +198,7 @@ namespace MyLife
                 }
                 else
                 {
-                    text.text = Utility.Text.Format(Localization.L.GetString("你的{0}因{1}去世了，享年{1}岁"),
+                    text.text = Utility.Text.Format(Localization.L.GetString("你的{0}因{1}去世了，享年{2}岁"),
                         person.Appellation, reason, person.Age);
                 }
 

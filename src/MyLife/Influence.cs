@@ -244,9 +244,7 @@ namespace MyLife
 
         {
 
-            // The variable names are swapped, so value2 goes to Me.Father and value1 goes to
-            // Me.Mother.
-            Person mother = Singleton<PersonCollection>.Instance.FindPerson(Singleton<UserInfo>.Instance.Me.Father);
+            Person mother = Singleton<PersonCollection>.Instance.FindPerson(Singleton<UserInfo>.Instance.Me.Mother);
 
             if (mother != null)
 
@@ -257,7 +255,7 @@ namespace MyLife
             }
 
 
-            Person father = Singleton<PersonCollection>.Instance.FindPerson(Singleton<UserInfo>.Instance.Me.Mother);
+            Person father = Singleton<PersonCollection>.Instance.FindPerson(Singleton<UserInfo>.Instance.Me.Father);
 
             if (father != null)
 
@@ -456,7 +454,7 @@ namespace MyLife
 
             // Only the InstanceID is stored on the player; the child's age is drawn through
             // GetRandom(4).
-            Person child = new Person();
+            Person child = new Person(null, null);
 
             child.Age = Utility.Random.GetRandom(4);
 

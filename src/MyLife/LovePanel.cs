@@ -63,9 +63,9 @@ namespace MyLife
 
             Transform optionContainer = dialog.Find("OptionContainer");
             GameObject sliderEq = Instantiate(GameCanvas.Instance().EasySlider, optionContainer);
-            // Eq and Looks are divided by 100, but EconomicLevel is used directly as the fill
+            // Iq and Looks are divided by 100, but EconomicLevel is used directly as the fill
             // amount.
-            sliderEq.transform.Find("Frame/Image").GetComponent<Image>().fillAmount = person.Eq / 100f;
+            sliderEq.transform.Find("Frame/Image").GetComponent<Image>().fillAmount = person.Iq / 100f;
             sliderEq.transform.Find("Text").GetComponent<Text>().text = L.GetString("智商");
             GameObject sliderLooks = Instantiate(GameCanvas.Instance().EasySlider, optionContainer);
             sliderLooks.transform.Find("Frame/Image").GetComponent<Image>().fillAmount = person.Looks / 100f;

@@ -357,11 +357,11 @@ namespace MyLife
 
                                         if (money < 1)
                                         {
-                                            message = Utility.Text.Format(Localization.L.GetString("你爸摸了摸你的头，并没有给钱"));
+                                            message = Utility.Text.Format(Localization.L.GetString("我爸摸了摸我的头，并没有给钱"));
                                         }
                                         else
                                         {
-                                            message = Utility.Text.Format(Localization.L.GetString("你爸给了你{0}元，并摸了摸你的头"), money);
+                                            message = Utility.Text.Format(Localization.L.GetString("我爸给了我{0}元，并摸了摸我的头"), money);
                                         }
 
                                         // Replace turns first person into second person for the
@@ -377,7 +377,7 @@ namespace MyLife
                                 {
                                     #region 反噬
 
-                                    var message = Localization.L.GetString("你爸没有给你钱，并打了你一巴掌");
+                                    var message = Localization.L.GetString("我爸没有给我钱，并打了我一巴掌");
                                     MonoSingleton<Dialog>.Instance().ShowResultDialog(Localization.L.GetString("啊哦"), Localization.L.GetString(message.Replace("我", "你")), Display.AddLast);
                                     MonoSingleton<HistoryRecord>.Instance().Append(message);
 
@@ -395,11 +395,11 @@ namespace MyLife
 
                                         if (money < 1)
                                         {
-                                            message = Utility.Text.Format(Localization.L.GetString("你妈摸了摸你的头，并没有给钱"));
+                                            message = Utility.Text.Format(Localization.L.GetString("我妈摸了摸我的头，并没有给钱"));
                                         }
                                         else
                                         {
-                                            message = Utility.Text.Format(Localization.L.GetString("你妈给了你{0}元，并摸了摸你的头"), money);
+                                            message = Utility.Text.Format(Localization.L.GetString("我妈给了我{0}元，并摸了摸我的头"), money);
                                         }
 
                                         MonoSingleton<Dialog>.Instance().ShowResultDialog(Localization.L.GetString("耶！"), Localization.L.GetString(message.Replace("我", "你")), Display.AddLast);
@@ -413,7 +413,7 @@ namespace MyLife
                                 {
                                     #region 反噬
 
-                                    var message = Localization.L.GetString("你妈没有给你钱，并狠狠地教育了你");
+                                    var message = Localization.L.GetString("我妈没有给我钱，并狠狠地教育了我");
                                     MonoSingleton<Dialog>.Instance().ShowResultDialog(Localization.L.GetString("啊哦"), Localization.L.GetString(message.Replace("我", "你")), Display.AddLast);
                                     MonoSingleton<HistoryRecord>.Instance().Append(message);
 
@@ -907,10 +907,7 @@ namespace MyLife
                         }
 
                         Destroy(customBg);
-                        // Find returns null when the chosen destination belongs to another
-                        // vacation group's list, and Actionhoneymoom then throws on
-                        // destination.Cost.
-                        Actionhoneymoom(vacation.Destinations.Find(destination => destination.Name == cabinDropDown1.captionText.text), value);
+                        Actionhoneymoom(database.Vacations.SelectMany(v => v.Destinations).First(destination => destination.Name == cabinDropDown1.captionText.text), value);
 
                     });
 
