@@ -10,6 +10,14 @@ namespace Host
     {
         public static void Build(Transform canvas)
         {
+            // The graveyard and the leaderboards open the tombstone, so it lies above them.
+            var tombPanel = SceneKit.Panel<TombPanel>("TombPanel", canvas);
+            SceneKit.Label("Title", tombPanel.transform, "墓地");
+            Scroll(tombPanel.transform, out var tombScroll);
+            Row("Tomb", tombScroll.viewport, false, "Name", "Age", "Time");
+            Close(tombPanel);
+            var rank = BuildRank(canvas);
+
             var death = SceneKit.Panel<DeathPanel>("DeathPanel", canvas);
             var tomb = SceneKit.Node("Tomb", death.transform).transform;
             SceneKit.Image("Image", tomb);
@@ -33,20 +41,14 @@ namespace Host
             SceneKit.Button("Close", history.transform, "关闭", () => history.SetActive(false));
             Close(death);
 
-            var tombPanel = SceneKit.Panel<TombPanel>("TombPanel", canvas);
-            SceneKit.Label("Title", tombPanel.transform, "墓地");
-            Scroll(tombPanel.transform, out var tombScroll);
-            Row("Tomb", tombScroll.viewport, false, "Name", "Age", "Time");
-            Close(tombPanel);
-
-            BuildRank(canvas, death);
+            SceneKit.Set(rank, "DeathPanel", death.gameObject);
 
             // Status shows this at death (GameCanvas.NewlifeGameObject) and hides it when the new life begins.
             var startLife = SceneKit.Panel<StartLifeCanvas>("StartLifeCanvas", canvas);
             SceneKit.Button("StartSecondLife", startLife.transform, "开始新人生", startLife.StartSecondLife);
         }
 
-        private static void BuildRank(Transform canvas, DeathPanel death)
+        private static Rank BuildRank(Transform canvas)
         {
             var rank = SceneKit.Panel<Rank>("Rank", canvas);
             SceneKit.Label("Title", rank.transform, "排行榜");
@@ -78,8 +80,8 @@ namespace Host
             }
             SceneKit.Set(rank, "Loading", SceneKit.Label("Loading", rank.transform, "加载中…").gameObject);
             rank.Loading.SetActive(false);
-            SceneKit.Set(rank, "DeathPanel", death.gameObject);
             Close(rank);
+            return rank;
         }
 
         // A bar as the tomb shows it: "Text" label and "Frame/Image" fill.
@@ -90,12 +92,13 @@ namespace Host
             SceneKit.Image("Image", SceneKit.Image("Frame", bar).transform);
         }
 
-        // The tombstone offers sharing.
+        // The tombstone offers sharing; the share panel lies just above it.
         public static void Link(Transform canvas)
         {
             var share = Find<SharePanel>(canvas, "SharePanel");
-            var button = SceneKit.Button("Share", canvas.Find("DeathPanel"), "分享", share.ShowPanel);
-            button.transform.SetSiblingIndex(canvas.Find("DeathPanel/Close").GetSiblingIndex());
+            var death = canvas.Find("DeathPanel");
+            SceneKit.Button("Share", death, "分享", share.ShowPanel).transform.SetSiblingIndex(death.Find("Close").GetSiblingIndex());
+            share.transform.SetSiblingIndex(death.GetSiblingIndex());
         }
     }
 }

@@ -50,15 +50,13 @@ namespace Localization
         public void LoadDictionary(string dictionaryAssetName)
         {
             TextAsset textAsset = Resources.Load<TextAsset>("Localization/" + dictionaryAssetName);
-            // A missing or empty asset returns before Clear, so the previous entries stay loaded.
+            m_Dictionary.Clear();
             if (textAsset == null || string.IsNullOrEmpty(textAsset.text))
             {
                 return;
             }
 
             var lines = textAsset.text.Split('\n');
-
-            m_Dictionary.Clear();
 
             foreach (var line in lines)
             {

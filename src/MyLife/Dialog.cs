@@ -259,6 +259,8 @@ namespace MyLife
                                 Utility.Text.FormatNumber(lover.Money)));
                             Singleton<UserInfo>.Instance.UpdateMoney(lover.Money);
                         }
+                        Singleton<UserInfo>.Instance.Me.Lover = null;
+                        Singleton<UserInfo>.Instance.isWedding = Singleton<UserInfo>.Instance.isMarriage = false;
                     }
 
                     Destroy(dialog);
@@ -278,6 +280,11 @@ namespace MyLife
                             person.Appellation, person.Age));
                     MonoSingleton<HistoryRecord>.Instance().Append(Utility.Text.Format(Localization.L.GetString("我没有参加{0}的葬礼"),
                         person.Appellation));
+                    if (Singleton<UserInfo>.Instance.Me.Lover == person.InstanceID)
+                    {
+                        Singleton<UserInfo>.Instance.Me.Lover = null;
+                        Singleton<UserInfo>.Instance.isWedding = Singleton<UserInfo>.Instance.isMarriage = false;
+                    }
 
                     Destroy(dialog);
                 });

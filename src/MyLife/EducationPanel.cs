@@ -207,6 +207,7 @@ namespace MyLife
             UserInfo.Instance.AlreadyUniversityyear = 0;
             UserInfo.Instance.isStartUniversity = true;
             UserInfo.Instance.isGraduate = false;
+            UserInfo.Instance.RemoveIncome(Utility.Text.Format("{0}{1}", UserInfo.Instance.Me.Company, Database.Instance.GetDatabase<CompanyDatabase>()?.GetJob(UserInfo.Instance.Me.Job)?.Name));
             UserInfo.Instance.Me.Job = null;
             UserInfo.Instance.Me.MilitaryRank = null;
             UserInfo.Instance.Me.Company = null;

@@ -218,7 +218,7 @@ namespace MyLife
                     }
                 }
             }
-            else
+            else if (Age >= 60)
             {
                 LifeStatus = LifeStatus.Retirement;
                 Money = Random.GetRandomInclusive(0, 2000000);

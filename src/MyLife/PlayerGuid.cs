@@ -24,6 +24,7 @@ namespace MyLife
         public SystemLanguage Language
         {
             get { return m_Data.Language; }
+            set { m_Data.Language = value; Save(); }
         }
 
         public string PlayerId

@@ -122,6 +122,10 @@ namespace MyLife
 
         public void ChangeLanguage()
         {
+            var languages = Sirenix.Utilities.GlobalConfig<Localization.LocalizationSetting>.Instance.SupportLanguages;
+            Singleton<PlayerGuid>.Instance.Language = languages[(languages.IndexOf(Singleton<PlayerGuid>.Instance.Language) + 1) % languages.Count];
+            Localization.LocalizationManager.Instance.ChangeLanguage(Singleton<PlayerGuid>.Instance.Language);
+            Localization.LocalizationManager.Instance.LocalizationAll();
         }
 
         public void Share()

@@ -1,0 +1,393 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using MyLife;
+using Xunit;
+using static Tests.Harness;
+
+namespace Tests
+{
+    // The status button and what hangs off it: profile, school, exams, university, work, the army, prison, the licence.
+    public class CareerTests
+    {
+        private static UserInfo U
+        {
+            get { return UserInfo.Instance; }
+        }
+
+        // An adult with no job, as the yearly ticks leave one after 18.
+        private static void Adult(int stats)
+        {
+            NewGame();
+            U.Me.Age = 19;
+            U.Me.Iq = U.Me.Eq = U.Me.Health = stats;
+            Status.Instance().SwitchLifeStatues(LifeStatus.Unemployed);
+        }
+
+        // Closes the tap-to-close dialogs on top.
+        private static void Tap()
+        {
+            while (true)
+            {
+                Match last = Regex.Matches(Screen, @"\[(\d+)\] (.*)").LastOrDefault();
+                string label = last?.Groups[2].Value.Trim();
+                if (label == null || !(label.Contains(" | ") || label == "(CustomDialogTapDestroy)") || label.Contains("年薪") || label.Contains("分数线"))
+                {
+                    return;
+                }
+                Click(label);
+            }
+        }
+
+        private static void AnswerRight()
+        {
+            QuestionDatabase db = Database.Instance.GetDatabase<QuestionDatabase>();
+            Question q = db.TheAcademicTestForTheJuniorHighSchoolStudents.Concat(db.TheNationalCollegeEntranceExamination)
+                .Concat(db.DrivingLicenseQuestions).First(x => Screen.Contains(x.Content));
+            Click(q.Answer[0]);
+        }
+
+        private static string FirstRow(string suffix)
+        {
+            return Regex.Matches(Screen, @"\[\d+\] (.*)").Select(m => m.Groups[1].Value.Trim()).First(l => l.Contains(suffix));
+        }
+
+        // Takes the best-paid listed job, every condition met.
+        private static void Hire()
+        {
+            U.Me.Major.AddRange(new[] { "计算机专业", "护理专业", "临床医学专业", "师范专业", "法学专业" });
+            U.Me.JobTime = 10;
+            Click("职业");
+            Click("工作");
+            Click(FirstRow("年薪"));
+            Click("申请职位");
+            Tap();
+        }
+
+        [Fact]
+        public void ProfileShowsTheStatsAndASexualityChoiceIsWritten()
+        {
+            NewGame();
+            Click("幼年");
+            Assert.Contains("个人信息", Screen);
+            Assert.Contains("出生地：" + U.Me.Location, Screen);
+            Assert.False(Has("性取向：未选择"));
+            U.Me.Age = 6;
+            Click("幼年");
+            Click("性取向：未选择");
+            Click("我是双性恋");
+            Assert.Equal(MyLife.Sexuality.Bisexual, U.Me.Sexuality);
+            Assert.True(Has("性取向：双性恋"));
+            Assert.Contains("遵从自己内心的选择，我是双性恋", Screen);
+        }
+
+        [Fact]
+        public void SchoolCountsYearsRefusesDropOutUnder18AndStudyRaisesIqEveryFourth()
+        {
+            NewGame();
+            Age(7);
+            Click("学校");
+            Assert.Contains("离毕业还剩：8年", Screen);
+            Assert.Contains("已完成学业：1年", Screen);
+            Click("辍学");
+            Assert.Contains("辍学失败", Screen);
+            Tap();
+            U.YearData.StartHardNum = 3;
+            Click("学校");
+            Click("努力学习");
+            Assert.Equal(0, U.YearData.StartHardNum);
+            Click("学校");
+            Click("努力学习");
+            Assert.Equal(0, U.YearData.StartHardNum); // once a year only
+            U.Me.Age = 18;
+            Click("学校");
+            Click("辍学");
+            Assert.Equal(LifeStatus.Unemployed, U.Me.LifeStatus);
+            Assert.Contains("在学校读书不适合我", Screen);
+        }
+
+        [Fact]
+        public void CollegeExamScoresFiveQuestionsAndOffersUniversity()
+        {
+            NewGame();
+            U.Me.Age = 17;
+            Click("下一年");
+            Tap();
+            for (int i = 0; i < 5; i++)
+            {
+                AnswerRight();
+            }
+            Assert.Contains("你考了100分", Screen);
+            Assert.Contains("我高考考了100分", Screen);
+            Click("确定");
+            Click("填写志愿");
+            Assert.Contains("清华大学 | 分数线：100分", Screen);
+        }
+
+        [Fact]
+        public void UniversityRefusesALowScoreEnrolsOnALoanAndGraduatesWhenTheYearsAreDone()
+        {
+            Adult(50);
+            U.Score = 40;
+            Click("职业");
+            Click("大学");
+            Click(FirstRow("分数线：60分"));
+            Assert.Contains("你的高考分数不满足", Screen);
+            Tap();
+            Click(FirstRow("分数线：20分"));
+            Assert.Null(Host.Terminal.Execute("d 1 2"));
+            Click("申请助学贷款");
+            Assert.Equal("烹饪专业", U.Majorname);
+            Assert.Equal(LifeStatus.Student, U.Me.LifeStatus);
+            Assert.Single(U.Me.BankAccount.Loans);
+            Tap();
+            Age(2);
+            Assert.Equal(2, U.AlreadyUniversityyear);
+            Assert.Equal(LifeStatus.Student, U.Me.LifeStatus);
+            Age(1);
+            Assert.Equal(LifeStatus.Unemployed, U.Me.LifeStatus);
+            Assert.Contains("我从城市职业技术学院毕业了", Screen);
+        }
+
+        [Fact]
+        public void ScholarshipIsRefusedBelowItsIq()
+        {
+            Adult(50);
+            U.Score = 100;
+            Click("职业");
+            Click("大学");
+            Click(FirstRow("清华大学"));
+            Click("申请奖学金");
+            Assert.Contains("你的奖学金申请没有被通过", Screen);
+            Tap();
+            Assert.False(Has("申请奖学金"));
+        }
+
+        [Fact]
+        public void WorkRefusesFailedConditionsHiresPaysYearlyAndTheJobDialogActs()
+        {
+            Adult(0);
+            Click("职业");
+            Click("工作");
+            Click(FirstRow("年薪"));
+            Click("申请职位");
+            Assert.Contains("我的职位申请没有被", Screen);
+            Tap();
+            Click("关闭");
+            U.Me.Iq = U.Me.Eq = U.Me.Health = 100;
+            Hire();
+            Assert.Equal(LifeStatus.Employed, U.Me.LifeStatus);
+            Age(1);
+            Assert.True(U.Money > 0);
+            Tap();
+            Click("工作");
+            Click("申请加薪");
+            Tap();
+            Click("工作");
+            Click("申请加薪");
+            Assert.Contains("拒绝了你的加薪要求", Screen);
+            Tap();
+            Click("工作");
+            Click("跳槽");
+            Assert.True(Has(FirstRow("年薪")));
+            Click("返回");
+            Click("关闭");
+            Click("工作");
+            Click("辞职");
+            Click("确定");
+            Assert.Equal(LifeStatus.Unemployed, U.Me.LifeStatus);
+            Assert.Null(U.Me.Job);
+            Assert.Empty(U.m_IncomeDictionary);
+        }
+
+        // Programmer (IQ <= 30 demotes) -> trainee (IQ <= 20 dismisses) at 腾达科技.
+        [Fact]
+        public void YearlyDemotionThenDismissal()
+        {
+            Adult(0);
+            U.Me.Company = "腾达科技";
+            U.Me.Job = 1;
+            U.AppendIncome("腾达科技程序员", 100000);
+            Status.Instance().SwitchLifeStatues(LifeStatus.Employed);
+            Click("下一年");
+            Assert.Equal(0, U.Me.Job);
+            Assert.True(U.m_IncomeDictionary.ContainsKey("腾达科技实习生"));
+            Tap();
+            U.Me.Iq = 0;
+            Click("下一年");
+            Assert.Null(U.Me.Job);
+            Assert.Equal(LifeStatus.Unemployed, U.Me.LifeStatus);
+            Assert.Empty(U.m_IncomeDictionary);
+        }
+
+        [Fact]
+        public void RetirementAt60StopsTheSalaryAndPaysThePension()
+        {
+            Adult(100);
+            Hire();
+            U.Me.Age = 59;
+            Click("下一年");
+            Assert.Equal(LifeStatus.Retirement, U.Me.LifeStatus);
+            Assert.Empty(U.m_IncomeDictionary);
+            Assert.Null(U.Me.Job);
+            Assert.Equal(U.LastJobMoney / 10 * 7, U.RetairMoney);
+        }
+
+        [Fact]
+        public void MilitaryChecksConditionsRanksUpAndLetsGoOnlyAfterEnoughYears()
+        {
+            Adult(0);
+            Click("职业");
+            Click("军队");
+            Click("陆军");
+            Click("申请");
+            Assert.Contains("我的陆军申请被拒绝", Screen);
+            Tap();
+            U.Me.Health = 100;
+            Click("陆军");
+            Click("申请");
+            Tap();
+            Assert.Equal(LifeStatus.MilitaryService, U.Me.LifeStatus);
+            Click("军队");
+            Click("退伍");
+            Click("确定");
+            Assert.Contains("服役年限不够，申请退役失败", Screen);
+            Tap();
+            U.Me.JobTime = 5;
+            Click("下一年");
+            Assert.True(U.m_IncomeDictionary.ContainsKey("陆军上等兵"));
+            Tap();
+            U.Me.JobTime = 2;
+            Click("军队");
+            Click("退伍");
+            Click("确定");
+            Assert.Equal(LifeStatus.Unemployed, U.Me.LifeStatus);
+            Assert.Empty(U.m_IncomeDictionary);
+        }
+
+        // Enlisting from a job used to leave Me.Job set; the old job's dismissal then threw on the removed pay.
+        [Fact]
+        public void EnlistingFromAJobDropsTheJob()
+        {
+            Adult(100);
+            U.Me.Company = "腾达科技";
+            U.Me.Job = 0;
+            U.AppendIncome("腾达科技实习生", 40000);
+            Status.Instance().SwitchLifeStatues(LifeStatus.Employed);
+            Click("工作");
+            Click("跳槽");
+            Click("返回");
+            Click("军队");
+            Click("陆军");
+            Click("申请");
+            Tap();
+            Assert.Null(U.Me.Job);
+            U.Me.Iq = 0;
+            Click("下一年");
+            Assert.Equal(new[] { "陆军列兵" }, U.m_IncomeDictionary.Keys.ToArray());
+        }
+
+        // Either outcome ends in prison without the army pay (a successful deserter is jailed the next year).
+        [Fact]
+        public void DesertingEndsInPrisonWithoutArmyPay()
+        {
+            for (int i = 0; i < 12; i++)
+            {
+                Adult(100);
+                Click("职业");
+                Click("军队");
+                Click("陆军");
+                Click("申请");
+                Tap();
+                Click("军队");
+                Click("逃役");
+                Click("确定");
+                bool escaped = U.isLeaveMilitarySuccess;
+                Tap();
+                Click("下一年");
+                Assert.Equal(LifeStatus.Prison, U.Me.LifeStatus);
+                Assert.Empty(U.m_IncomeDictionary);
+                Assert.Equal(escaped ? 4 : 3, U.PrisinYears);
+            }
+        }
+
+        [Fact]
+        public void PrisonMenuRefusesAnAppealWithoutTheFeeAndReleasesAfterTheFullSentence()
+        {
+            Adult(100);
+            Hire();
+            U.isLeaveMilitarySuccess = true;
+            Click("下一年");
+            Assert.Empty(U.m_IncomeDictionary); // the job's pay stops in prison
+            Tap();
+            Click("监狱");
+            Assert.Contains("还剩：4年", Screen);
+            U.Me.BankAccount.Money = 0;
+            Click("提出上诉");
+            Click(FirstRow("律师"));
+            Assert.Contains("钱不够", Screen);
+            Click("关闭");
+            Click("监狱");
+            Click("提出上诉");
+            Assert.Contains("请明年再试", Screen);
+            Tap();
+            for (int year = 1; year < 4; year++)
+            {
+                Tap();
+                Click("下一年");
+                Assert.Equal(LifeStatus.Prison, U.Me.LifeStatus);
+            }
+            Tap();
+            Click("下一年");
+            Assert.Equal(LifeStatus.Unemployed, U.Me.LifeStatus);
+            Assert.Contains("我邢期已满，出狱了", Screen);
+        }
+
+        // A won appeal used to leave isLawer set, so every later release read as an acquittal.
+        [Fact]
+        public void AWonAppealDoesNotMarkLaterReleases()
+        {
+            Adult(100);
+            U.isLeaveMilitarySuccess = true;
+            Click("下一年");
+            U.PrisinYears = 200;
+            U.Me.BankAccount.Money = 100000000;
+            while (U.Me.LifeStatus == LifeStatus.Prison)
+            {
+                Tap();
+                Click("监狱");
+                Click("提出上诉");
+                Click(FirstRow("律师"));
+                Tap();
+                Click("下一年");
+            }
+            Assert.False(U.isLawer);
+        }
+
+        [Fact]
+        public void DrivingLicenceIsOfferedAt19AndBoughtFromActivities()
+        {
+            Adult(100);
+            U.Me.Age = 18;
+            Click("下一年");
+            Assert.Contains("要考驾照吗？", Screen);
+            Click("以后再说");
+            Click("活动");
+            Click("驾照");
+            Click("报名参加");
+            Assert.Contains("你所拥有的钱不足以支付费用", Screen);
+            Tap();
+            U.Me.BankAccount.Money = 5000;
+            Click("驾照");
+            Assert.Contains("花费：2000元", Screen);
+            Click("报名参加");
+            AnswerRight();
+            Assert.Contains("机动车驾驶证", U.Me.Major);
+            Assert.Equal(3000, U.Money);
+            Tap();
+            Click("返回");
+            Click("资产");
+            Click("购买汽车");
+            Assert.True(Has("五菱"));
+        }
+    }
+}
