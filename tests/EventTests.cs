@@ -43,5 +43,15 @@ namespace Tests
             Assert.Contains("我考上了重点高中", UserInfo.Instance.Records);
             Assert.Contains("考上重点高中", Screen);
         }
+
+        [Fact]
+        public void ADeadlyEventEndsTheLifeForGood()
+        {
+            NewGame();
+            Influence.Dead("酒精中毒", "你在夜店狂饮后酒精中毒，抢救无效。", "酒精中毒");
+            Terminal.Settle();
+            Assert.Contains("抢救无效", Screen);
+            Assert.True(UserInfo.Instance.Me.IsDead);
+        }
     }
 }

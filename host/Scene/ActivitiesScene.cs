@@ -76,7 +76,7 @@ namespace Host
             SceneKit.Button("Liposuction", plastic.transform, "抽脂", () => plastic.SwitchType(4));
             SceneKit.Button("Nose", plastic.transform, "隆鼻", () => plastic.SwitchType(5));
             SceneKit.Button("Tummy", plastic.transform, "牙齿矫正", () => plastic.SwitchType(6));
-            // Plastic.Start switches on only the current gender's procedures.
+            // Plastic.OnEnable shows only the current gender's procedures.
             var brazilianLift = SceneKit.Button("BrazilianLift", plastic.transform, "提臀", () => plastic.SwitchType(7));
             var brazilian = SceneKit.Button("Brazilian", plastic.transform, "隆胸", () => plastic.SwitchType(8));
             var penis = SceneKit.Button("Penisp", plastic.transform, "阴茎增大", () => plastic.SwitchType(9));

@@ -355,6 +355,7 @@ namespace MyLife
 
         {
 
+            Singleton<UserInfo>.Instance.Me.LifeStatus = LifeStatus.Death;
             Dialog.Instance().ShowDeathDialog( Singleton<UserInfo>.Instance.Me, reason, title, content);
 
         }
