@@ -327,6 +327,10 @@ namespace Tests
             Assert.InRange(Me.Happiness, 50, 69);
             int odds = UserInfo.Instance.YearData.AddictionProbabilityDictionary["酒瘾"];
             Assert.Contains(odds, new[] { 1, 6 });
+            if (Me.LifeStatus == LifeStatus.Death)
+            {
+                return; // the club's event poisoned the player
+            }
             int happiness = Me.Happiness;
             Tap();
             Open("娱乐", "酒吧");

@@ -146,6 +146,7 @@ namespace Tests
             Age(1);
             Assert.Equal(LifeStatus.Unemployed, U.Me.LifeStatus);
             Assert.Contains("我从城市职业技术学院毕业了", Screen);
+            Assert.Contains("烹饪专业", U.Me.Major);
         }
 
         [Fact]

@@ -146,6 +146,7 @@ namespace MyLife
             }
             HistoryRecord.Instance().Append("我从{0}毕业了".L(), university.Name);
             userInfo.isGraduate = true;
+            userInfo.Me.Major.Add(userInfo.Majorname);
             userInfo.isStartUniversity = false;
             Status.Instance().SwitchLifeStatues(LifeStatus.Unemployed);
             PlayerInfo.Instance().Education.gameObject.SetActive(true);
