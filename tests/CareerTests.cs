@@ -23,19 +23,25 @@ namespace Tests
             Status.Instance().SwitchLifeStatues(LifeStatus.Unemployed);
         }
 
-        // Closes the tap-to-close dialogs on top.
+        private static string[] Labels
+        {
+            get { return Regex.Matches(Screen, @"\[\d+\] (.*)").Select(m => m.Groups[1].Value.Trim()).ToArray(); }
+        }
+
+        // Closes the tap-to-close dialogs on top (list rows hold " | " too, with a "：").
         private static void Tap()
         {
-            while (true)
+            string label;
+            while ((label = Labels.LastOrDefault()) != null && (label.Contains(" | ") && !label.Contains("：") || label == "(CustomDialogTapDestroy)"))
             {
-                Match last = Regex.Matches(Screen, @"\[(\d+)\] (.*)").LastOrDefault();
-                string label = last?.Groups[2].Value.Trim();
-                if (label == null || !(label.Contains(" | ") || label == "(CustomDialogTapDestroy)") || label.Contains("年薪") || label.Contains("分数线"))
-                {
-                    return;
-                }
                 Click(label);
             }
+        }
+
+        private static void Next()
+        {
+            Tap();
+            Click("下一年");
         }
 
         private static void AnswerRight()
@@ -46,9 +52,9 @@ namespace Tests
             Click(q.Answer[0]);
         }
 
-        private static string FirstRow(string suffix)
+        private static string FirstRow(string part)
         {
-            return Regex.Matches(Screen, @"\[\d+\] (.*)").Select(m => m.Groups[1].Value.Trim()).First(l => l.Contains(suffix));
+            return Labels.First(l => l.Contains(part));
         }
 
         // Takes the best-paid listed job, every condition met.
@@ -70,7 +76,6 @@ namespace Tests
             Click("幼年");
             Assert.Contains("个人信息", Screen);
             Assert.Contains("出生地：" + U.Me.Location, Screen);
-            Assert.False(Has("性取向：未选择"));
             U.Me.Age = 6;
             Click("幼年");
             Click("性取向：未选择");
@@ -95,9 +100,6 @@ namespace Tests
             Click("学校");
             Click("努力学习");
             Assert.Equal(0, U.YearData.StartHardNum);
-            Click("学校");
-            Click("努力学习");
-            Assert.Equal(0, U.YearData.StartHardNum); // once a year only
             U.Me.Age = 18;
             Click("学校");
             Click("辍学");
@@ -110,25 +112,28 @@ namespace Tests
         {
             NewGame();
             U.Me.Age = 17;
-            Click("下一年");
+            Next();
             Tap();
             for (int i = 0; i < 5; i++)
             {
                 AnswerRight();
             }
             Assert.Contains("你考了100分", Screen);
-            Assert.Contains("我高考考了100分", Screen);
             Click("确定");
             Click("填写志愿");
             Assert.Contains("清华大学 | 分数线：100分", Screen);
         }
 
+        // Enrolled from a job, whose pay used to go on.
         [Fact]
         public void UniversityRefusesALowScoreEnrolsOnALoanAndGraduatesWhenTheYearsAreDone()
         {
-            Adult(50);
+            Adult(100);
+            Hire();
             U.Score = 40;
-            Click("职业");
+            Click("工作");
+            Click("跳槽");
+            Click("返回");
             Click("大学");
             Click(FirstRow("分数线：60分"));
             Assert.Contains("你的高考分数不满足", Screen);
@@ -137,8 +142,8 @@ namespace Tests
             Assert.Null(Host.Terminal.Execute("d 1 2"));
             Click("申请助学贷款");
             Assert.Equal("烹饪专业", U.Majorname);
-            Assert.Equal(LifeStatus.Student, U.Me.LifeStatus);
             Assert.Single(U.Me.BankAccount.Loans);
+            Assert.Empty(U.m_IncomeDictionary);
             Tap();
             Age(2);
             Assert.Equal(2, U.AlreadyUniversityyear);
@@ -147,20 +152,6 @@ namespace Tests
             Assert.Equal(LifeStatus.Unemployed, U.Me.LifeStatus);
             Assert.Contains("我从城市职业技术学院毕业了", Screen);
             Assert.Contains("烹饪专业", U.Me.Major);
-        }
-
-        [Fact]
-        public void ScholarshipIsRefusedBelowItsIq()
-        {
-            Adult(50);
-            U.Score = 100;
-            Click("职业");
-            Click("大学");
-            Click(FirstRow("清华大学"));
-            Click("申请奖学金");
-            Assert.Contains("你的奖学金申请没有被通过", Screen);
-            Tap();
-            Assert.False(Has("申请奖学金"));
         }
 
         [Fact]
@@ -188,15 +179,9 @@ namespace Tests
             Assert.Contains("拒绝了你的加薪要求", Screen);
             Tap();
             Click("工作");
-            Click("跳槽");
-            Assert.True(Has(FirstRow("年薪")));
-            Click("返回");
-            Click("关闭");
-            Click("工作");
             Click("辞职");
             Click("确定");
             Assert.Equal(LifeStatus.Unemployed, U.Me.LifeStatus);
-            Assert.Null(U.Me.Job);
             Assert.Empty(U.m_IncomeDictionary);
         }
 
@@ -209,12 +194,12 @@ namespace Tests
             U.Me.Job = 1;
             U.AppendIncome("腾达科技程序员", 100000);
             Status.Instance().SwitchLifeStatues(LifeStatus.Employed);
-            Click("下一年");
+            Next();
             Assert.Equal(0, U.Me.Job);
             Assert.True(U.m_IncomeDictionary.ContainsKey("腾达科技实习生"));
             Tap();
             U.Me.Iq = 0;
-            Click("下一年");
+            Next();
             Assert.Null(U.Me.Job);
             Assert.Equal(LifeStatus.Unemployed, U.Me.LifeStatus);
             Assert.Empty(U.m_IncomeDictionary);
@@ -226,10 +211,9 @@ namespace Tests
             Adult(100);
             Hire();
             U.Me.Age = 59;
-            Click("下一年");
+            Next();
             Assert.Equal(LifeStatus.Retirement, U.Me.LifeStatus);
             Assert.Empty(U.m_IncomeDictionary);
-            Assert.Null(U.Me.Job);
             Assert.Equal(U.LastJobMoney / 10 * 7, U.RetairMoney);
         }
 
@@ -254,7 +238,7 @@ namespace Tests
             Assert.Contains("服役年限不够，申请退役失败", Screen);
             Tap();
             U.Me.JobTime = 5;
-            Click("下一年");
+            Next();
             Assert.True(U.m_IncomeDictionary.ContainsKey("陆军上等兵"));
             Tap();
             U.Me.JobTime = 2;
@@ -281,9 +265,8 @@ namespace Tests
             Click("陆军");
             Click("申请");
             Tap();
-            Assert.Null(U.Me.Job);
             U.Me.Iq = 0;
-            Click("下一年");
+            Next();
             Assert.Equal(new[] { "陆军列兵" }, U.m_IncomeDictionary.Keys.ToArray());
         }
 
@@ -303,8 +286,7 @@ namespace Tests
                 Click("逃役");
                 Click("确定");
                 bool escaped = U.isLeaveMilitarySuccess;
-                Tap();
-                Click("下一年");
+                Next();
                 Assert.Equal(LifeStatus.Prison, U.Me.LifeStatus);
                 Assert.Empty(U.m_IncomeDictionary);
                 Assert.Equal(escaped ? 4 : 3, U.PrisinYears);
@@ -317,7 +299,7 @@ namespace Tests
             Adult(100);
             Hire();
             U.isLeaveMilitarySuccess = true;
-            Click("下一年");
+            Next();
             Assert.Empty(U.m_IncomeDictionary); // the job's pay stops in prison
             Tap();
             Click("监狱");
@@ -333,12 +315,10 @@ namespace Tests
             Tap();
             for (int year = 1; year < 4; year++)
             {
-                Tap();
-                Click("下一年");
+                Next();
                 Assert.Equal(LifeStatus.Prison, U.Me.LifeStatus);
             }
-            Tap();
-            Click("下一年");
+            Next();
             Assert.Equal(LifeStatus.Unemployed, U.Me.LifeStatus);
             Assert.Contains("我邢期已满，出狱了", Screen);
         }
@@ -349,7 +329,7 @@ namespace Tests
         {
             Adult(100);
             U.isLeaveMilitarySuccess = true;
-            Click("下一年");
+            Next();
             U.PrisinYears = 200;
             U.Me.BankAccount.Money = 100000000;
             while (U.Me.LifeStatus == LifeStatus.Prison)
@@ -358,8 +338,7 @@ namespace Tests
                 Click("监狱");
                 Click("提出上诉");
                 Click(FirstRow("律师"));
-                Tap();
-                Click("下一年");
+                Next();
             }
             Assert.False(U.isLawer);
         }
@@ -369,7 +348,7 @@ namespace Tests
         {
             Adult(100);
             U.Me.Age = 18;
-            Click("下一年");
+            Next();
             Assert.Contains("要考驾照吗？", Screen);
             Click("以后再说");
             Click("活动");

@@ -55,6 +55,8 @@ namespace Tests
                     }
                 }
             }
+            // L binds its lookup once per process; a new launch looks up through the new manager.
+            Localization.L.GetString = Localization.LocalizationManager.Instance.GetString;
             Rank.Domain = (Environment.GetEnvironmentVariable("MYLIFE_RANK_URL") ?? "http://127.0.0.1:5123").TrimEnd('/');
             Errors = string.Empty;
             SceneManager.LoadScene("Start");

@@ -1,5 +1,8 @@
+using Localization;
 using MyLife;
+using Sirenix.Utilities;
 using UnityEngine;
+using UnityEngine.UI;
 using static Host.SceneParts;
 
 namespace Host
@@ -39,6 +42,48 @@ namespace Host
             var rank = Find<Rank>(canvas, "Rank");
             SceneKit.Button("Tomb", content, "墓地", tomb.ShowPanel).transform.SetSiblingIndex(exit.GetSiblingIndex());
             SceneKit.Button("Rank", content, "排行榜", rank.ShowPanel).transform.SetSiblingIndex(exit.GetSiblingIndex());
+
+            // The fixed labels of the settings, share and main screens follow the language; the mute label and
+            // the status button are written by the code.
+            foreach (Transform row in content)
+            {
+                if (row.name != "Sound")
+                {
+                    Localize(row.Find("Text"));
+                }
+            }
+            foreach (string path in new[] { "SettingPanel/Title", "SettingPanel/Close/Text", "SharePanel/Title",
+                "SharePanel/WeiXin/Text", "SharePanel/WeiXinCircle/Text", "SharePanel/Close/Text",
+                "PlayerInfo/Setting_Button/Text", "Function/Prison_Button/Text", "Function/Assets_Button/Text",
+                "Function/Relationships_Button/Text", "Function/Activities_Button/Text", "Function/Age_Button/Text",
+                "Function/Dead", "Property/Happiness/Text", "Property/Health/Text", "Property/IQ/Text",
+                "Property/Looks/Text", "Property/EQ/Text", "Property/Moral/Text" })
+            {
+                Localize(canvas.Find(path));
+            }
+        }
+
+        // A Custom localization whose terms are read from the dictionaries in the manager's format (the source
+        // text where a language has none).
+        private static void Localize(Transform label)
+        {
+            Text text = label.GetComponent<Text>();
+            var localization = SceneKit.Add<Localization.Localization>(label.gameObject);
+            localization.Target = text;
+            localization.LocalizationType = LocalizationType.Custom;
+            foreach (SystemLanguage language in GlobalConfig<LocalizationSetting>.Instance.SupportLanguages)
+            {
+                localization.Terms.Add(new Term(language, text.text));
+                TextAsset dictionary = Resources.Load<TextAsset>("Localization/LocalizationDictionary_" + language);
+                string key = Localization.MD5.Encrypt(text.text) + "=";
+                foreach (string line in dictionary == null ? new string[0] : dictionary.text.Split('\n'))
+                {
+                    if (line.StartsWith(key))
+                    {
+                        localization.Terms[localization.Terms.Count - 1].Value = line.Substring(key.Length).TrimEnd('\r');
+                    }
+                }
+            }
         }
     }
 }

@@ -33,10 +33,7 @@ namespace MyLife
                 t.Find("Name").GetComponent<Text>().text = realEstate.Name;
                 t.Find("Type").GetComponent<Text>().text = Utility.Text.Format(L.GetString("{0}室 {1}厅 {2}卫"), realEstate.BrLrBa.x, realEstate.BrLrBa.y, realEstate.BrLrBa.z);
                 t.Find("Image").GetComponent<Image>().sprite = realEstate.RealEstateSprite;
-                // Rounds the random price down to a whole 10000, e.g. 1234567 becomes 1230000.
-                // This is integer division if PriceRange is integral. The shown price is redrawn
-                // on every refresh.
-                var money = UnityEngine.Random.Range(realEstate.PriceRange.x, realEstate.PriceRange.y) / 10000 * 10000;
+                var money = realEstate.PriceRange.x;
                 t.Find("Money").GetComponent<Text>().text = Utility.Text.FormatNumber("¥{0}", money);
                 t.GetComponent<Button>().onClick.RemoveAllListeners();
                 t.GetComponent<Button>().onClick.AddListener(() =>
@@ -55,8 +52,6 @@ namespace MyLife
             dialog.Find("Title").GetComponent<Text>().text = realEstate.Name;
             var content = dialog.Find("Content");
             var text1 = Instantiate(MonoSingleton<GameCanvas>.Instance().Text,content);
-            // The dialog and both payment paths use PriceRange.x, not the random price shown in
-            // the list row.
             text1.text = Utility.Text.Format(L.GetString("价值：{0}"), Utility.Text.FormatNumber("¥{0}", realEstate.PriceRange.x));
             var text2 = Instantiate(MonoSingleton<GameCanvas>.Instance().Text,content);
             text2.text = Utility.Text.Format(L.GetString("{0}室 {1}厅 {2}卫"), realEstate.BrLrBa.x, realEstate.BrLrBa.y, realEstate.BrLrBa.z);
