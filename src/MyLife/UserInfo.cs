@@ -654,8 +654,7 @@ namespace MyLife
 		/// Runs once per aged year and is the single place where the yearly budget is settled. It
 		/// first deposits income and then deducts costs by tier. The branch order matters:
 		/// university (age 22 or under), then prison, then job, then military, then retirement,
-		/// then everyone else. A retired player who still has a Job, or still has a Military value,
-		/// is charged under that earlier branch instead.
+		/// then everyone else.
 		/// </summary>
 		public void Annualcost()
 		{
