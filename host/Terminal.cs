@@ -17,6 +17,7 @@ namespace Host
         private const int QuietFrames = 5;
         private const int MaxFrames = 600;
 
+        private static Transform s_Dialog;
         private static readonly List<Button> s_Buttons = new List<Button>();
         private static readonly List<InputField> s_InputFields = new List<InputField>();
         private static readonly List<Dropdown> s_Dropdowns = new List<Dropdown>();
@@ -124,6 +125,14 @@ namespace Host
 
         public static string Render()
         {
+            // A dialog covers the screen: only its own buttons take clicks.
+            s_Dialog = null;
+            GameObject container = GameObject.Find("DialogContainer");
+            for (int i = container == null ? -1 : container.transform.childCount - 1; i >= 0 && s_Dialog == null; i--)
+            {
+                Transform child = container.transform.GetChild(i);
+                s_Dialog = child.gameObject.activeSelf ? child : null;
+            }
             s_Buttons.Clear();
             s_InputFields.Clear();
             s_Dropdowns.Clear();
@@ -168,7 +177,7 @@ namespace Host
 
             string bar = Bar(t);
             Button button = t.GetComponent<Button>();
-            bool clickable = button != null && button.enabled && button.interactable;
+            bool clickable = button != null && button.enabled && button.interactable && (s_Dialog == null || t.IsChildOf(s_Dialog));
             if (button != null)
             {
                 string number = clickable ? "[" + (s_Buttons.Count + 1) + "] " : "[x] ";

@@ -97,6 +97,7 @@ namespace Tests
             DieAt(136);
             Type("");
             Assert.Contains("存档名不能为空", Click("确定"));
+            Click("通知 | 抱歉 | 存档名不能为空");
             string saveName = "存档" + Guid.NewGuid().ToString("N");
             Upload(saveName);
             string info = Post("/GetInfo", new Dictionary<string, string> { { "Name", saveName } });
@@ -119,6 +120,7 @@ namespace Tests
             string file = Directory.GetFiles(Path.Combine(DataPath, "Tomb"), second + "&141&*.json").Single();
             string json = Regex.Replace(File.ReadAllText(file), "死亡时间：[^\"]*", "死亡时间：2001年1月2日");
             File.WriteAllText(file, Regex.Replace(json, "\"Prisons\":0", "\"Prisons\":3"));
+            Click("取消");
 
             Click("设置");
             Click("墓地");

@@ -134,6 +134,7 @@ namespace Tests
                 Click("返回");
                 Click("下一年");
                 Click("确定");
+                Click("取消");
                 Click("分享");
                 Logs = string.Empty;
                 Click("微信好友");
