@@ -10,16 +10,6 @@ namespace Tests
     // The activities menu (issue 9), played through the scene's buttons.
     public class ActivitiesTests
     {
-        private static Person Me
-        {
-            get { return UserInfo.Instance.Me; }
-        }
-
-        private static long Money
-        {
-            get { return UserInfo.Instance.Money; }
-        }
-
         private static void Adult(long money)
         {
             NewGame();

@@ -10,16 +10,6 @@ namespace Tests
     // Family, love, marriage, children and relatives' deaths (issue 8).
     public class FamilyTests
     {
-        private static Person Me
-        {
-            get { return UserInfo.Instance.Me; }
-        }
-
-        private static long Money
-        {
-            get { return UserInfo.Instance.Money; }
-        }
-
         private static Person Get(int? id)
         {
             return PersonCollection.Instance.FindPerson(id);

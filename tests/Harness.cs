@@ -64,6 +64,16 @@ namespace Tests
             Click("开始游戏");
         }
 
+        public static Person Me
+        {
+            get { return UserInfo.Instance.Me; }
+        }
+
+        public static long Money
+        {
+            get { return UserInfo.Instance.Money; }
+        }
+
         public static string Screen
         {
             get { return Terminal.Render(); }
