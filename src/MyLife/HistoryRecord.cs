@@ -4,9 +4,8 @@ using UnityEngine.UI;
 namespace MyLife
 {
     /// <summary>
-    /// The life history on the main screen: lines appended to HistoryText (this object's or a
-    /// child's Text when not set). Every appended line also goes into UserInfo.Records, which the
-    /// tomb and the memorial upload read.
+    /// The life history on the main screen: lines appended to HistoryText. Every appended line also
+    /// goes into UserInfo.Records, which the tomb and the memorial upload read.
     /// </summary>
     public class HistoryRecord : MonoSingleton<HistoryRecord>
     {
@@ -46,12 +45,7 @@ namespace MyLife
         /// </summary>
         public void Show(string line)
         {
-            Text text = GetText();
-            if (text == null)
-            {
-                return;
-            }
-            text.text = m_LineCount == 0 ? line : text.text + "\n" + line;
+            HistoryText.text = m_LineCount == 0 ? line : HistoryText.text + "\n" + line;
             m_LineCount++;
         }
 
@@ -60,21 +54,8 @@ namespace MyLife
         /// </summary>
         public void ClearAllRecord()
         {
-            Text text = GetText();
-            if (text != null)
-            {
-                text.text = string.Empty;
-            }
+            HistoryText.text = string.Empty;
             m_LineCount = 0;
-        }
-
-        private Text GetText()
-        {
-            if (HistoryText == null)
-            {
-                HistoryText = GetComponentInChildren<Text>(true);
-            }
-            return HistoryText;
         }
 
         private static void Record(string line)

@@ -371,11 +371,7 @@ namespace MyLife
 
         {
             CompanyDatabase companyDatabase = Singleton<Database>.Instance.GetDatabase<CompanyDatabase>();
-            Job newJob = companyDatabase?.GetJob(job.Job);
-            if (newJob == null)
-            {
-                return;
-            }
+            Job newJob = companyDatabase.GetJob(job.Job);
 
             UserInfo info = Singleton<UserInfo>.Instance;
             if (info.Me.Job != null)
@@ -391,7 +387,7 @@ namespace MyLife
             info.LastJobMoney = salary;
             info.AppendIncome(Utility.Text.Format("{0}{1}", job.CompanyName, newJob.Name), salary);
             MonoSingleton<Status>.Instance().SwitchLifeStatues(LifeStatus.Employed);
-            HistoryRecord.Instance().Append(Utility.Text.Format("我得到了{0}的{1}一职", job.CompanyName, newJob.Name));
+            HistoryRecord.Instance().Append(Utility.Text.Format(Localization.L.GetString("我成功申请了{0}的{1}"), job.CompanyName, newJob.Name));
             Dialog.Instance().ShowResultDialog(title, content, Display.AddLast);
         }
 

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using LitJson;
@@ -38,7 +37,7 @@ namespace MyLife
         }
 
         /// <summary>
-        /// Null when the file is missing or unreadable.
+        /// Null when the file is missing.
         /// </summary>
         public static TombInfo LoadTombInfo(string fileName)
         {
@@ -47,15 +46,7 @@ namespace MyLife
             {
                 return null;
             }
-            try
-            {
-                return JsonMapper.ToObject(File.ReadAllText(path), typeof(TombInfo)) as TombInfo;
-            }
-            catch (Exception e)
-            {
-                Debug.LogWarning("LocalSave: " + e.Message);
-                return null;
-            }
+            return JsonMapper.ToObject(File.ReadAllText(path), typeof(TombInfo)) as TombInfo;
         }
     }
 }

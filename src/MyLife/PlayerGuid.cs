@@ -55,16 +55,9 @@ namespace MyLife
         {
             if (File.Exists(FilePath))
             {
-                try
-                {
-                    m_Data = JsonMapper.ToObject(File.ReadAllText(FilePath), typeof(Data)) as Data;
-                }
-                catch (Exception e)
-                {
-                    Debug.LogWarning("PlayerGuid: " + e.Message);
-                }
+                m_Data = JsonMapper.ToObject(File.ReadAllText(FilePath), typeof(Data)) as Data;
             }
-            if (m_Data == null)
+            else
             {
                 m_Data = new Data();
             }
