@@ -24,10 +24,7 @@ namespace Host
             CoreScene.BuildOverlay(canvas);
 
             CoreScene.Link(canvas);
-            ActivitiesScene.Link(canvas);
-            AssetsScene.Link(canvas);
             SettingsScene.Link(canvas);
-            RelationsScene.Link(canvas);
             DeathScene.Link(canvas);
 
             root.SetActive(true);

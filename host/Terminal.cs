@@ -198,7 +198,8 @@ namespace Host
                 else
                 {
                     var texts = new List<string>();
-                    if (!HasControls(t) && CollectTexts(t, texts) && texts.Count > 0 && texts.Count <= 3)
+                    CollectTexts(t, texts);
+                    if (!HasControls(t) && texts.Count > 0 && texts.Count <= 3)
                     {
                         lines.Add(indent + number + string.Join(" | ", texts));
                     }
@@ -285,7 +286,7 @@ namespace Host
             return false;
         }
 
-        private static bool CollectTexts(Transform t, List<string> texts)
+        private static void CollectTexts(Transform t, List<string> texts)
         {
             for (int i = 0; i < t.childCount; i++)
             {
@@ -301,7 +302,6 @@ namespace Host
                 }
                 CollectTexts(child, texts);
             }
-            return true;
         }
 
         private static void AddText(List<string> lines, string indent, string text)

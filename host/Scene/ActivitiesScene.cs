@@ -108,9 +108,5 @@ namespace Host
             SceneKit.Button("HookUp", love.transform, "一夜情", love.HookUp);
             Close(love);
         }
-
-        public static void Link(Transform canvas)
-        {
-        }
     }
 }

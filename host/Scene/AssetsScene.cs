@@ -1,6 +1,5 @@
 using MyLife;
 using UnityEngine;
-using UnityEngine.UI;
 using static Host.SceneParts;
 
 namespace Host
@@ -21,57 +20,38 @@ namespace Host
             var developers = SceneKit.Panel<RealEstateDevelopersPanel>("RealEstateDevelopersPanel", root);
             var estateMarket = SceneKit.Panel<RealEstateMarketPanel>("RealEstateMarketPanel", root);
 
-            SceneKit.Label("Title", cars.transform, "汽车");
-            var content = Scroll(cars.transform, out var scroll);
-            Entry("Function", content, "购买汽车", brands.TryBuyCar);
-            var myCar = Row("MyCar", scroll.viewport, false, "Name");
-            SceneKit.Image("Image", myCar.transform);
-            SceneKit.Set(cars, "CarPanelScrollRect", scroll);
-            SceneKit.Set(cars, "MyCarPrefab", myCar);
+            Entry("Function", List(cars, "汽车", "MyCar", false, "Name"), "购买汽车", brands.TryBuyCar);
+            Entry("Function", List(estates, "房产", "MyRealEstate", false, "Name", "Type"), "购买房产", developers.ShowPanel);
 
-            SceneKit.Label("Title", estates.transform, "房产");
-            content = Scroll(estates.transform, out scroll);
-            Entry("Function", content, "购买房产", developers.ShowPanel);
-            var myEstate = Row("MyRealEstate", scroll.viewport, false, "Name", "Type");
-            SceneKit.Image("Image", myEstate.transform);
-            SceneKit.Set(estates, "RealEstatePanelScrollRect", scroll);
-            SceneKit.Set(estates, "MyRealEstatePrefab", myEstate);
-
-            SceneKit.Label("Title", brands.transform, "汽车品牌");
-            Scroll(brands.transform, out scroll);
-            SceneKit.Set(brands, "CarBrandPanelScrollRect", scroll);
-            SceneKit.Set(brands, "BrandPrefab", Row("Brand", scroll.viewport, true, "Text"));
+            List(brands, "汽车品牌", "Brand", true, "Text");
             SceneKit.Set(brands, "CarMarketPanel", carMarket);
             Close(brands);
 
-            SceneKit.Label("Title", carMarket.transform, "汽车市场");
-            Scroll(carMarket.transform, out scroll);
-            var car = Row("Car", scroll.viewport, false, "Name", "Money");
-            SceneKit.Image("Image", car.transform);
-            SceneKit.Set(carMarket, "CarMarketPanelScrollRect", scroll);
-            SceneKit.Set(carMarket, "CarPrefab", car);
+            List(carMarket, "汽车市场", "Car", false, "Name", "Money");
             SceneKit.Set(carMarket, "CarPanel", cars);
             Close(carMarket);
 
-            SceneKit.Label("Title", developers.transform, "开发商");
-            Scroll(developers.transform, out scroll);
-            SceneKit.Set(developers, "RealEstateDevelopersPanelScrollRect", scroll);
-            SceneKit.Set(developers, "DeveloperPrefab", Row("Developer", scroll.viewport, true, "Text"));
+            List(developers, "开发商", "Developer", true, "Text");
             SceneKit.Set(developers, "RealEstateMarketPanel", estateMarket);
             Close(developers);
 
-            SceneKit.Label("Title", estateMarket.transform, "楼盘");
-            Scroll(estateMarket.transform, out scroll);
-            var estate = Row("RealEstate", scroll.viewport, false, "Name", "Type", "Money");
-            SceneKit.Image("Image", estate.transform);
-            SceneKit.Set(estateMarket, "RealEstateMarketPanelScrollRect", scroll);
-            SceneKit.Set(estateMarket, "RealEstatePrefab", estate);
+            List(estateMarket, "楼盘", "RealEstate", false, "Name", "Type", "Money");
             SceneKit.Set(estateMarket, "RealEstatePanel", estates);
             Close(estateMarket);
         }
 
-        public static void Link(Transform canvas)
+        // An asset list: its ScrollRect and row template go to the panel's "<panel>ScrollRect" and "<row>Prefab"
+        // fields; a row without an icon ends with an "Image". Returns the scroll content.
+        private static Transform List(Panel panel, string title, string row, bool icon, params string[] texts)
         {
+            var template = ScrollList(panel, title, out var scroll, row, icon, texts);
+            if (!icon)
+            {
+                SceneKit.Image("Image", template.transform);
+            }
+            SceneKit.Set(panel, panel.name + "ScrollRect", scroll);
+            SceneKit.Set(panel, row + "Prefab", template);
+            return scroll.content;
         }
     }
 }

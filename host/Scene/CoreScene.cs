@@ -2,6 +2,7 @@ using MyLife;
 using UnityEngine;
 using UnityEngine.UI;
 using static Host.SceneKit;
+using static Host.SceneParts;
 
 namespace Host
 {
@@ -48,16 +49,16 @@ namespace Host
         public static void Link(Transform canvas)
         {
             GameCanvas gameCanvas = canvas.GetComponent<GameCanvas>();
-            gameCanvas.Activities = Find<Activities>(canvas);
-            gameCanvas.LovePanel = Find<LovePanel>(canvas);
-            gameCanvas.RelationshipPanel = Find<RelationshipPanel>(canvas);
-            gameCanvas.DeathPanel = Find<DeathPanel>(canvas);
+            gameCanvas.Activities = canvas.GetComponentInChildren<Activities>(true);
+            gameCanvas.LovePanel = canvas.GetComponentInChildren<LovePanel>(true);
+            gameCanvas.RelationshipPanel = canvas.GetComponentInChildren<RelationshipPanel>(true);
+            gameCanvas.DeathPanel = canvas.GetComponentInChildren<DeathPanel>(true);
 
-            Bind(canvas, "Function/Assets_Button", canvas.Find("Assets")?.GetComponent<MyLife.Panel>());
+            Bind(canvas, "Function/Assets_Button", Find<MyLife.Panel>(canvas, "Assets"));
             Bind(canvas, "Function/Relationships_Button", gameCanvas.RelationshipPanel);
             Bind(canvas, "Function/Activities_Button", gameCanvas.Activities);
-            Bind(canvas, "PlayerInfo/Setting_Button", Find<SettingPanel>(canvas));
-            gameCanvas.NewlifeGameObject = Find<StartLifeCanvas>(canvas)?.gameObject;
+            Bind(canvas, "PlayerInfo/Setting_Button", canvas.GetComponentInChildren<SettingPanel>(true));
+            gameCanvas.NewlifeGameObject = canvas.GetComponentInChildren<StartLifeCanvas>(true).gameObject;
 
             // Dialogs and the overlays stay on top of the panels the other parts added.
             canvas.Find("DialogContainer").SetAsLastSibling();
@@ -91,8 +92,7 @@ namespace Host
             {
                 GameObject stat = Node(StatNames[i], property.transform);
                 Set(gameCanvas, "m_" + StatFields[i] + "Icon", Image("Icon", stat.transform));
-                Label("Text", stat.transform, StatLabels[i]);
-                Set(gameCanvas, "m_" + StatFields[i] + "Fill", Bar(stat.transform));
+                Set(gameCanvas, "m_" + StatFields[i] + "Fill", Bar(stat.transform, StatLabels[i]));
             }
         }
 
@@ -120,8 +120,7 @@ namespace Host
             for (int i = 0; i < StatNames.Length; i++)
             {
                 GameObject stat = Node(StatNames[i], dialog);
-                Label("Text", stat.transform, StatLabels[i]);
-                Bar(stat.transform);
+                Bar(stat.transform, StatLabels[i]);
             }
             Transform content = Node("Content", dialog).transform;
             Label("Name", content);
@@ -165,9 +164,9 @@ namespace Host
             var occupation = Panel<Occupation>("Occupation", canvas);
             Transform t = occupation.transform;
             Label("Title", t, "职业");
-            occupation.JobPanel = ListPanel<JobPanel>("JobPanel", t, "工作", "Icon", "Name", "Salary");
-            occupation.EducationPanel = ListPanel<EducationPanel>("EducationPanel", t, "大学", "Icon", "Name", "RequiredScore");
-            MilitaryPanel military = ListPanel<MilitaryPanel>("MilitaryPanel", t, "军队", "Icon", "Text");
+            occupation.JobPanel = ListPanel<JobPanel>("JobPanel", t, "工作", "Name", "Salary");
+            occupation.EducationPanel = ListPanel<EducationPanel>("EducationPanel", t, "大学", "Name", "RequiredScore");
+            MilitaryPanel military = ListPanel<MilitaryPanel>("MilitaryPanel", t, "军队", "Text");
             Button("Job", t, "工作", occupation.JobPanel.ShowPanel).transform.SetSiblingIndex(1);
             Button("University", t, "大学", occupation.EducationPanel.ShowPanel).transform.SetSiblingIndex(2);
             Button("Military", t, "军队", military.ShowPanel).transform.SetSiblingIndex(3);
@@ -175,24 +174,15 @@ namespace Host
             return occupation;
         }
 
-        // A list panel: "Scroll View" (ScrollRect) whose viewport holds the inactive row template "Item".
-        private static T ListPanel<T>(string name, Transform parent, string title, params string[] row) where T : MyLife.Panel
+        // A list panel: "Title", "Close" and a "Scroll View" whose viewport holds the inactive row template "Item" (an
+        // "Icon" and the named texts).
+        private static T ListPanel<T>(string name, Transform parent, string title, params string[] texts) where T : MyLife.Panel
         {
             var panel = Panel<T>(name, parent);
             Label("Title", panel.transform, title);
-            Button("Close", panel.transform, "返回", panel.HidePanel);
-            GameObject scrollView = Node("Scroll View", panel.transform);
-            var scrollRect = Add<ScrollRect>(scrollView);
-            GameObject viewport = Node("Viewport", scrollView.transform);
-            scrollRect.viewport = viewport.GetComponent<RectTransform>();
-            scrollRect.content = Node("Content", viewport.transform).GetComponent<RectTransform>();
-            Button item = Button("Item", viewport.transform);
-            item.gameObject.SetActive(false);
-            Image(row[0], item.transform);
-            for (int i = 1; i < row.Length; i++)
-            {
-                Label(row[i], item.transform);
-            }
+            Close(panel);
+            Scroll(panel.transform, out var scroll);
+            Row("Item", scroll.viewport, true, texts);
             return panel;
         }
 
@@ -225,8 +215,7 @@ namespace Host
             gameCanvas.Image = Image("Image", prefabs);
             gameCanvas.InputField = Add<InputField>(Node("InputField", prefabs));
             GameObject easySlider = Node("EasySlider", prefabs);
-            Label("Text", easySlider.transform);
-            Bar(easySlider.transform);
+            Bar(easySlider.transform, "");
             gameCanvas.EasySlider = easySlider;
             var dropdown = Add<Dropdown>(Node("Dropdown", prefabs));
             dropdown.captionText = Label("Label", dropdown.transform);
@@ -247,13 +236,6 @@ namespace Host
             return dialog;
         }
 
-        // The fill of a bar: "Frame" (Image) holding the filled "Image".
-        private static Image Bar(Transform parent)
-        {
-            Image frame = Image("Frame", parent);
-            return Image("Image", frame.transform);
-        }
-
         // A prefab button's persistent listener: bound when each copy wakes, to that copy's own DestroySelf.
         private static void CloseOnClick(GameObject button, DestroySelf target)
         {
@@ -262,28 +244,7 @@ namespace Host
 
         private static void Bind(Transform canvas, string path, MyLife.Panel panel)
         {
-            if (panel != null)
-            {
-                canvas.Find(path).GetComponent<Button>().onClick.AddListener(panel.ShowPanel);
-            }
-        }
-
-        public static T Find<T>(Transform root) where T : Component
-        {
-            T component = root.GetComponent<T>();
-            if (component != null)
-            {
-                return component;
-            }
-            for (int i = 0; i < root.childCount; i++)
-            {
-                component = Find<T>(root.GetChild(i));
-                if (component != null)
-                {
-                    return component;
-                }
-            }
-            return null;
+            canvas.Find(path).GetComponent<Button>().onClick.AddListener(panel.ShowPanel);
         }
     }
 

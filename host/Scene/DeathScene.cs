@@ -1,6 +1,5 @@
 using MyLife;
 using UnityEngine;
-using UnityEngine.UI;
 using static Host.SceneParts;
 
 namespace Host
@@ -12,9 +11,7 @@ namespace Host
         {
             // The graveyard and the leaderboards open the tombstone, so it lies above them.
             var tombPanel = SceneKit.Panel<TombPanel>("TombPanel", canvas);
-            SceneKit.Label("Title", tombPanel.transform, "墓地");
-            Scroll(tombPanel.transform, out var tombScroll);
-            Row("Tomb", tombScroll.viewport, false, "Name", "Age", "Time");
+            ScrollList(tombPanel, "墓地", out _, "Tomb", false, "Name", "Age", "Time");
             Close(tombPanel);
             var rank = BuildRank(canvas);
 
@@ -29,8 +26,8 @@ namespace Host
             {
                 SceneKit.Label(name, content);
             }
-            Bar("Happiness", content, "快乐");
-            Bar("Karma", content, "善行");
+            Bar(SceneKit.Node("Happiness", content).transform, "快乐");
+            Bar(SceneKit.Node("Karma", content).transform, "善行");
             SceneKit.Label("FamilyText", content);
             SceneKit.Label("EvaluateText", content);
             SceneKit.Button("HistoryButton", tomb, "生平").gameObject.SetActive(false);
@@ -82,14 +79,6 @@ namespace Host
             rank.Loading.SetActive(false);
             Close(rank);
             return rank;
-        }
-
-        // A bar as the tomb shows it: "Text" label and "Frame/Image" fill.
-        private static void Bar(string name, Transform parent, string label)
-        {
-            var bar = SceneKit.Node(name, parent).transform;
-            SceneKit.Label("Text", bar, label);
-            SceneKit.Image("Image", SceneKit.Image("Frame", bar).transform);
         }
 
         // The tombstone offers sharing; the share panel lies just above it.

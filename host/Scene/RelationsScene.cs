@@ -12,22 +12,13 @@ namespace Host
         {
             var relationship = SceneKit.Panel<RelationshipPanel>("RelationshipPanel", canvas);
             SceneKit.Set(relationship, "VenueplaceList", new List<string>());
-            SceneKit.Label("Title", relationship.transform, "人际关系");
-            var content = Scroll(relationship.transform, out var scroll);
-
-            var person = Row("Person", scroll.viewport, true, "Text");
-            var slider = SceneKit.Node("EasySlider", person.transform);
-            SceneKit.Label("Text", slider.transform, "关系");
-            SceneKit.Image("Image", SceneKit.Image("Frame", slider.transform).transform);
+            var person = ScrollList(relationship, "人际关系", out var scroll, "Person", true, "Text");
+            Bar(SceneKit.Node("EasySlider", person.transform).transform, "关系");
             Row("Function", scroll.viewport, true, "Text");
 
-            SceneKit.Image("Icon", SceneKit.Button("Date", content, "相亲").transform);
-            SceneKit.Image("Icon", SceneKit.Button("Adoption", content, "领养", relationship.ShowAdoptDialog).transform);
+            SceneKit.Image("Icon", SceneKit.Button("Date", scroll.content, "相亲").transform);
+            SceneKit.Image("Icon", SceneKit.Button("Adoption", scroll.content, "领养", relationship.ShowAdoptDialog).transform);
             Close(relationship);
-        }
-
-        public static void Link(Transform canvas)
-        {
         }
     }
 }

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 namespace Host
 {
-    // Shapes the menu scenes repeat: scroll lists, menu entries, row templates, close buttons.
+    // Shapes the menu scenes repeat: scroll lists, menu entries, row templates, list panels, bars, close buttons.
     public static class SceneParts
     {
         // "Scroll View" (ScrollRect) / "Viewport" / "Content"; returns the content.
@@ -48,6 +48,21 @@ namespace Host
             return row;
         }
 
+        // A list panel's "Title" and "Scroll View", whose viewport holds the inactive row template; returns the template.
+        public static GameObject ScrollList(Component panel, string title, out ScrollRect scroll, string row, bool icon, params string[] texts)
+        {
+            SceneKit.Label("Title", panel.transform, title);
+            Scroll(panel.transform, out scroll);
+            return Row(row, scroll.viewport, icon, texts);
+        }
+
+        // A bar under the given node: the "Text" label and the "Frame" (Image) holding the filled "Image"; returns the fill.
+        public static Image Bar(Transform parent, string label)
+        {
+            SceneKit.Label("Text", parent, label);
+            return SceneKit.Image("Image", SceneKit.Image("Frame", parent).transform);
+        }
+
         public static Button Close(Panel panel, string label = "返回")
         {
             return SceneKit.Button("Close", panel.transform, label, panel.HidePanel);
@@ -55,8 +70,7 @@ namespace Host
 
         public static T Find<T>(Transform canvas, string path) where T : Component
         {
-            var node = canvas.Find(path);
-            return node == null ? null : node.GetComponent<T>();
+            return canvas.Find(path).GetComponent<T>();
         }
     }
 }

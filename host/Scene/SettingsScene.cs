@@ -63,27 +63,22 @@ namespace Host
             }
         }
 
-        // A Custom localization whose terms are read from the dictionaries in the manager's format (the source
-        // text where a language has none).
+        // A Custom localization whose term for each supported language is the manager's translation of the source
+        // text (the source text where the language has none); the manager is left on its language.
         private static void Localize(Transform label)
         {
             Text text = label.GetComponent<Text>();
             var localization = SceneKit.Add<Localization.Localization>(label.gameObject);
             localization.Target = text;
             localization.LocalizationType = LocalizationType.Custom;
+            LocalizationManager manager = LocalizationManager.Instance;
+            SystemLanguage current = manager.Language;
             foreach (SystemLanguage language in GlobalConfig<LocalizationSetting>.Instance.SupportLanguages)
             {
-                localization.Terms.Add(new Term(language, text.text));
-                TextAsset dictionary = Resources.Load<TextAsset>("Localization/LocalizationDictionary_" + language);
-                string key = Localization.MD5.Encrypt(text.text) + "=";
-                foreach (string line in dictionary == null ? new string[0] : dictionary.text.Split('\n'))
-                {
-                    if (line.StartsWith(key))
-                    {
-                        localization.Terms[localization.Terms.Count - 1].Value = line.Substring(key.Length).TrimEnd('\r');
-                    }
-                }
+                manager.ChangeLanguage(language);
+                localization.Terms.Add(new Term(language, manager.GetString(text.text)));
             }
+            manager.ChangeLanguage(current);
         }
     }
 }
