@@ -26,26 +26,11 @@ namespace Tests
             }
         }
 
-        // Closes the result dialogs and any event dialog that followed.
-        private static void Tap()
-        {
-            Match m;
-            while ((m = Regex.Match(Screen, @"(?m)\[\d+\] (\(CustomDialog\w*\)|.+ \| .+|关闭)$")).Success)
-            {
-                Click(m.Groups[1].Value.Trim());
-            }
-        }
-
         // The buttons of the open dialog: those after the last 返回 of the panels.
         private static string[] Options()
         {
-            var labels = Regex.Matches(Screen, @"\[\d+\] (.*)").Select(m => m.Groups[1].Value.Trim()).ToList();
-            return labels.Skip(labels.LastIndexOf("返回") + 1).ToArray();
-        }
-
-        private static bool Recorded(string line)
-        {
-            return UserInfo.Instance.Records.Any(r => r.Contains(line));
+            string[] labels = Labels;
+            return labels.Skip(System.Array.LastIndexOf(labels, "返回") + 1).ToArray();
         }
 
         [Fact]

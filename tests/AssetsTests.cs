@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Text.RegularExpressions;
 using MyLife;
 using Xunit;
 using static Tests.Harness;
@@ -9,36 +8,20 @@ namespace Tests
     // The assets menu: the car market, the homes, and the bank's loans behind both.
     public class AssetsTests
     {
-        private static UserInfo U
-        {
-            get { return UserInfo.Instance; }
-        }
-
         // A 19-year-old with a licence, a salary of `salary` a year, money on hand and the given moral.
         private static void Adult(int salary, long money, int moral = 100)
         {
             NewGame();
-            U.Me.Age = 19;
-            U.Me.Major.Add("机动车驾驶证");
-            U.Me.Money = salary;
-            U.Me.Moral = moral;
-            U.UpdateMoney(money);
+            Me.Age = 19;
+            Me.Major.Add("机动车驾驶证");
+            Me.Money = salary;
+            Me.Moral = moral;
+            UserInfo.Instance.UpdateMoney(money);
         }
 
         private static string Row(string part)
         {
-            return Regex.Matches(Screen, @"\[\d+\] (.*)").Select(m => m.Groups[1].Value.Trim()).Last(l => l.StartsWith(part));
-        }
-
-        // Closes the tap-to-close dialogs; the list panels end with their own 返回, so a row is never last.
-        private static void Tap()
-        {
-            string label;
-            while ((label = Regex.Matches(Screen, @"\[\d+\] (.*)").Select(m => m.Groups[1].Value.Trim()).Last()) == "(CustomDialogTapDestroy)"
-                || label.Contains(" | "))
-            {
-                Click(label);
-            }
+            return Labels.Last(l => l.StartsWith(part));
         }
 
         private static void Car(string brand, string car, string pay)
@@ -46,7 +29,7 @@ namespace Tests
             Click("资产");
             Click("购买汽车");
             Click(brand);
-            Click(Row(car + " |"));
+            ClickRow(car + " |");
             Click(pay);
         }
 
@@ -59,7 +42,7 @@ namespace Tests
             Assert.Contains("你还不能去汽车市场", Screen);
             Assert.Contains("原因：年龄不足", Screen);
             Tap();
-            U.Me.Age = 19;
+            Me.Age = 19;
             Click("购买汽车");
             Assert.Contains("原因：未获得驾驶证", Screen);
             Assert.False(Has("五菱"));
@@ -71,15 +54,15 @@ namespace Tests
             Adult(0, 60000);
             Car("五菱", "宏光", "现金支付");
             Assert.Contains("喜提新车宏光", Screen);
-            Assert.Equal(10000, U.Money);
+            Assert.Equal(10000, Money);
             Tap();
             Click("返回");
             Click("返回");
             Click("宏光");
             Click("出售");
-            Assert.Equal(10000 + 35000, U.Money);
+            Assert.Equal(10000 + 35000, Money);
             Assert.Contains("我出售了宏光,获得了¥35,000", Screen);
-            Assert.Empty(U.Me.MyCars);
+            Assert.Empty(Me.MyCars);
         }
 
         [Fact]
@@ -88,8 +71,8 @@ namespace Tests
             Adult(0, 40000);
             Car("五菱", "宏光", "现金支付");
             Assert.Contains("你所拥有的钱不足以支付费用", Screen);
-            Assert.Equal(40000, U.Money);
-            Assert.Empty(U.Me.MyCars);
+            Assert.Equal(40000, Money);
+            Assert.Empty(Me.MyCars);
         }
 
         [Fact]
@@ -98,11 +81,11 @@ namespace Tests
             Adult(10000, 0);
             Car("五菱", "宏光", "申请贷款");
             Assert.Contains("喜提新车宏光", Screen);
-            Assert.Equal(50000, U.Me.BankAccount.Loans.Single().Value);
+            Assert.Equal(50000, Me.BankAccount.Loans.Single().Value);
             Tap();
-            U.UpdateMoney(60000);
+            UserInfo.Instance.UpdateMoney(60000);
             Age(1);
-            Assert.Empty(U.Me.BankAccount.Loans);
+            Assert.Empty(Me.BankAccount.Loans);
             Assert.Contains("我的宏光贷款已经全部支付完了", Screen);
         }
 
@@ -113,19 +96,19 @@ namespace Tests
             Car("五菱", "宏光", "申请贷款");
             Assert.Contains("原因：收入过低", Screen);
             Tap();
-            U.Me.Money = 100000;
-            U.Me.BankAccount.Loans.Add(new Loan { Description = "旧债", Value = 960000 });
-            Click(Row("宏光 |"));
+            Me.Money = 100000;
+            Me.BankAccount.Loans.Add(new Loan { Description = "旧债", Value = 960000 });
+            ClickRow("宏光 |");
             Click("申请贷款");
             Assert.Contains("原因：收入过低", Screen);
             Tap();
-            U.Me.BankAccount.Loans.Clear();
-            U.Me.Moral = 0;
-            Click(Row("宏光 |"));
+            Me.BankAccount.Loans.Clear();
+            Me.Moral = 0;
+            ClickRow("宏光 |");
             Click("申请贷款");
             Assert.Contains("原因：信用过低", Screen);
-            Assert.Empty(U.Me.MyCars);
-            Assert.Empty(U.Me.BankAccount.Loans);
+            Assert.Empty(Me.MyCars);
+            Assert.Empty(Me.BankAccount.Loans);
         }
 
         [Fact]
@@ -134,11 +117,11 @@ namespace Tests
             Adult(10000, 0);
             Car("五菱", "宏光", "申请贷款");
             Tap();
-            U.Me.BankAccount.Loans[0].Years = 14;
+            Me.BankAccount.Loans[0].Years = 14;
             Age(1);
-            Assert.Equal(15, U.Me.BankAccount.Loans[0].Years);
+            Assert.Equal(15, Me.BankAccount.Loans[0].Years);
             Age(1);
-            Assert.Empty(U.Me.BankAccount.Loans);
+            Assert.Empty(Me.BankAccount.Loans);
             Assert.Contains("法院判决我强制还款", Screen);
         }
 
@@ -152,21 +135,21 @@ namespace Tests
             Assert.EndsWith("¥400,000", Row("单身公寓"));
             Assert.EndsWith("¥900,000", Row("两居室"));
             Assert.EndsWith("¥1,500,000", Row("三居室"));
-            Click(Row("单身公寓"));
+            ClickRow("单身公寓");
             Click("现金支付");
-            Assert.Equal(100000, U.Money);
+            Assert.Equal(100000, Money);
             Assert.Contains("喜获新房单身公寓", Screen);
             Tap();
             Age(1);
-            Assert.Equal(500, U.Propertyfee);
+            Assert.Equal(500, UserInfo.Instance.Propertyfee);
             Tap();
             Click("返回");
             Click("返回");
-            Click(Row("单身公寓"));
-            long before = U.Money;
+            ClickRow("单身公寓");
+            long before = Money;
             Click("出售");
-            Assert.Equal(before + 280000, U.Money);
-            Assert.Empty(U.Me.MyEstates);
+            Assert.Equal(before + 280000, Money);
+            Assert.Empty(Me.MyEstates);
         }
 
         [Fact]
@@ -176,10 +159,10 @@ namespace Tests
             Click("资产");
             Click("购买房产");
             Click("乡村建房");
-            Click(Row("农家小院"));
+            ClickRow("农家小院");
             Click("申请贷款");
             Assert.Contains("喜获新房农家小院", Screen);
-            Assert.Equal(0, U.Money);
+            Assert.Equal(0, Money);
             Tap();
             Click("返回");
             Click("返回");

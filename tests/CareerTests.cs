@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Text.RegularExpressions;
 using MyLife;
 using Xunit;
 using static Tests.Harness;
@@ -9,33 +8,13 @@ namespace Tests
     // The status button and what hangs off it: profile, school, exams, university, work, the army, prison, the licence.
     public class CareerTests
     {
-        private static UserInfo U
-        {
-            get { return UserInfo.Instance; }
-        }
-
         // An adult with no job, as the yearly ticks leave one after 18.
         private static void Adult(int stats)
         {
             NewGame();
-            U.Me.Age = 19;
-            U.Me.Iq = U.Me.Eq = U.Me.Health = stats;
+            Me.Age = 19;
+            Me.Iq = Me.Eq = Me.Health = stats;
             Status.Instance().SwitchLifeStatues(LifeStatus.Unemployed);
-        }
-
-        private static string[] Labels
-        {
-            get { return Regex.Matches(Screen, @"\[\d+\] (.*)").Select(m => m.Groups[1].Value.Trim()).ToArray(); }
-        }
-
-        // Closes the tap-to-close dialogs on top (list rows hold " | " too, with a "：").
-        private static void Tap()
-        {
-            string label;
-            while ((label = Labels.LastOrDefault()) != null && (label.Contains(" | ") && !label.Contains("：") || label == "(CustomDialogTapDestroy)"))
-            {
-                Click(label);
-            }
         }
 
         private static void Next()
@@ -57,11 +36,21 @@ namespace Tests
             return Labels.First(l => l.Contains(part));
         }
 
+        // An adult already at 腾达科技 as `title` (job `job`), with its pay.
+        private static void Employed(int stats, int job, string title, int pay)
+        {
+            Adult(stats);
+            Me.Company = "腾达科技";
+            Me.Job = job;
+            UserInfo.Instance.AppendIncome("腾达科技" + title, pay);
+            Status.Instance().SwitchLifeStatues(LifeStatus.Employed);
+        }
+
         // Takes the best-paid listed job, every condition met.
         private static void Hire()
         {
-            U.Me.Major.AddRange(new[] { "计算机专业", "护理专业", "临床医学专业", "师范专业", "法学专业" });
-            U.Me.JobTime = 10;
+            Me.Major.AddRange(new[] { "计算机专业", "护理专业", "临床医学专业", "师范专业", "法学专业" });
+            Me.JobTime = 10;
             Click("职业");
             Click("工作");
             Click(FirstRow("年薪"));
@@ -75,12 +64,12 @@ namespace Tests
             NewGame();
             Click("幼年");
             Assert.Contains("个人信息", Screen);
-            Assert.Contains("出生地：" + U.Me.Location, Screen);
-            U.Me.Age = 6;
+            Assert.Contains("出生地：" + Me.Location, Screen);
+            Me.Age = 6;
             Click("幼年");
             Click("性取向：未选择");
             Click("我是双性恋");
-            Assert.Equal(MyLife.Sexuality.Bisexual, U.Me.Sexuality);
+            Assert.Equal(MyLife.Sexuality.Bisexual, Me.Sexuality);
             Assert.True(Has("性取向：双性恋"));
             Assert.Contains("遵从自己内心的选择，我是双性恋", Screen);
         }
@@ -96,14 +85,14 @@ namespace Tests
             Click("辍学");
             Assert.Contains("辍学失败", Screen);
             Tap();
-            U.YearData.StartHardNum = 3;
+            UserInfo.Instance.YearData.StartHardNum = 3;
             Click("学校");
             Click("努力学习");
-            Assert.Equal(0, U.YearData.StartHardNum);
-            U.Me.Age = 18;
+            Assert.Equal(0, UserInfo.Instance.YearData.StartHardNum);
+            Me.Age = 18;
             Click("学校");
             Click("辍学");
-            Assert.Equal(LifeStatus.Unemployed, U.Me.LifeStatus);
+            Assert.Equal(LifeStatus.Unemployed, Me.LifeStatus);
             Assert.Contains("在学校读书不适合我", Screen);
         }
 
@@ -111,7 +100,7 @@ namespace Tests
         public void CollegeExamScoresFiveQuestionsAndOffersUniversity()
         {
             NewGame();
-            U.Me.Age = 17;
+            Me.Age = 17;
             Next();
             Tap();
             for (int i = 0; i < 5; i++)
@@ -130,7 +119,7 @@ namespace Tests
         {
             Adult(100);
             Hire();
-            U.Score = 40;
+            UserInfo.Instance.Score = 40;
             Click("工作");
             Click("跳槽");
             Click("返回");
@@ -141,17 +130,17 @@ namespace Tests
             Click(FirstRow("分数线：20分"));
             Assert.Null(Host.Terminal.Execute("d 1 2"));
             Click("申请助学贷款");
-            Assert.Equal("烹饪专业", U.Majorname);
-            Assert.Single(U.Me.BankAccount.Loans);
-            Assert.Empty(U.m_IncomeDictionary);
+            Assert.Equal("烹饪专业", UserInfo.Instance.Majorname);
+            Assert.Single(Me.BankAccount.Loans);
+            Assert.Empty(UserInfo.Instance.m_IncomeDictionary);
             Tap();
             Age(2);
-            Assert.Equal(2, U.AlreadyUniversityyear);
-            Assert.Equal(LifeStatus.Student, U.Me.LifeStatus);
+            Assert.Equal(2, UserInfo.Instance.AlreadyUniversityyear);
+            Assert.Equal(LifeStatus.Student, Me.LifeStatus);
             Age(1);
-            Assert.Equal(LifeStatus.Unemployed, U.Me.LifeStatus);
+            Assert.Equal(LifeStatus.Unemployed, Me.LifeStatus);
             Assert.Contains("我从城市职业技术学院毕业了", Screen);
-            Assert.Contains("烹饪专业", U.Me.Major);
+            Assert.Contains("烹饪专业", Me.Major);
         }
 
         [Fact]
@@ -165,11 +154,11 @@ namespace Tests
             Assert.Contains("我的职位申请没有被", Screen);
             Tap();
             Click("关闭");
-            U.Me.Iq = U.Me.Eq = U.Me.Health = 100;
+            Me.Iq = Me.Eq = Me.Health = 100;
             Hire();
-            Assert.Equal(LifeStatus.Employed, U.Me.LifeStatus);
+            Assert.Equal(LifeStatus.Employed, Me.LifeStatus);
             Age(1);
-            Assert.True(U.Money > 0);
+            Assert.True(Money > 0);
             Tap();
             Click("工作");
             Click("申请加薪");
@@ -181,28 +170,24 @@ namespace Tests
             Click("工作");
             Click("辞职");
             Click("确定");
-            Assert.Equal(LifeStatus.Unemployed, U.Me.LifeStatus);
-            Assert.Empty(U.m_IncomeDictionary);
+            Assert.Equal(LifeStatus.Unemployed, Me.LifeStatus);
+            Assert.Empty(UserInfo.Instance.m_IncomeDictionary);
         }
 
         // Programmer (IQ <= 30 demotes) -> trainee (IQ <= 20 dismisses) at 腾达科技.
         [Fact]
         public void YearlyDemotionThenDismissal()
         {
-            Adult(0);
-            U.Me.Company = "腾达科技";
-            U.Me.Job = 1;
-            U.AppendIncome("腾达科技程序员", 100000);
-            Status.Instance().SwitchLifeStatues(LifeStatus.Employed);
+            Employed(0, 1, "程序员", 100000);
             Next();
-            Assert.Equal(0, U.Me.Job);
-            Assert.True(U.m_IncomeDictionary.ContainsKey("腾达科技实习生"));
+            Assert.Equal(0, Me.Job);
+            Assert.True(UserInfo.Instance.m_IncomeDictionary.ContainsKey("腾达科技实习生"));
             Tap();
-            U.Me.Iq = 0;
+            Me.Iq = 0;
             Next();
-            Assert.Null(U.Me.Job);
-            Assert.Equal(LifeStatus.Unemployed, U.Me.LifeStatus);
-            Assert.Empty(U.m_IncomeDictionary);
+            Assert.Null(Me.Job);
+            Assert.Equal(LifeStatus.Unemployed, Me.LifeStatus);
+            Assert.Empty(UserInfo.Instance.m_IncomeDictionary);
         }
 
         [Fact]
@@ -210,11 +195,11 @@ namespace Tests
         {
             Adult(100);
             Hire();
-            U.Me.Age = 59;
+            Me.Age = 59;
             Next();
-            Assert.Equal(LifeStatus.Retirement, U.Me.LifeStatus);
-            Assert.Empty(U.m_IncomeDictionary);
-            Assert.Equal(U.LastJobMoney / 10 * 7, U.RetairMoney);
+            Assert.Equal(LifeStatus.Retirement, Me.LifeStatus);
+            Assert.Empty(UserInfo.Instance.m_IncomeDictionary);
+            Assert.Equal(UserInfo.Instance.LastJobMoney / 10 * 7, UserInfo.Instance.RetairMoney);
         }
 
         [Fact]
@@ -227,37 +212,33 @@ namespace Tests
             Click("申请");
             Assert.Contains("我的陆军申请被拒绝", Screen);
             Tap();
-            U.Me.Health = 100;
+            Me.Health = 100;
             Click("陆军");
             Click("申请");
             Tap();
-            Assert.Equal(LifeStatus.MilitaryService, U.Me.LifeStatus);
+            Assert.Equal(LifeStatus.MilitaryService, Me.LifeStatus);
             Click("军队");
             Click("退伍");
             Click("确定");
             Assert.Contains("服役年限不够，申请退役失败", Screen);
             Tap();
-            U.Me.JobTime = 5;
+            Me.JobTime = 5;
             Next();
-            Assert.True(U.m_IncomeDictionary.ContainsKey("陆军上等兵"));
+            Assert.True(UserInfo.Instance.m_IncomeDictionary.ContainsKey("陆军上等兵"));
             Tap();
-            U.Me.JobTime = 2;
+            Me.JobTime = 2;
             Click("军队");
             Click("退伍");
             Click("确定");
-            Assert.Equal(LifeStatus.Unemployed, U.Me.LifeStatus);
-            Assert.Empty(U.m_IncomeDictionary);
+            Assert.Equal(LifeStatus.Unemployed, Me.LifeStatus);
+            Assert.Empty(UserInfo.Instance.m_IncomeDictionary);
         }
 
         // Enlisting from a job used to leave Me.Job set; the old job's dismissal then threw on the removed pay.
         [Fact]
         public void EnlistingFromAJobDropsTheJob()
         {
-            Adult(100);
-            U.Me.Company = "腾达科技";
-            U.Me.Job = 0;
-            U.AppendIncome("腾达科技实习生", 40000);
-            Status.Instance().SwitchLifeStatues(LifeStatus.Employed);
+            Employed(100, 0, "实习生", 40000);
             Click("工作");
             Click("跳槽");
             Click("返回");
@@ -265,9 +246,9 @@ namespace Tests
             Click("陆军");
             Click("申请");
             Tap();
-            U.Me.Iq = 0;
+            Me.Iq = 0;
             Next();
-            Assert.Equal(new[] { "陆军列兵" }, U.m_IncomeDictionary.Keys.ToArray());
+            Assert.Equal(new[] { "陆军列兵" }, UserInfo.Instance.m_IncomeDictionary.Keys.ToArray());
         }
 
         // Either outcome ends in prison without the army pay (a successful deserter is jailed the next year).
@@ -285,11 +266,11 @@ namespace Tests
                 Click("军队");
                 Click("逃役");
                 Click("确定");
-                bool escaped = U.isLeaveMilitarySuccess;
+                bool escaped = UserInfo.Instance.isLeaveMilitarySuccess;
                 Next();
-                Assert.Equal(LifeStatus.Prison, U.Me.LifeStatus);
-                Assert.Empty(U.m_IncomeDictionary);
-                Assert.Equal(escaped ? 4 : 3, U.PrisinYears);
+                Assert.Equal(LifeStatus.Prison, Me.LifeStatus);
+                Assert.Empty(UserInfo.Instance.m_IncomeDictionary);
+                Assert.Equal(escaped ? 4 : 3, UserInfo.Instance.PrisinYears);
             }
         }
 
@@ -298,13 +279,13 @@ namespace Tests
         {
             Adult(100);
             Hire();
-            U.isLeaveMilitarySuccess = true;
+            UserInfo.Instance.isLeaveMilitarySuccess = true;
             Next();
-            Assert.Empty(U.m_IncomeDictionary); // the job's pay stops in prison
+            Assert.Empty(UserInfo.Instance.m_IncomeDictionary); // the job's pay stops in prison
             Tap();
             Click("监狱");
             Assert.Contains("还剩：4年", Screen);
-            U.Me.BankAccount.Money = 0;
+            Me.BankAccount.Money = 0;
             Click("提出上诉");
             Click(FirstRow("律师"));
             Assert.Contains("钱不够", Screen);
@@ -316,10 +297,10 @@ namespace Tests
             for (int year = 1; year < 4; year++)
             {
                 Next();
-                Assert.Equal(LifeStatus.Prison, U.Me.LifeStatus);
+                Assert.Equal(LifeStatus.Prison, Me.LifeStatus);
             }
             Next();
-            Assert.Equal(LifeStatus.Unemployed, U.Me.LifeStatus);
+            Assert.Equal(LifeStatus.Unemployed, Me.LifeStatus);
             Assert.Contains("我邢期已满，出狱了", Screen);
         }
 
@@ -328,11 +309,11 @@ namespace Tests
         public void AWonAppealDoesNotMarkLaterReleases()
         {
             Adult(100);
-            U.isLeaveMilitarySuccess = true;
+            UserInfo.Instance.isLeaveMilitarySuccess = true;
             Next();
-            U.PrisinYears = 200;
-            U.Me.BankAccount.Money = 100000000;
-            while (U.Me.LifeStatus == LifeStatus.Prison)
+            UserInfo.Instance.PrisinYears = 200;
+            Me.BankAccount.Money = 100000000;
+            while (Me.LifeStatus == LifeStatus.Prison)
             {
                 Tap();
                 Click("监狱");
@@ -340,14 +321,14 @@ namespace Tests
                 Click(FirstRow("律师"));
                 Next();
             }
-            Assert.False(U.isLawer);
+            Assert.False(UserInfo.Instance.isLawer);
         }
 
         [Fact]
         public void DrivingLicenceIsOfferedAt19AndBoughtFromActivities()
         {
             Adult(100);
-            U.Me.Age = 18;
+            Me.Age = 18;
             Next();
             Assert.Contains("要考驾照吗？", Screen);
             Click("以后再说");
@@ -356,13 +337,13 @@ namespace Tests
             Click("报名参加");
             Assert.Contains("你所拥有的钱不足以支付费用", Screen);
             Tap();
-            U.Me.BankAccount.Money = 5000;
+            Me.BankAccount.Money = 5000;
             Click("驾照");
             Assert.Contains("花费：2000元", Screen);
             Click("报名参加");
             AnswerRight();
-            Assert.Contains("机动车驾驶证", U.Me.Major);
-            Assert.Equal(3000, U.Money);
+            Assert.Contains("机动车驾驶证", Me.Major);
+            Assert.Equal(3000, Money);
             Tap();
             Click("返回");
             Click("资产");

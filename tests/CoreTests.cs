@@ -50,34 +50,5 @@ namespace Tests
             Assert.NotNull(LocalSave.LoadTombInfo("t1.json"));
             Assert.Null(LocalSave.LoadTombInfo("none.json"));
         }
-
-        [Fact]
-        public void ExitSavesAndTheNextLaunchResumesTheSameLife()
-        {
-            NewGame();
-            Age(3);
-            string name = UserInfo.Instance.Me.Name;
-            Click("设置");
-            Click("退出游戏");
-            Assert.True(UnityEngine.Application.IsQuitting);
-            Restart();
-            Assert.Equal(name, UserInfo.Instance.Me.Name);
-            Assert.Equal(3, UserInfo.Instance.Me.Age);
-            Assert.Contains("年龄：3岁", Screen);
-        }
-
-        [Fact]
-        public void ANewLifeStartsADifferentPersonAtAgeZero()
-        {
-            NewGame();
-            Age(2);
-            Person before = UserInfo.Instance.Me;
-            Click("设置");
-            Click("开始新人生");
-            Click("确定");
-            Assert.NotSame(before, UserInfo.Instance.Me);
-            Assert.Equal(0, UserInfo.Instance.Me.Age);
-            Assert.DoesNotContain("年龄：2岁", Screen);
-        }
     }
 }

@@ -135,13 +135,6 @@ namespace Tests
             Assert.Contains("我闭上了双眼，离开人世，享年141岁", Click("生平"));
         }
 
-        private static void ClickRow(string start)
-        {
-            Match m = Regex.Matches(Screen, @"\[(\d+)\] (.*)").Last(r => r.Groups[2].Value.StartsWith(start));
-            Assert.Null(Terminal.Execute(m.Groups[1].Value));
-            Terminal.Settle();
-        }
-
         [Fact]
         public void TheBoardsRankTheUploadsMarkTheOwnRowsAndOpenAMemorial()
         {

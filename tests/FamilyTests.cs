@@ -36,21 +36,6 @@ namespace Tests
             return p;
         }
 
-        // Closes result notices and dialogs that have a close control, until `until` shows.
-        private static void Tap(string until = null)
-        {
-            Match m;
-            while (!(until != null && Has(until)) && (m = Regex.Match(Screen, @"(?m)\[\d+\] (\(CustomDialog\w*\)|.+ \| .+|关闭)$")).Success)
-            {
-                Click(m.Groups[1].Value.Trim());
-            }
-        }
-
-        private static bool Recorded(string line)
-        {
-            return UserInfo.Instance.Records.Any(r => r.Contains(line));
-        }
-
         [Fact]
         public void ParentsRowsOpenADialogWithAgeOccupationAndAHugForABaby()
         {

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using Host;
@@ -23,6 +24,7 @@ namespace Tests
             SceneManager.RegisterScene("Game", GameScene.Build);
             Application.logMessageReceived += (message, stack, type) =>
             {
+                Logs += message + "\n";
                 if (type == LogType.Exception)
                 {
                     Errors += message + "\n" + stack + "\n";
@@ -30,7 +32,9 @@ namespace Tests
             };
         }
 
+        // The exceptions, and all messages, logged since the last NewGame or Restart.
         public static string Errors = string.Empty;
+        public static string Logs = string.Empty;
 
         // A fresh install: an empty save folder, the start scene, then the game entered.
         public static void NewGame()
@@ -58,7 +62,7 @@ namespace Tests
             // L binds its lookup once per process; a new launch looks up through the new manager.
             Localization.L.GetString = Localization.LocalizationManager.Instance.GetString;
             Rank.Domain = (Environment.GetEnvironmentVariable("MYLIFE_RANK_URL") ?? "http://127.0.0.1:5123").TrimEnd('/');
-            Errors = string.Empty;
+            Errors = Logs = string.Empty;
             SceneManager.LoadScene("Start");
             Terminal.Settle();
             Click("开始游戏");
@@ -79,25 +83,49 @@ namespace Tests
             get { return Terminal.Render(); }
         }
 
+        // The labels of the buttons that take clicks, in their order on screen.
+        public static string[] Labels
+        {
+            get { return Buttons().Select(m => m.Groups[2].Value.Trim()).ToArray(); }
+        }
+
         public static bool Has(string label)
         {
-            return Find(label) > 0;
+            return Find(l => l == label) > 0;
+        }
+
+        public static bool Recorded(string line)
+        {
+            return UserInfo.Instance.Records.Any(r => r.Contains(line));
         }
 
         // Clicks the last button on screen whose label is `label` (dialogs come after the main screen).
         public static string Click(string label)
         {
-            int n = Find(label);
-            Assert.True(n > 0, "no button '" + label + "' on screen:\n" + Screen);
-            Assert.Null(Terminal.Execute(n.ToString()));
-            Terminal.Settle();
-            Assert.True(Errors.Length == 0, Errors);
-            return Screen;
+            return Press(Find(l => l == label), "button '" + label + "'");
+        }
+
+        // Clicks the last button whose label starts with `start` (a list row, whose label goes on with its figures).
+        public static string ClickRow(string start)
+        {
+            return Press(Find(l => l.StartsWith(start)), "row '" + start + "'");
+        }
+
+        // Closes the open dialog while it has a close control (a tap-to-close dialog, a notice shown as "title | text",
+        // 关闭), until `until` shows. With no dialog open nothing is clicked: the panels' own rows and 关闭 stay.
+        public static void Tap(string until = null)
+        {
+            string closer;
+            while (!(until != null && Has(until)) && DialogOpen()
+                && (closer = Labels.FirstOrDefault(l => Regex.IsMatch(l, @"^(\(CustomDialog\w*\)|.+ \| .+|关闭)$"))) != null)
+            {
+                Click(closer);
+            }
         }
 
         public static void Type(string text)
         {
-            Screen.ToString();
+            Terminal.Render();
             Assert.Null(Terminal.Execute("t 1 " + text));
             Terminal.Settle();
         }
@@ -110,17 +138,40 @@ namespace Tests
             }
         }
 
-        private static int Find(string label)
+        private static string Press(int n, string what)
         {
-            int found = -1;
-            foreach (Match m in Regex.Matches(Screen, @"\[(\d+)\] (.*)"))
+            Assert.True(n > 0, "no " + what + " on screen:\n" + Screen);
+            Assert.Null(Terminal.Execute(n.ToString()));
+            Terminal.Settle();
+            Assert.True(Errors.Length == 0, Errors);
+            return Screen;
+        }
+
+        // The number of the last button whose label matches, or -1.
+        private static int Find(Func<string, bool> match)
+        {
+            Match found = Buttons().LastOrDefault(m => match(m.Groups[2].Value.Trim()));
+            return found == null ? -1 : int.Parse(found.Groups[1].Value);
+        }
+
+        // The buttons that take clicks, as the terminal numbers them: "[n] label".
+        private static Match[] Buttons()
+        {
+            return Regex.Matches(Screen, @"\[(\d+)\] (.*)").ToArray();
+        }
+
+        // As the terminal decides it: an active child of DialogContainer covers the screen.
+        private static bool DialogOpen()
+        {
+            GameObject container = GameObject.Find("DialogContainer");
+            for (int i = 0; container != null && i < container.transform.childCount; i++)
             {
-                if (m.Groups[2].Value.Trim() == label)
+                if (container.transform.GetChild(i).gameObject.activeSelf)
                 {
-                    found = int.Parse(m.Groups[1].Value);
+                    return true;
                 }
             }
-            return found;
+            return false;
         }
     }
 }

@@ -1,12 +1,10 @@
 using System.IO;
-using System.Linq;
 using System.Text.RegularExpressions;
 using MyLife;
 using Application = UnityEngine.Application;
 using AudioListener = UnityEngine.AudioListener;
 using Debug = UnityEngine.Debug;
 using EngineLoop = UnityEngine.EngineLoop;
-using LogType = UnityEngine.LogType;
 using SystemLanguage = UnityEngine.SystemLanguage;
 using Xunit;
 using static Tests.Harness;
@@ -16,13 +14,6 @@ namespace Tests
     // The settings list, the share panel, the language switch and the ads that new lives and the cinema show.
     public class SettingsTests
     {
-        private static string Logs = string.Empty;
-
-        private static void Log(string message, string stack, LogType type)
-        {
-            Logs += message + "\n";
-        }
-
         private static void NewLife()
         {
             Click("设置");
@@ -74,15 +65,16 @@ namespace Tests
         public void ExitSavesThenQuitsAndTheLifeResumes()
         {
             NewGame();
-            Age(2);
-            string name = UserInfo.Instance.Me.Name;
+            Age(3);
+            string name = Me.Name;
             Click("设置");
             Click("退出游戏");
             Assert.True(Application.IsQuitting);
             Assert.True(File.Exists(Path.Combine(DataPath, "UserInfo.json")));
             Restart();
-            Assert.Equal(name, UserInfo.Instance.Me.Name);
-            Assert.Equal(2, UserInfo.Instance.Me.Age);
+            Assert.Equal(name, Me.Name);
+            Assert.Equal(3, Me.Age);
+            Assert.Contains("年龄：3岁", Screen);
         }
 
         [Fact]
@@ -90,12 +82,16 @@ namespace Tests
         {
             NewGame();
             Age(3);
+            Person before = Me;
             Click("设置");
             Click("开始新人生");
             Click("我再想想");
-            Assert.Equal(3, UserInfo.Instance.Me.Age);
+            Assert.Same(before, Me);
+            Assert.Equal(3, Me.Age);
             NewLife();
-            Assert.Equal(0, UserInfo.Instance.Me.Age);
+            Assert.NotSame(before, Me);
+            Assert.Equal(0, Me.Age);
+            Assert.DoesNotContain("年龄：3岁", Screen);
             Assert.Equal(2, PlayerGuid.Instance.RebornCount);
         }
 
@@ -121,75 +117,58 @@ namespace Tests
         [Fact]
         public void ShareWritesThePictureAndSendsItToWeChatAndMoments()
         {
-            Application.logMessageReceived += Log;
-            try
-            {
-                NewGame();
-                Logs = string.Empty;
-                Click("设置");
-                Click("分享");
-                Assert.Contains("WEIXIN_CIRCLE分享成功", Logs);
-                Assert.True(File.Exists(Path.Combine(DataPath, "MarketingPic.png")));
-                UserInfo.Instance.Me.Age = 140;
-                Click("返回");
-                Click("下一年");
-                Click("确定");
-                Click("取消");
-                Click("分享");
-                Logs = string.Empty;
-                Click("微信好友");
-                Click("朋友圈");
-                Assert.Contains("WEIXIN分享成功", Logs);
-                Assert.Contains("WEIXIN_CIRCLE分享成功", Logs);
-            }
-            finally
-            {
-                Application.logMessageReceived -= Log;
-            }
+            NewGame();
+            Logs = string.Empty;
+            Click("设置");
+            Click("分享");
+            Assert.Contains("WEIXIN_CIRCLE分享成功", Logs);
+            Assert.True(File.Exists(Path.Combine(DataPath, "MarketingPic.png")));
+            UserInfo.Instance.Me.Age = 140;
+            Click("返回");
+            Click("下一年");
+            Click("确定");
+            Click("取消");
+            Click("分享");
+            Logs = string.Empty;
+            Click("微信好友");
+            Click("朋友圈");
+            Assert.Contains("WEIXIN分享成功", Logs);
+            Assert.Contains("WEIXIN_CIRCLE分享成功", Logs);
         }
 
         [Fact]
         public void NewLivesShowABannerAndAfterThreeRebirthsARewardVideoOnceInTwoMinutes()
         {
-            Application.logMessageReceived += Log;
-            try
+            NewGame();
+            int[] videos = new int[6];
+            for (int i = 0; i < 6; i++)
             {
-                NewGame();
-                int[] videos = new int[6];
-                for (int i = 0; i < 6; i++)
+                Logs = string.Empty;
+                if (i == 5)
                 {
-                    Logs = string.Empty;
-                    if (i == 5)
-                    {
-                        EngineLoop.RunFrames(121 * 30);
-                    }
-                    NewLife();
-                    Assert.Contains("[UPSDK] banner at bottom", Logs);
-                    videos[i] = Regex.Matches(Logs, @"\[UPSDK\] reward ad").Count;
+                    EngineLoop.RunFrames(121 * 30);
                 }
-                Assert.Equal(new[] { 0, 0, 0, 1, 0, 1 }, videos);
+                NewLife();
+                Assert.Contains("[UPSDK] banner at bottom", Logs);
+                videos[i] = Regex.Matches(Logs, @"\[UPSDK\] reward ad").Count;
             }
-            finally
-            {
-                Application.logMessageReceived -= Log;
-            }
+            Assert.Equal(new[] { 0, 0, 0, 1, 0, 1 }, videos);
         }
 
         [Fact]
         public void CinemaShowsAnInterstitialAndAStoreBuildHidesShare()
         {
-            Application.logMessageReceived += Log;
+            NewGame();
+            UserInfo.Instance.Me.Age = 19;
+            Logs = string.Empty;
+            Click("活动");
+            Click("娱乐");
+            Click("电影");
+            Click("去看看");
+            Assert.Contains("[UPSDK] interstitial ad", Logs);
+            Assert.Contains("电影真好看啊", Screen);
             try
             {
-                NewGame();
-                UserInfo.Instance.Me.Age = 19;
-                Logs = string.Empty;
-                Click("活动");
-                Click("娱乐");
-                Click("电影");
-                Click("去看看");
-                Assert.Contains("[UPSDK] interstitial ad", Logs);
-                Assert.Contains("电影真好看啊", Screen);
                 Application.identifier = "com.zenlelin.mylife.vivo";
                 Restart();
                 Assert.Equal(JalneRen.MarketsPlatform.Vivo, AppConfigure.Platform);
@@ -198,7 +177,6 @@ namespace Tests
             }
             finally
             {
-                Application.logMessageReceived -= Log;
                 Application.identifier = null;
             }
         }
