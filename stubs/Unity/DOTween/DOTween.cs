@@ -5,40 +5,27 @@ namespace DG.Tweening
 {
     public enum Ease
     {
-        Linear,
         InQuad
     }
 
-    public abstract class Tween
+    public class Tweener
     {
-        public Ease Ease = Ease.Linear;
-        public float Duration;
-        public bool IsPaused;
-    }
-
-    public class Tweener : Tween
-    {
-        public Tweener(float duration)
-        {
-            Duration = duration;
-        }
     }
 
     public static class TweenSettingsExtensions
     {
-        public static T SetEase<T>(this T tween, Ease ease) where T : Tween
+        // The end value is already applied, so the ease changes nothing.
+        public static T SetEase<T>(this T tween, Ease ease) where T : Tweener
         {
-            tween.Ease = ease;
             return tween;
         }
     }
 
     public static class TweenExtensions
     {
-        // The end value is already applied, so pausing only marks the tween.
-        public static T Pause<T>(this T tween) where T : Tween
+        // The end value is already applied, so pausing changes nothing.
+        public static T Pause<T>(this T tween) where T : Tweener
         {
-            tween.IsPaused = true;
             return tween;
         }
     }
@@ -50,13 +37,13 @@ namespace DG.Tweening
             Vector3 position = target.localPosition;
             position.y = endValue;
             target.localPosition = position;
-            return new Tweener(duration);
+            return new Tweener();
         }
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
             target.localScale = endValue;
-            return new Tweener(duration);
+            return new Tweener();
         }
     }
 }

@@ -24,11 +24,6 @@ namespace LitJson
             return JsonConvert.SerializeObject(obj, m_Settings);
         }
 
-        public static T ToObject<T>(string json)
-        {
-            return JsonConvert.DeserializeObject<T>(json, m_Settings);
-        }
-
         public static object ToObject(string json, Type type)
         {
             return JsonConvert.DeserializeObject(json, type, m_Settings);

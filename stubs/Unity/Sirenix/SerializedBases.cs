@@ -13,13 +13,8 @@ namespace Sirenix.OdinInspector
 
     public struct ValueDropdownItem
     {
-        public string Text;
-        public object Value;
-
         public ValueDropdownItem(string text, object value)
         {
-            Text = text;
-            Value = value;
         }
     }
 }

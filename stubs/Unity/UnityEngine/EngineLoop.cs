@@ -12,7 +12,7 @@ namespace UnityEngine
         internal static readonly List<Transform> s_Roots = new List<Transform>();
         internal static readonly List<Component> s_Components = new List<Component>();
         internal static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
-        internal static readonly List<(Object, double)> s_PendingDestroy = new List<(Object, double)>();
+        internal static readonly List<Object> s_PendingDestroy = new List<Object>();
         internal static bool s_InFrame;
         private static readonly Dictionary<(Type, string), MethodInfo> s_Messages = new Dictionary<(Type, string), MethodInfo>();
 
@@ -30,7 +30,7 @@ namespace UnityEngine
         public static void Frame()
         {
             s_InFrame = true;
-            Time.s_Time += Time.deltaTime;
+            Time.s_Time += Time.unscaledDeltaTime;
             Time.s_FrameCount++;
             s_Components.RemoveAll(c => c.m_Destroyed);
             var components = s_Components.ToArray();
@@ -51,7 +51,7 @@ namespace UnityEngine
             }
             foreach (var coroutine in s_Coroutines.ToArray())
             {
-                if (!coroutine.m_Done && coroutine.m_StartFrame != Time.frameCount && coroutine.Ready)
+                if (!coroutine.m_Done && coroutine.m_StartFrame != Time.frameCount && !coroutine.WaitsOutside)
                 {
                     coroutine.Step();
                 }
@@ -82,7 +82,6 @@ namespace UnityEngine
             s_InFrame = false;
             Time.s_Time = 0;
             Time.s_FrameCount = 0;
-            Time.timeScale = 1f;
             Resources.s_Cache.Clear();
             SceneManagement.SceneManager.ResetState();
             Application.IsQuitting = false;
@@ -90,7 +89,7 @@ namespace UnityEngine
 
         public static void Click(GameObject go)
         {
-            var data = new PointerEventData(EventSystem.current) { pointerPress = go };
+            var data = new PointerEventData();
             foreach (var handler in go.GetComponents<IPointerClickHandler>())
             {
                 try
@@ -207,15 +206,11 @@ namespace UnityEngine
 
         private static void ProcessDestroys()
         {
-            while (true)
+            while (s_PendingDestroy.Count > 0)
             {
-                var due = s_PendingDestroy.Where(p => p.Item2 <= Time.s_Time + 1e-6).ToList();
-                if (due.Count == 0)
-                {
-                    return;
-                }
-                s_PendingDestroy.RemoveAll(p => p.Item2 <= Time.s_Time + 1e-6);
-                foreach (var (obj, _) in due)
+                var due = s_PendingDestroy.ToArray();
+                s_PendingDestroy.Clear();
+                foreach (var obj in due)
                 {
                     DestroyNow(obj);
                 }
@@ -286,28 +281,15 @@ namespace UnityEngine
     {
         internal static double s_Time;
         internal static int s_FrameCount;
-        private static readonly System.Diagnostics.Stopwatch s_Clock = System.Diagnostics.Stopwatch.StartNew();
-
-        public static float timeScale { get; set; } = 1f;
 
         public static float unscaledDeltaTime
         {
             get { return 1f / 30f; }
         }
 
-        public static float deltaTime
-        {
-            get { return unscaledDeltaTime * timeScale; }
-        }
-
         public static float time
         {
             get { return (float)s_Time; }
-        }
-
-        public static float realtimeSinceStartup
-        {
-            get { return (float)s_Clock.Elapsed.TotalSeconds; }
         }
 
         public static int frameCount

@@ -1,6 +1,5 @@
 // Stand-in for Unity's Application, Debug, Screen, QualitySettings, assets (Sprite, Texture2D, Material, TextAsset, audio, Animator), attributes and device calls.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 
@@ -10,7 +9,6 @@ namespace UnityEngine
     {
         Error,
         Assert,
-        Warning,
         Log,
         Exception
     }
@@ -26,7 +24,6 @@ namespace UnityEngine
     public enum ShadowQuality
     {
         Disable,
-        HardOnly,
         All
     }
 
@@ -103,29 +100,8 @@ namespace UnityEngine
         }
 
         public static void Log(object message) { Write(LogType.Log, message, string.Empty); }
-        public static void Log(object message, Object context) { Write(LogType.Log, message, string.Empty); }
-        public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args), string.Empty); }
-        public static void LogWarning(object message) { Write(LogType.Warning, message, string.Empty); }
-        public static void LogWarning(object message, Object context) { Write(LogType.Warning, message, string.Empty); }
         public static void LogError(object message) { Write(LogType.Error, message, string.Empty); }
-        public static void LogError(object message, Object context) { Write(LogType.Error, message, string.Empty); }
         public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? string.Empty); }
-
-        public static void Assert(bool condition)
-        {
-            if (!condition)
-            {
-                Write(LogType.Assert, "Assertion failed", string.Empty);
-            }
-        }
-
-        public static void Assert(bool condition, object message)
-        {
-            if (!condition)
-            {
-                Write(LogType.Assert, message, string.Empty);
-            }
-        }
 
         private static void Write(LogType type, object message, string stackTrace)
         {
@@ -169,19 +145,16 @@ namespace UnityEngine
         public static ShadowQuality shadows { get; set; } = ShadowQuality.All;
     }
 
-    public class Texture : Object
-    {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
-    }
-
-    public sealed class Texture2D : Texture
+    public sealed class Texture2D : Object
     {
         public Texture2D(int width, int height)
         {
             this.width = width;
             this.height = height;
         }
+
+        public int width { get; private set; }
+        public int height { get; private set; }
 
         // Takes the size from the PNG header; the pixels themselves are not kept.
         public bool LoadImage(byte[] data)
@@ -199,55 +172,22 @@ namespace UnityEngine
         {
             return Png.Blank(width, height);
         }
-
-        public void ReadPixels(Rect source, int destX, int destY)
-        {
-        }
-
-        public void Apply()
-        {
-        }
     }
 
     public sealed class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-        {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture.name };
-        }
     }
 
+    // Nothing is drawn here, so shader properties have no effect.
     public class Material : Object
     {
-        private readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
-
         public Material(Shader shader)
         {
-            this.shader = shader;
             name = shader.name;
         }
 
-        public Material(Material source)
-        {
-            shader = source.shader;
-            name = source.name;
-            m_Floats = new Dictionary<string, float>(source.m_Floats);
-        }
-
-        public Shader shader { get; }
-
         public void SetFloat(string name, float value)
         {
-            m_Floats[name] = value;
-        }
-
-        public float GetFloat(string name)
-        {
-            return m_Floats.TryGetValue(name, out float value) ? value : 0f;
         }
     }
 
@@ -264,11 +204,6 @@ namespace UnityEngine
     {
         private readonly byte[] m_Bytes;
 
-        public TextAsset(string text)
-        {
-            m_Bytes = System.Text.Encoding.UTF8.GetBytes(text);
-        }
-
         internal TextAsset(byte[] bytes)
         {
             m_Bytes = bytes;
@@ -277,11 +212,6 @@ namespace UnityEngine
         public string text
         {
             get { return System.Text.Encoding.UTF8.GetString(m_Bytes); }
-        }
-
-        public byte[] bytes
-        {
-            get { return m_Bytes; }
         }
     }
 
@@ -298,8 +228,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool mute;
-        public bool loop;
 
         public bool isPlaying
         {
@@ -309,16 +237,11 @@ namespace UnityEngine
         public void Play()
         {
         }
-
-        public void Stop()
-        {
-        }
     }
 
     public sealed class AudioListener : Behaviour
     {
         public static bool pause { get; set; }
-        public static float volume { get; set; } = 1f;
     }
 
     public struct AnimatorStateInfo
@@ -403,26 +326,14 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class RangeAttribute : Attribute
     {
-        public readonly float min;
-        public readonly float max;
-
         public RangeAttribute(float min, float max)
         {
-            this.min = min;
-            this.max = max;
         }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class MultilineAttribute : Attribute
     {
-        public MultilineAttribute()
-        {
-        }
-
-        public MultilineAttribute(int lines)
-        {
-        }
     }
 
     // Minimal PNG writer and header reader for placeholder images.

@@ -72,17 +72,7 @@ namespace UnityEngine
             return IsAlive(exists);
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return Instantiate(original, null, false);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Instantiate(original, parent, false);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
+        private static Object Clone(Object original, Transform parent)
         {
             if (!IsAlive(original))
             {
@@ -118,29 +108,19 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Instantiate((Object)original, null, false);
+            return (T)Clone(original, null);
         }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            return (T)Instantiate((Object)original, parent, false);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent, worldPositionStays);
+            return (T)Clone(original, parent);
         }
 
         public static void Destroy(Object obj)
         {
-            Destroy(obj, 0f);
-        }
-
-        public static void Destroy(Object obj, float t)
-        {
             if (IsAlive(obj))
             {
-                EngineLoop.s_PendingDestroy.Add((obj, Time.s_Time + t));
+                EngineLoop.s_PendingDestroy.Add(obj);
             }
         }
 

@@ -109,9 +109,13 @@ namespace UnityEngine
             string name = Path.GetFileName(full);
             if ((type == typeof(Sprite) || type.IsAssignableFrom(typeof(Texture2D))) && File.Exists(full + ".png"))
             {
+                if (type == typeof(Sprite))
+                {
+                    return new Sprite { name = name };
+                }
                 var texture = new Texture2D(0, 0) { name = name };
                 texture.LoadImage(File.ReadAllBytes(full + ".png"));
-                return type == typeof(Sprite) ? Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f)) : texture;
+                return texture;
             }
             if (type == typeof(AudioClip) || type == typeof(Object))
             {
@@ -144,17 +148,7 @@ namespace UnityEngine
     {
         public static string ToJson(object obj)
         {
-            return ToJson(obj, false);
-        }
-
-        public static string ToJson(object obj, bool prettyPrint)
-        {
-            return obj == null ? string.Empty : JsonData.Write(obj, 0).ToString(prettyPrint ? Formatting.Indented : Formatting.None);
-        }
-
-        public static T FromJson<T>(string json)
-        {
-            return (T)JsonData.Read(JToken.Parse(json), typeof(T));
+            return obj == null ? string.Empty : JsonData.Write(obj, 0).ToString(Formatting.None);
         }
     }
 
@@ -164,8 +158,7 @@ namespace UnityEngine
         private static readonly Dictionary<string, Type> s_Keywords = new Dictionary<string, Type>
         {
             { "int", typeof(int) }, { "long", typeof(long) }, { "float", typeof(float) }, { "double", typeof(double) },
-            { "bool", typeof(bool) }, { "string", typeof(string) }, { "object", typeof(object) }, { "short", typeof(short) },
-            { "byte", typeof(byte) }, { "char", typeof(char) }, { "decimal", typeof(decimal) }, { "uint", typeof(uint) }, { "ulong", typeof(ulong) }
+            { "bool", typeof(bool) }, { "string", typeof(string) }, { "object", typeof(object) }
         };
         private static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
         private static readonly Dictionary<Type, FieldInfo[]> s_Fields = new Dictionary<Type, FieldInfo[]>();

@@ -4,30 +4,14 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        internal Scene(string name)
-        {
-            this.name = name;
-        }
-
-        public string name { get; }
-    }
-
     public static class SceneManager
     {
         private static readonly Dictionary<string, Action> s_Builders = new Dictionary<string, Action>();
-        private static string s_Active = string.Empty;
         private static string s_Pending;
 
         public static void RegisterScene(string name, Action build)
         {
             s_Builders[name] = build;
-        }
-
-        public static Scene GetActiveScene()
-        {
-            return new Scene(s_Active);
         }
 
         // Inside a frame the load happens once the frame ends, as in Unity.
@@ -60,13 +44,11 @@ namespace UnityEngine.SceneManagement
                     Object.DestroyImmediate(root);
                 }
             }
-            s_Active = name;
             s_Builders[name]();
         }
 
         internal static void ResetState()
         {
-            s_Active = string.Empty;
             s_Pending = null;
         }
     }

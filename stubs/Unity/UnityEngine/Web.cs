@@ -21,7 +21,7 @@ namespace UnityEngine
         }
     }
 
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         private static readonly HttpClient s_Client = new HttpClient();
         private byte[] m_Bytes = Array.Empty<byte>();
@@ -30,17 +30,13 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             Task.Run(() => Fetch(() => s_Client.GetAsync(url)));
         }
 
         public WWW(string url, WWWForm form)
         {
-            this.url = url;
             Task.Run(() => Fetch(() => s_Client.PostAsync(url, new FormUrlEncodedContent(form.m_Fields))));
         }
-
-        public string url { get; }
 
         public bool isDone
         {
@@ -52,14 +48,9 @@ namespace UnityEngine
             get { return m_IsDone ? m_Error : null; }
         }
 
-        public byte[] bytes
-        {
-            get { return m_IsDone ? m_Bytes : Array.Empty<byte>(); }
-        }
-
         public string text
         {
-            get { return System.Text.Encoding.UTF8.GetString(bytes); }
+            get { return m_IsDone ? System.Text.Encoding.UTF8.GetString(m_Bytes) : string.Empty; }
         }
 
         public override bool keepWaiting
@@ -85,10 +76,6 @@ namespace UnityEngine
                 m_Error = e.InnerException?.Message ?? e.Message;
             }
             m_IsDone = true;
-        }
-
-        public void Dispose()
-        {
         }
     }
 }
