@@ -667,7 +667,6 @@ namespace MyLife
                             UserInfo.Instance.isRetire = true;
                             Dialog.Instance().ShowResultDialog(L.GetString("退休"), Utility.Text.Format(L.GetString("你从{0}退休了"), Company));
                             UserInfo.Instance.RemoveIncome(Utility.Text.Format("{0}{1}", Company, Database.Instance.GetDatabase<CompanyDatabase>()?.GetJob(Job)?.Name));
-                            Job = null;
                         }
                     }
                     if (Military != null && MilitaryRank != null)
@@ -679,8 +678,6 @@ namespace MyLife
                             UserInfo.Instance.isRetire = true;
                             Dialog.Instance().ShowResultDialog(L.GetString("退役"), Utility.Text.Format(L.GetString("你从{0}退役了"), military?.Name));
                             UserInfo.Instance.RemoveIncome(Utility.Text.Format("{0}{1}", military?.Name, military?.GetMilitaryRank(MilitaryRank).Name));
-                            MilitaryRank = null;
-                            Military = null;
                         }
                     }
                     // The player switches status through Status so the UI and income update.

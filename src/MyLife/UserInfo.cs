@@ -401,7 +401,7 @@ namespace MyLife
                 // Adding 0 only refreshes the money display.
                 UpdateMoney(0);
 
-				if (Me.MilitaryRank != null || Me.Job != null)
+				if ((Me.MilitaryRank != null || Me.Job != null) && Me.LifeStatus != LifeStatus.Retirement)
 				{
 					Me.JobTime++;
 				}
@@ -738,7 +738,7 @@ namespace MyLife
             {
                 return;
             }
-            else if(Me.Job!=null)
+            else if(Me.Job!=null && Me.LifeStatus != LifeStatus.Retirement)
             {
                 // Tiers for a job are based on the summed income. For example, an income of 300000
                 // falls in the second tier: tax is 9000 (3%), food is 12000, and the property fee
@@ -911,7 +911,7 @@ namespace MyLife
 
 				}
             }
-            else if (Me.Military!=null)
+            else if (Me.Military!=null && Me.LifeStatus != LifeStatus.Retirement)
             {   
                 // Military tiers have wider bands than job tiers. The first band runs up to
                 // 500000, and the top band starts at 5000000.
