@@ -282,6 +282,7 @@ namespace MyLife {
 
             } else {
                 Singleton<UserInfo>.Instance.Me.University = null;
+                Singleton<UserInfo>.Instance.isStartUniversity = false;
                 MonoSingleton<PlayerInfo>.Instance().Education.gameObject.SetActive(true);
                 MonoSingleton<PlayerInfo>.Instance().Education.text = L.GetString("教育水平：高中");
                 IsDropSchool = true;
