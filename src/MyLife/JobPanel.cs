@@ -52,6 +52,10 @@ namespace MyLife
                 var companyArray = companyDatabase.Companys.ToArray();
                 var companies = companyArray.ToArray();
                 m_JobInstances.Clear();
+                foreach (Transform row in m_ScrollRect.content)
+                {
+                    row.gameObject.SetActive(false);
+                }
                 int id = 0;
                 for (int i = 0; i < companies.Length; i++)
                 {
@@ -132,8 +136,8 @@ namespace MyLife
                 {
                     jobInstance.Transform.SetSiblingIndex(index);
                     index++;
-                    // Rows cloned from the item template are shown here. Rows left over from an
-                    // earlier, longer rebuild are never hidden here.
+                    // Only this rebuild's rows are shown; rows left over from an earlier, longer
+                    // rebuild stay hidden.
                     jobInstance.Transform.gameObject.SetActive(true);
                 }
                 
