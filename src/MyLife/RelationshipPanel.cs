@@ -1180,10 +1180,11 @@ namespace MyLife
         #region 生孩子
         /// <summary>
         /// Asks whether to keep a pregnancy; person is whoever carries it (the player or the
-        /// lover), and the relationship changes are applied to that person.
+        /// lover), and the relationship changes are applied to the player's partner.
         /// </summary>
         public void ShowPregnancyDialog(Person person)
         {
+            Person partner = person.IsMe() ? PersonCollection.Instance.FindPerson(UserInfo.Instance.Me.Lover) : person;
             GameObject dialog = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogNoDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
             dialog.transform.Find("Header").GetComponent<Text>().text = Localization.L.GetString("家庭");
             dialog.transform.Find("Title").GetComponent<Text>().text = Localization.L.GetString("家庭新成员");
@@ -1207,8 +1208,8 @@ namespace MyLife
                 // Keeping it sets BeingPregnant, which then blocks further HaveABaby attempts.
                 person.BeingPregnant = true;
                 MonoSingleton<HistoryRecord>.Instance().Append(Utility.Text.Format(Localization.L.GetString("我决定把孩子留下！")));
-                person.Relationship += 20;
-                person.Relationship = Utility.Math.MinMaxControl(person.Relationship, 0, 100);
+                partner.Relationship += 20;
+                partner.Relationship = Utility.Math.MinMaxControl(partner.Relationship, 0, 100);
 
                 Destroy(dialog);
             });
@@ -1219,8 +1220,8 @@ namespace MyLife
             {
                 person.BeingPregnant = false;
                 MonoSingleton<HistoryRecord>.Instance().Append(Utility.Text.Format(Localization.L.GetString("我决定打掉孩子！")));
-                person.Relationship -= 30;
-                person.Relationship = Utility.Math.MinMaxControl(person.Relationship, 0, 100);
+                partner.Relationship -= 30;
+                partner.Relationship = Utility.Math.MinMaxControl(partner.Relationship, 0, 100);
 
                 Destroy(dialog);
             });
