@@ -91,6 +91,9 @@ namespace MyLife
         {
             if (Me != null)
             {
+                // Iterates over a snapshot because entries are removed from the dictionary inside
+                // the loop. It is taken before the player's year, so a baby born then stays 0.
+                var list = m_Persons.ToList();
                 Me.NextYear();
 
                 // Once the player dies, nobody else ages this year.
@@ -98,10 +101,6 @@ namespace MyLife
                 {
                     return;
                 }
-
-                // Iterates over a snapshot because entries are removed from the dictionary inside
-                // the loop.
-                var list = m_Persons.ToList();
 
                 foreach (var pair in list)
                 {
