@@ -181,6 +181,12 @@ namespace Host
             if (button != null)
             {
                 string number = clickable ? "[" + (s_Buttons.Count + 1) + "] " : "[x] ";
+                // A tinted row (one's own on the leaderboards) is marked, as the screen shows it in colour.
+                Image image = t.GetComponent<Image>();
+                if (image != null && !image.color.Equals(Color.white))
+                {
+                    number = "* " + number;
+                }
                 if (clickable)
                 {
                     s_Buttons.Add(button);
