@@ -1,4 +1,4 @@
-// Stands in for the game's missing EventTimeline: fires the event trees of Resources/Event/Other.
+// The game's own event timeline: fires the event trees of Resources/Event/Other.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -78,15 +78,16 @@ namespace MyLife
                 return;
             }
 
-            GameObject customBg = Instantiate(GameCanvas.Instance().CustomDialog, GameCanvas.Instance().DialogContainer);
-            Transform dialog = customBg.transform.Find("Dialog");
-            dialog.Find("Header").GetComponent<Text>().text = Localization.L.GetString("通知");
-            dialog.Find("Title").GetComponent<Text>().text = node.Data.Title;
-            Text text = Instantiate(GameCanvas.Instance().Text, dialog.Find("Content"));
-            text.text = node.Data.Content;
-            foreach (Node child in options)
+            // Answered only by one of its options, as the game's other choice dialogs are.
+            GameObject customBg = Instantiate(GameCanvas.Instance().CustomDialogNoDestroy, GameCanvas.Instance().DialogContainer);
+            customBg.transform.Find("Header").GetComponent<Text>().text = Localization.L.GetString("通知");
+            customBg.transform.Find("Title").GetComponent<Text>().text = node.Data.Title;
+            customBg.transform.Find("Content/Text").GetComponent<Text>().text = node.Data.Content;
+            Transform optionContainer = customBg.transform.Find("OptionContainer");
+            for (int i = 0; i < options.Count; i++)
             {
-                Button option = Instantiate(GameCanvas.Instance().Option, dialog.Find("OptionContainer"));
+                Node child = options[i];
+                Button option = i == 0 ? optionContainer.Find("Option").GetComponent<Button>() : Instantiate(GameCanvas.Instance().Option, optionContainer);
                 option.transform.Find("Text").GetComponent<Text>().text = child.Data.Title;
                 option.onClick.AddListener(() =>
                 {
