@@ -1,23 +1,51 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Host;
 using MyLife;
-using Color = UnityEngine.Color;
-using Color32 = UnityEngine.Color32;
-using GameObject = UnityEngine.GameObject;
-using UnityEngine.UI;
 using Xunit;
 using static Tests.Harness;
 
 namespace Tests
 {
-    // Death, the tombstone, the memorial upload, the graveyard and the leaderboards (rank server on MYLIFE_RANK_URL).
-    public class DeathTests
+    // Starts the rank server stand-in (its built program, beside the tests) on a free port for the tests, and stops it.
+    public sealed class RankServerFixture : IDisposable
+    {
+        private readonly Process m_Server;
+
+        public RankServerFixture()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true };
+            start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "RankServer.dll"));
+            start.ArgumentList.Add(port.ToString());
+            start.ArgumentList.Add(Path.Combine(Path.GetTempPath(), "mylife-ranks-" + Guid.NewGuid().ToString("N") + ".json"));
+            m_Server = Process.Start(start);
+            // Its first line says it is listening.
+            m_Server.StandardOutput.ReadLine();
+            Environment.SetEnvironmentVariable("MYLIFE_RANK_URL", "http://127.0.0.1:" + port + "/");
+        }
+
+        public void Dispose()
+        {
+            m_Server.Kill();
+            m_Server.Dispose();
+            Environment.SetEnvironmentVariable("MYLIFE_RANK_URL", null);
+        }
+    }
+
+    // Death, the tombstone, the memorial upload, the graveyard and the leaderboards (the rank server on MYLIFE_RANK_URL).
+    public class DeathTests : IClassFixture<RankServerFixture>
     {
         private static readonly HttpClient s_Http = new HttpClient();
 
@@ -174,10 +202,9 @@ namespace Tests
                 var mine = new[] { "我的3" + run, "别人" + run, "我的1" + run }.Select(n => rows.IndexOf(n)).ToList();
                 Assert.True(mine[0] >= 0 && mine[0] < mine[1] && mine[1] < mine[2], board + "\n" + Screen);
             }
-            var colours = GameObject.Find("GameCanvas/Rank/HookTimeRank").GetComponentsInChildren<Button>()
-                .Where(b => b.name.Contains("Clone")).ToDictionary(b => b.transform.Find("Name").GetComponent<Text>().text, b => b.GetComponent<Image>().color);
-            Assert.Equal((Color)new Color32(107, 250, 249, 255), colours["我的3" + run]);
-            Assert.Equal(Color.white, colours["别人" + run]);
+            // The terminal marks one's own rows, which the game tints.
+            Assert.Matches(@"\* \[\d+\] \d+ \| 我的3" + run, Screen);
+            Assert.DoesNotMatch(@"\* \[\d+\] \d+ \| 别人" + run, Screen);
 
             ClickRow("2 | 别人" + run);
             WaitFor(() => Screen.Contains("曾获刑期：2年"));
