@@ -90,9 +90,11 @@ namespace Tests
             Click("努力学习");
             Assert.Equal(0, UserInfo.Instance.YearData.StartHardNum);
             Me.Age = 18;
+            UserInfo.Instance.isStartUniversity = true;
             Click("学校");
             Click("辍学");
             Assert.Equal(LifeStatus.Unemployed, Me.LifeStatus);
+            Assert.False(UserInfo.Instance.isStartUniversity);
             Assert.Contains("在学校读书不适合我", Screen);
         }
 
@@ -147,8 +149,14 @@ namespace Tests
         public void WorkRefusesFailedConditionsHiresPaysYearlyAndTheJobDialogActs()
         {
             Adult(0);
+            Me.Major.Add("计算机专业");
             Click("职业");
             Click("工作");
+            int rows = Labels.Count(l => l.Contains("年薪"));
+            Click("返回");
+            Me.Major.Clear();
+            Click("工作");
+            Assert.True(Labels.Count(l => l.Contains("年薪")) < rows);
             Click(FirstRow("年薪"));
             Click("申请职位");
             Assert.Contains("我的职位申请没有被", Screen);
@@ -191,7 +199,7 @@ namespace Tests
         }
 
         [Fact]
-        public void RetirementAt60StopsTheSalaryAndPaysThePension()
+        public void RetirementAt60StopsTheSalaryPaysThePensionAndTheTombNamesTheJob()
         {
             Adult(100);
             Hire();
@@ -200,6 +208,13 @@ namespace Tests
             Assert.Equal(LifeStatus.Retirement, Me.LifeStatus);
             Assert.Empty(UserInfo.Instance.m_IncomeDictionary);
             Assert.Equal(UserInfo.Instance.LastJobMoney / 10 * 7, UserInfo.Instance.RetairMoney);
+            int years = Me.JobTime;
+            Next();
+            Assert.Equal(years, Me.JobTime);
+            Assert.Equal(UserInfo.Instance.RetairMoney, UserInfo.Instance.Income);
+            Me.Age = 135;
+            Next();
+            Assert.Contains("岗位上工作了" + years + "年", Click("确定"));
         }
 
         [Fact]

@@ -45,6 +45,21 @@ namespace Tests
         }
 
         [Fact]
+        public void AnEventWithChoicesIsAnsweredOnlyByOneOfThem()
+        {
+            NewGame();
+            for (int i = 0; i < 50 && !Screen.Contains("何去何从"); i++)
+            {
+                Tap();
+                EventTimeline.Instance().MustRandomForEvent("PrisonBreak");
+                Terminal.Settle();
+            }
+            Assert.Equal(new[] { "远走他乡", "回去自首" }, Labels);
+            Click("远走他乡");
+            Assert.True(Recorded("我逃到了很远的城市"));
+        }
+
+        [Fact]
         public void ADeadlyEventEndsTheLifeForGood()
         {
             NewGame();

@@ -202,14 +202,19 @@ namespace Tests
             Click("打掉");
             Assert.False(lover.BeingPregnant);
             Assert.Equal(20, lover.Relationship);
+            // Now the player carries: the partner's bar still moves, and the baby is 0 in its birth year.
+            Me.Gender = Gender.Female;
+            lover.Gender = Gender.Male;
             for (int i = 0; i < 20 && !Has("决定好了"); i++)
             {
-                if (!lover.BeingPregnant)
+                if (!Me.BeingPregnant)
                 {
                     Me.PregnancyProbability = lover.PregnancyProbability = 100;
+                    int relationship = lover.Relationship;
                     Open(lover);
                     Click("生孩子");
                     Click("留下");
+                    Assert.Equal(System.Math.Min(100, relationship + 20), lover.Relationship);
                 }
                 Click("下一年");
                 Tap();
@@ -217,6 +222,7 @@ namespace Tests
             Type("小雪");
             Click("决定好了");
             Person baby = Get(Me.Children.Last());
+            Assert.Equal(0, baby.Age);
             Assert.Equal("小雪", baby.FirstName);
             Assert.True(Recorded("我们决定给孩子取名" + baby.Name));
         }
