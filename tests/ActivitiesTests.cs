@@ -61,6 +61,10 @@ namespace Tests
             Assert.Equal(0, Money);
             Assert.True(Recorded("我去健身房锻炼了身体"));
             Tap();
+            if (Has("不办"))
+            {
+                Click("不办"); // the gym's sales event, answered only by one of its options
+            }
             Open("身心");
             Click("瑜伽");
             Click("练习瑜伽");
@@ -308,6 +312,10 @@ namespace Tests
             }
             int happiness = Me.Happiness;
             Tap();
+            if (Has("忍一忍"))
+            {
+                Click("忍一忍"); // the club's brawl event, answered only by one of its options
+            }
             Open("娱乐", "酒吧");
             Click(Options()[0]);
             Assert.Equal(happiness, Me.Happiness);
