@@ -218,6 +218,11 @@ namespace Tests
                 }
                 Click("下一年");
                 Tap();
+                if (Has("留下"))
+                {
+                    Click("留下"); // a pregnancy brought by the year's events asks as well
+                    Tap();
+                }
             }
             Type("小雪");
             Click("决定好了");
