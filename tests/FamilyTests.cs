@@ -185,6 +185,27 @@ namespace Tests
             Assert.True(Recorded("我和我的妻子和平离婚"));
         }
 
+        // The venue is told by its place in the list, so a translated venue name still costs its price.
+        [Fact]
+        public void AWeddingPlannedInEnglishChargesTheVenue()
+        {
+            NewGame();
+            Click("设置");
+            Click("语言");
+            Restart();
+            Me.Age = 25;
+            Person lover = Partner("未婚妻");
+            UserInfo.Instance.isMarriage = true;
+            Click("Relationships");
+            Click(lover.LastName + lover.FirstName + " (未婚妻)");
+            Click("计划婚礼");
+            Assert.Null(Terminal.Execute("d 1 3"));
+            Terminal.Settle();
+            Click("准备好了");
+            Assert.Contains("去Hotel结婚，去三亚度蜜月", Screen);
+            Assert.Contains("花费：¥605000", Screen);
+        }
+
         [Fact]
         public void PregnancyEndedOrKeptAndTheBabyIsBornAndNamedTheNextYear()
         {

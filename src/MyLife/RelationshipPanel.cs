@@ -878,30 +878,29 @@ namespace MyLife
                     cabinet.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("准备好了");
                     cabinet.onClick.AddListener(() =>
                     {
-                        // The caption is compared with the raw keys, not localized text. In a
-                        // language where GetString changes these names, no case matches and
-                        // venuemoney keeps its previous value, which is 0 if never set.
+                        // The venue is told by its place in the list, which is the same in every
+                        // language; the caption is the localized name.
                         string value = cabinDropDown.captionText.text;
 
-                        switch (value)
+                        switch ((venue)cabinDropDown.value)
                         {
-                            case "自己家":
+                            case venue.family:
                                 SwitchVenue(venue.family);
                                 break;
 
-                            case "礼堂":
+                            case venue.golf:
                                 SwitchVenue(venue.golf);
                                 break;
 
-                            case "酒店":
+                            case venue.restaurant:
                                 SwitchVenue(venue.restaurant);
                                 break;
 
-                            case "海岛":
+                            case venue.country:
                                 SwitchVenue(venue.country);
                                 break;
 
-                            case "欧洲古堡":
+                            case venue.vineyard:
                                 SwitchVenue(venue.vineyard);
                                 break;
                         }
