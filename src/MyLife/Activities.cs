@@ -110,8 +110,8 @@ namespace MyLife
             m_MedicalCareImage = m_MedicalCareButton.gameObject.transform.Find("Image").GetComponent<Image>();
 
             m_EntertainmentButton = Content.transform.Find("Entertainment").GetComponent<Button>();
-            m_EntertainmentText = m_MedicalCareButton.gameObject.transform.Find("Text").GetComponent<Text>();
-            m_EntertainmentImage = m_MedicalCareButton.gameObject.transform.Find("Image").GetComponent<Image>();
+            m_EntertainmentText = m_EntertainmentButton.gameObject.transform.Find("Text").GetComponent<Text>();
+            m_EntertainmentImage = m_EntertainmentButton.gameObject.transform.Find("Image").GetComponent<Image>();
 
             // The library text sits under its button, but its image is a sibling of the button
             // under "Library", so the two lookups use different paths.

@@ -323,7 +323,7 @@ namespace MyLife
             wwwF.AddField("HistoryRecord", hr);
             wwwF.AddField("Sweeters", info.Sweeters.ToString());
             wwwF.AddField("HookTime", info.HookTime);
-            wwwF.AddField("VersionNumber", info.HookTime);
+            wwwF.AddField("VersionNumber", AppConfigure.VersionCode);
             wwwF.AddField("DeadImageId", info.DeadImageId.ToString());
             
             
@@ -614,7 +614,7 @@ namespace MyLife
 
             tomb.Family = Utility.Text.Format(Localization.L.GetString("{0}因{1}去世，享年{2}岁，{3}的葬礼由{4}主持"),
                 Singleton<UserInfo>.Instance.Me.Name, reason, person.Age, pronoun,
-                Singleton<UserInfo>.Instance.Me.Children?.Count == 0 ? "殡仪馆司仪" : child.Name);
+                (Singleton<UserInfo>.Instance.Me.Children?.Count ?? 0) == 0 ? "殡仪馆司仪" : child.Name);
 
             string evaliate = string.Empty;
             string evaliate1 = string.Empty;

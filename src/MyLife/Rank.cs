@@ -454,8 +454,8 @@ namespace MyLife
             DeathPanel.transform.Find("Tomb/Scroll View/Viewport/Content/FamilyText").GetComponent<Text>().text = info.Family;
             DeathPanel.transform.Find("Tomb/Scroll View/Viewport/Content/EvaluateText").GetComponent<Text>().text =info.Evaliate;
             DeathPanel.transform.Find("Tomb/HistoryButton").gameObject.SetActive(true);
-            // Listeners are added each time a tombstone opens and are never removed. After several
-            // opens, one tap runs ShowHistory once for each life viewed.
+            // Only the tombstone opened last answers the history button.
+            DeathPanel.transform.Find("Tomb/HistoryButton").GetComponent<Button>().onClick.RemoveAllListeners();
             DeathPanel.transform.Find("Tomb/HistoryButton").GetComponent<Button>().onClick.AddListener(() =>
             {
                 ShowHistory(history);
