@@ -44,5 +44,15 @@ namespace Tests
             Assert.True(Count("SickDatabase", "Addictions") > 0);
             Assert.True(Count("VacationDatabase", "Vacations") > 0);
         }
+
+        // An entry whose art is missing has no sprite; it used to look itself up until the stack overflowed.
+        [Fact]
+        public void AnAvatarWithoutItsArtHasNoSprite()
+        {
+            AvatarDatabase avatars = Database.Instance.GetDatabase<AvatarDatabase>();
+            avatars.Avatars.Add(new Avatar(null, -1, Gender.Male, Race.White, AgeStage.Dead));
+            Assert.Null(new Avatar { InstanceID = -1 }.Sprite);
+            avatars.Avatars.RemoveAt(avatars.Avatars.Count - 1);
+        }
     }
 }

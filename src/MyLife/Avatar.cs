@@ -19,7 +19,7 @@ namespace MyLife
         [Sirenix.OdinInspector.HorizontalGroup("Split" , 80)]
         [SerializeField]
 		[JsonIgnore]
-        private Sprite m_Sprite;
+        internal Sprite m_Sprite;
         [Sirenix.OdinInspector.ReadOnly]
         [Sirenix.OdinInspector.VerticalGroup("Split/Meta")]
         public int InstanceID;
@@ -106,7 +106,7 @@ namespace MyLife
                         var sprites = Resources.LoadAll<Sprite>(Utility.Text.Format("UI/Icon/People/{0}/{1}/{2}", gender, ageStage, race));
                         foreach (var sprite in sprites)
                         {
-                            Avatars.Add(new Avatar(sprite, (int)gender << 10 | (int)ageStage << 11 | (int)race << 13 | int.Parse(sprite.name), gender, race, ageStage));
+                            Avatars.Add(new Avatar(sprite, (int)gender << 10 | (int)ageStage << 11 | (int)race << 14 | int.Parse(sprite.name), gender, race, ageStage));
                         }
                         Debug.Log(string.Format("{0}{1}{2}{3}{4}", "", gender, ageStage, race, sprites.Length));
                     }
@@ -125,7 +125,7 @@ namespace MyLife
                         {
                             foreach (Race race in Races)
                             {
-                                Avatars.Add(new Avatar(sprite, (int)gender << 10 | (int)ageStage << 11 | (int)race << 13 | int.Parse(sprite.name), gender, race, ageStage));
+                                Avatars.Add(new Avatar(sprite, (int)gender << 10 | (int)ageStage << 11 | (int)race << 14 | int.Parse(sprite.name), gender, race, ageStage));
                             }
                         }
                     }
@@ -159,7 +159,7 @@ namespace MyLife
         /// </summary>
         public Sprite GetSprite(int InstanceID)
         {
-            return Avatars.Find(a => a.InstanceID == InstanceID)?.Sprite;
+            return Avatars.Find(a => a.InstanceID == InstanceID)?.m_Sprite;
         }
         [Sirenix.OdinInspector.Button(Sirenix.OdinInspector.ButtonSizes.Large)]
         private void ResetInstanceID()
