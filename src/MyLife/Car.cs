@@ -22,23 +22,20 @@ namespace MyLife
         [ListDrawerSettings(CustomAddFunction = "CustomAddFunction",Expanded = true, ShowIndexLabels = true,ListElementLabelName = "Name")]
         public System.Collections.Generic.List<Car> Cars = new System.Collections.Generic.List<Car>();
 
+        /// <summary>
+        /// Loads the preview sprite of the added car, so a new list entry shows an image straight
+        /// away.
+        /// </summary>
         private void CustomAddFunction()
         {
-            Cars.Add(new Car());
+            Car car = new Car();
+            car.OnCarModelChange();
+            Cars.Add(car);
         }
     }
 
     public class Car
     {
-        /// <summary>
-        /// Loads the preview sprite as soon as the car is created, so new list entries show an
-        /// image straight away.
-        /// </summary>
-        public Car()
-        {
-            OnCarModelChange();
-        }
-
         [HideLabel][ReadOnly][PreviewField(90,ObjectFieldAlignment.Left)][HorizontalGroup("Split", Width = 90)]
         public Sprite ModelSprite;
 

@@ -134,8 +134,7 @@ namespace MyLife
             MajorDatabase majorDatabase = Resources.Load("Database/MajorDatabase") as MajorDatabase;
             if (majorDatabase!=null)
             {
-                majorDatabase.Majors.Add(string.Empty);
-                return majorDatabase.Majors;
+                return majorDatabase.Majors.Append(string.Empty);
             }
             return null;
         }

@@ -55,12 +55,12 @@ namespace MyLife
         }
 
         /// <summary>
-        /// An unknown country gives a localized placeholder instead of null.
+        /// An unknown country, or one without cities, gives a localized placeholder instead of null.
         /// </summary>
         public string RandomCity(string countryName)
         {
             Country country = Countries.Find(c => c.Name == countryName);
-            if (country!=null)
+            if (country!=null && country.City.Count > 0)
             {
                 return country.Random();
             }

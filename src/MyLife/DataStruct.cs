@@ -98,10 +98,6 @@ namespace MyLife
 		}
 	}
 
-	/// <summary>
-	/// Cabins has no initializer, so the cabin add button throws until the list has been set, for
-	/// example by deserialization.
-	/// </summary>
 	public class Vacation
 	{
 		[HideLabel]
@@ -122,6 +118,7 @@ namespace MyLife
 
 		public Vacation()
 		{
+			Cabins = new List<Cabin>();
 			Destinations = new List<Destination>();
 		}
 
@@ -215,13 +212,13 @@ namespace MyLife
 		}
 
 		/// <summary>
-		/// Every public instance method of Condition must carry [Description]. First() throws for
-		/// any that does not, and that breaks this dropdown. The "Null" entry maps to an empty
+		/// Every public instance method that Condition declares must carry [Description]. First()
+		/// throws for any that does not, and that breaks this dropdown. The "Null" entry maps to an empty
 		/// string so that no condition can be chosen.
 		/// </summary>
 		private IEnumerable GetListOfCondition()
 		{
-			var methodInfos = typeof(Condition).GetMethods(BindingFlags.Instance | BindingFlags.Public).ToList();
+			var methodInfos = typeof(Condition).GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly).ToList();
 
 			IList<ValueDropdownItem> valueDropdownItems = methodInfos.Select(x =>
 			{
@@ -290,7 +287,7 @@ namespace MyLife
 		/// </summary>
 		private IEnumerable GetListOfMethod()
 		{
-			var methodInfos = typeof(Condition).GetMethods(BindingFlags.Instance | BindingFlags.Public).ToList();
+			var methodInfos = typeof(Condition).GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly).ToList();
 
 			var methodInfoList = methodInfos.FindAll((info =>
 			{

@@ -875,11 +875,11 @@ namespace MyLife
                 HistoryRecord.Instance().Append(L.GetString("我的{0}高考考了{1}分"), Appellation, score);
                 HistoryRecord.Instance().Append(L.GetString("我的{0}{1}从{2}毕业了"), Appellation, Name, OtherSchoolName);
                 var database = Database.Instance.GetDatabase<UniversityDatabase>();
-                // Universities are visited in the order this sort leaves them, and the first one
+                // Universities are visited from the highest RequiredScore down, and the first one
                 // whose RequiredScore the score meets is taken.
                 database.Universities.Sort((University u1, University u2) =>
                 {
-                    return u1.RequiredScore;
+                    return u2.RequiredScore.CompareTo(u1.RequiredScore);
                 });
                 foreach (var university in database.Universities)
                 {
