@@ -11,12 +11,11 @@ namespace MyLife
     public class Asset : Panel
     {
         /// <summary>
-        /// The player always gets 70% of value, truncated toward zero; e.g. 10000 gives 7000. The
-        /// float multiply can lose precision on very large values.
+        /// The player always gets 70% of value, truncated toward zero; e.g. 10000 gives 7000.
         /// </summary>
         public static void Sell(string desc,long value)
         {
-            var xprice = (long)(value * 0.7f);//折价处理
+            var xprice = value * 7 / 10;//折价处理
             Singleton<UserInfo>.Instance.UpdateMoney(xprice);
             var eventContent = Utility.Text.Format(Localization.L.GetString("我出售了{0},获得了¥{1}"), desc, Utility.Text.FormatNumber(xprice));
             MonoSingleton<HistoryRecord>.Instance().Append(eventContent);

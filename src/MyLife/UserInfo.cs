@@ -551,12 +551,13 @@ namespace MyLife
             //true是上升
             if (m_IncomeDictionary.ContainsKey(key))
             {
-                // A previous value of 0 skips the rise message and goes to the lowering branch.
+                // A previous value of 0 is stored over without any history message, like a first
+                // salary.
                 if (m_IncomeDictionary[key]<value && m_IncomeDictionary[key] !=0)
                 {
                     HistoryRecord.Instance().Append(string.Format("我的{0}薪水被提升到了{1}元,增加了{2}".L(), key, value.FormatNumber(), ((value - m_IncomeDictionary[key]) * 1f / m_IncomeDictionary[key]).ToString("P")));
                 }
-                else
+                else if (m_IncomeDictionary[key] != 0)
                 {
                     HistoryRecord.Instance().Append(string.Format("我的{0}薪水被降低到了{1}元,减少了{2}".L(), key, value.FormatNumber(), ((m_IncomeDictionary[key] - value) / (m_IncomeDictionary[key] * 1f)).ToString("P")));
                 }
@@ -793,13 +794,13 @@ namespace MyLife
 
                     if (Me.Children.Count > 0)
                     {
-                        childrensPay = -7800 * count;
+                        childrensPay = 7800 * count;
                         UpdateMoney(-7800 * count);
 					}
 					//扣除个人赡养费
 					if (OldFlag > 0)
                     {
-                        oldParentsPay = -12000 * OldFlag;
+                        oldParentsPay = 12000 * OldFlag;
                         UpdateMoney(-12000 * OldFlag);
 					}
 
@@ -829,13 +830,13 @@ namespace MyLife
 
                     if (Me.Children.Count > 0)
                     {
-                        childrensPay= -15000 * count;
+                        childrensPay= 15000 * count;
                         UpdateMoney(-15000 * count);
 					}
 					//扣除个人赡养费
 					if (OldFlag > 0)
 					{
-						oldParentsPay= -12000 * OldFlag;
+						oldParentsPay= 36000 * OldFlag;
                         UpdateMoney(-36000* OldFlag);
 					}
 
@@ -1112,6 +1113,7 @@ namespace MyLife
 					}
                     if (Me.MyEstates.Count > 0)
                     {
+                        Propertyfee = 4800;
                         UpdateMoney(-4800);
                     }
 				}
@@ -1125,7 +1127,7 @@ namespace MyLife
 
                     if (Me.Children.Count > 0)
                     {
-                        childrensPay = -15000 * count;
+                        childrensPay = 15000 * count;
                         UpdateMoney(-15000 * count);
 					}
 					//扣除个人赡养费
