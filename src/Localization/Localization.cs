@@ -96,7 +96,7 @@ namespace Localization
                     {
                         AudioSource target = Target as AudioSource;
                         AudioClip value = term.Value as AudioClip;
-                        if (target != null && term.Value != null)
+                        if (target != null && value != null)
                         {
                             target.clip = value;
                         }

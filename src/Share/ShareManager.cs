@@ -12,9 +12,9 @@ namespace Share
 
         public void ShareScreenCapture(Platform platform)
         {
-            // On mobile a relative name is written under persistentDataPath. The "Sceenshot.png"
-            // spelling must match the share path below.
-            ScreenCapture.CaptureScreenshot("Sceenshot.png");
+            // The screen is read back and written now, before the share below starts. The
+            // "Sceenshot.png" spelling must match the share path below.
+            File.WriteAllBytes(Application.persistentDataPath + "/Sceenshot.png", ScreenCapture.CaptureScreenshotAsTexture().EncodeToPNG());
 
 
             ShareDelegate action = (p, stCode, errorMsg) =>

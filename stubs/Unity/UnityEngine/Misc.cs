@@ -272,11 +272,10 @@ namespace UnityEngine
 
     public static class ScreenCapture
     {
-        // Writes a blank screen-sized PNG; a relative name goes under persistentDataPath, as on a phone.
-        public static void CaptureScreenshot(string filename)
+        // No pixels are rendered here: the screen reads back as a blank screen-sized texture.
+        public static Texture2D CaptureScreenshotAsTexture()
         {
-            string path = Path.IsPathRooted(filename) ? filename : Path.Combine(Application.persistentDataPath, filename);
-            File.WriteAllBytes(path, Png.Blank(Screen.width, Screen.height));
+            return new Texture2D(Screen.width, Screen.height);
         }
     }
 
