@@ -20,9 +20,9 @@ namespace GarvoBex
             {
                 if (_instance == null)
                 {
-                    GameObject GarvoBexGameObject = new GameObject("GarvoBexGameObject");
-                    DontDestroyOnLoad(GarvoBexGameObject);
-                    _instance = GarvoBexGameObject.AddComponent<GarvoBexGameObject>();
+                    GameObject receiver = new GameObject("GarvoBexGameObject");
+                    DontDestroyOnLoad(receiver);
+                    _instance = receiver.AddComponent<GarvoBexGameObject>();
                 }
 
                 return _instance;
@@ -37,9 +37,8 @@ namespace GarvoBex
         public void OnJavaCallback(string message)
         {
             Debug.Log(message);
-            var toJson = MiniJSON.jsonDecode(message);
             // A direct cast, so a payload whose root is not a JSON object throws here.
-            Hashtable hashtable = (Hashtable) toJson;
+            Hashtable hashtable = (Hashtable) MiniJSON.jsonDecode(message);
             if (hashtable.Contains("methodName"))
             {
                 string methodName = (string) hashtable["methodName"];

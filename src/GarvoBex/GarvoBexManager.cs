@@ -16,7 +16,7 @@ namespace GarvoBex
            
         private static readonly string JavaClassName = "com.zenlelin.ads.Manager";
 
-        private static readonly string JavaClassStaticMethod_IniSdk = "Init";
+        private static readonly string JavaClassStaticMethod_InitSdk = "Init";
         private static readonly string JavaClassStaticMethod_ShowRewardAd = "ShowRewardAd";
         private static readonly string JavaClassStaticMethod_ShowInterstitialAd = "ShowInterstitialAd";
         private static readonly string JavaClassStaticMethod_ShowBannerAd = "ShowBannerAd";
@@ -33,7 +33,7 @@ namespace GarvoBex
         {
             if (s_Jc != null)
             {
-                s_Jc.CallStatic(JavaClassStaticMethod_IniSdk, platform.ToString(), appId, showSplash, splashId);
+                s_Jc.CallStatic(JavaClassStaticMethod_InitSdk, platform.ToString(), appId, showSplash, splashId);
             }
             else
             {

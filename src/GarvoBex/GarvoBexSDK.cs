@@ -14,7 +14,7 @@ namespace GarvoBex
         {
            // Touching the instance creates the callback receiver before the native SDK starts, so
            // early callbacks have a target.
-           var wgCallback= GarvoBexGameObject.GetInstance;
+           _ = GarvoBexGameObject.GetInstance;
            // Repeated Init reuses the manager but still calls native Init each time.
            if (s_GarvoBexManager == null)
            {
