@@ -98,10 +98,10 @@ namespace Localization
         
         public void LocalizationAll()
         {
-            Localization[] fonts = MonoBehaviour.FindObjectsOfType<Localization>();
-            foreach (var obj in fonts)
+            Localization[] localizations = MonoBehaviour.FindObjectsOfType<Localization>();
+            foreach (var localization in localizations)
             {
-                obj.DoLocalization(SystemLanguage);
+                localization.DoLocalization(SystemLanguage);
             }
         }
     }
