@@ -240,7 +240,7 @@ namespace MyLife
 
         [Description("影响与双亲关系")]
 
-        public static void InfluenceParentRelationship(int value1,int value2)
+        public static void InfluenceParentRelationship(int fatherValue,int motherValue)
 
         {
 
@@ -250,7 +250,7 @@ namespace MyLife
 
             {
 
-                mother.Relationship += value2;
+                mother.Relationship += motherValue;
 
             }
 
@@ -261,7 +261,7 @@ namespace MyLife
 
             {
 
-                father.Relationship += value1;
+                father.Relationship += fatherValue;
 
             }
         }
