@@ -427,13 +427,13 @@ namespace MyLife
 
                 // One child is chosen at random, so with three children each has roughly a
                 // one-in-three chance.
-                Person children = Singleton<PersonCollection>.Instance.FindPerson(Singleton<UserInfo>.Instance.Me.Children[Utility.Random.GetRandom(Singleton<UserInfo>.Instance.Me.Children.Count)]);
+                Person child = Singleton<PersonCollection>.Instance.FindPerson(Singleton<UserInfo>.Instance.Me.Children[Utility.Random.GetRandom(Singleton<UserInfo>.Instance.Me.Children.Count)]);
 
-                if (children != null)
+                if (child != null)
 
                 {
 
-                    children.Relationship += value;
+                    child.Relationship += value;
 
                 }
 
@@ -774,11 +774,11 @@ namespace MyLife
                 {
 
                     // FindCar is assumed to succeed; a null result would throw on the next line.
-                    Car gc = Singleton<Database>.Instance.GetDatabase<CarDatabase>().FindCar(carId);
+                    Car car = Singleton<Database>.Instance.GetDatabase<CarDatabase>().FindCar(carId);
 
-                    Singleton<UserInfo>.Instance.UpdateMoney(gc.Price);
+                    Singleton<UserInfo>.Instance.UpdateMoney(car.Price);
 
-                    Singleton<UserInfo>.Instance.Me.MyCars.Remove(gc.InstanceID);
+                    Singleton<UserInfo>.Instance.Me.MyCars.Remove(car.InstanceID);
 
                 }
 
