@@ -63,10 +63,10 @@ namespace MyLife
             }
             foreach (var item in person.Children)
             {
-                Person children = Singleton<PersonCollection>.Instance.FindPerson(item);
-                if (children != null)
+                Person child = Singleton<PersonCollection>.Instance.FindPerson(item);
+                if (child != null)
                 {
-                    children.WhetherAccompanied = false;
+                    child.WhetherAccompanied = false;
                 }
             }
         }
