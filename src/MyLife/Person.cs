@@ -277,10 +277,10 @@ namespace MyLife
                         if (Military != null)
                         {
                             var militaryDatabase = Database.Instance.GetDatabase<MilitaryDatabase>();
-                            var md = militaryDatabase?.GetMilitary(Military).Name;
+                            var militaryName = militaryDatabase?.GetMilitary(Military).Name;
                             var rank = militaryDatabase?.GetMilitary(Military)
                                 .GetMilitaryRank(MilitaryRank);
-                            return Utility.Text.Format(L.GetString("{0}的{1}"), md, rank?.Name);
+                            return Utility.Text.Format(L.GetString("{0}的{1}"), militaryName, rank?.Name);
                         }
                         else
                         {
@@ -987,8 +987,8 @@ namespace MyLife
                             {
                                 // Conception chance is the product of both fertilities. For
                                 // example, 80 and 60 give 4800/10000 = 0.48.
-                                float v = (PregnancyProbability * lover.PregnancyProbability) / 10000f;
-                                if (MT19937.Real2() < v)
+                                float chance = (PregnancyProbability * lover.PregnancyProbability) / 10000f;
+                                if (MT19937.Real2() < chance)
                                 {
                                     if (Gender == Gender.Male)
                                     {
