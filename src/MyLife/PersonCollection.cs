@@ -39,8 +39,7 @@ namespace MyLife
                 {
                     // Throws if no stored person reports IsMe, because First is called on an empty
                     // sequence.
-                    var res = m_Persons.Where(pair => pair.Value.IsMe());
-                    m_Me = res.First().Value;
+                    m_Me = m_Persons.Where(pair => pair.Value.IsMe()).First().Value;
                 }
 
                 return m_Me;
