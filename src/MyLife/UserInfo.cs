@@ -660,10 +660,10 @@ namespace MyLife
 		public void Annualcost()
 		{
 
-			// OldFlag and Lostflag each count from 0 to 2, one per parent. A parent who cannot be
-			// found adds nothing to either count.
-			int OldFlag = 0;//是否有退休父母
-			int Lostflag = 0;//是否有死亡父母
+			// retiredParents and deadParents each count from 0 to 2, one per parent. A parent who
+			// cannot be found adds nothing to either count.
+			int retiredParents = 0;//是否有退休父母
+			int deadParents = 0;//是否有死亡父母
 
 			// These per-year figures are reset here, but oldParentsPay and Propertyfee are not.
 			// They keep last year's value until a branch below overwrites them.
@@ -677,11 +677,11 @@ namespace MyLife
 			{
                     if (Father.LifeStatus == LifeStatus.Retirement)
                     {
-                        OldFlag++;
+                        retiredParents++;
                     }
                     if(Father.LifeStatus== LifeStatus.Death)
                     {
-                        Lostflag++;
+                        deadParents++;
                     }
 			}
 			Person Mother = Singleton<PersonCollection>.Instance.FindPerson(Me.Mother);
@@ -689,18 +689,18 @@ namespace MyLife
 			{
                     if (Mother.LifeStatus == LifeStatus.Retirement)
                     {
-                        OldFlag++;
+                        retiredParents++;
                     }
                     if(Mother.LifeStatus == LifeStatus.Death)
                     {
-                        Lostflag++;
+                        deadParents++;
                     }
 			}
 
-            int count = 0;
+            int minorChildren = 0;
             // oldParentsPay is cleared only when no parent is retired. Otherwise it keeps its
             // previous value until a tier sets it again.
-            if(OldFlag==0)
+            if(retiredParents==0)
             {
                 oldParentsPay = 0;
             }
@@ -708,14 +708,14 @@ namespace MyLife
             // children, and ids with no matching person, cost nothing.
             foreach (int? i in Me.Children)
             {
-				Person children = Singleton<PersonCollection>.Instance.FindPerson(i);
+				Person child = Singleton<PersonCollection>.Instance.FindPerson(i);
 
-				if (children != null)
+				if (child != null)
 				{
 					//判断孩子的年龄是否超过18岁
-					if (children.Age < 18)
+					if (child.Age < 18)
 					{
-						count++;
+						minorChildren++;
 					}
 				}
 			}
@@ -756,24 +756,24 @@ namespace MyLife
 
                     if (Me.Children.Count > 0)
                     {
-                        UpdateMoney(-7800*count);
-                        childrensPay = 7800 * count;
+                        UpdateMoney(-7800*minorChildren);
+                        childrensPay = 7800 * minorChildren;
 					}
 
 					//扣除个人赡养费
-					if (OldFlag > 0)
+					if (retiredParents > 0)
 					{
-						oldParentsPay = 6000 * OldFlag;
-                        UpdateMoney(-6000 * OldFlag);
+						oldParentsPay = 6000 * retiredParents;
+                        UpdateMoney(-6000 * retiredParents);
 					}
 
 					// The death payment is charged once, only while isPayDeadMoney is false. It is
 					// multiplied by the number of parents dead at that moment, and nothing shown
 					// here clears the flag again.
-					if (Lostflag > 0 && isPayDeadMoney==false)
+					if (deadParents > 0 && isPayDeadMoney==false)
 					{
                         isPayDeadMoney = true;
-						UpdateMoney(-4000 * Lostflag);
+						UpdateMoney(-4000 * deadParents);
 					}
 
                     if (Me.MyEstates.Count>0)
@@ -794,20 +794,20 @@ namespace MyLife
 
                     if (Me.Children.Count > 0)
                     {
-                        childrensPay = 7800 * count;
-                        UpdateMoney(-7800 * count);
+                        childrensPay = 7800 * minorChildren;
+                        UpdateMoney(-7800 * minorChildren);
 					}
 					//扣除个人赡养费
-					if (OldFlag > 0)
+					if (retiredParents > 0)
                     {
-                        oldParentsPay = 12000 * OldFlag;
-                        UpdateMoney(-12000 * OldFlag);
+                        oldParentsPay = 12000 * retiredParents;
+                        UpdateMoney(-12000 * retiredParents);
 					}
 
-                    if (Lostflag > 0 && isPayDeadMoney == false)
+                    if (deadParents > 0 && isPayDeadMoney == false)
                     {
                         isPayDeadMoney = true;
-                        UpdateMoney(-25000 * Lostflag);
+                        UpdateMoney(-25000 * deadParents);
                     }
 
                     if (Me.MyEstates.Count > 0)
@@ -830,20 +830,20 @@ namespace MyLife
 
                     if (Me.Children.Count > 0)
                     {
-                        childrensPay= 15000 * count;
-                        UpdateMoney(-15000 * count);
+                        childrensPay= 15000 * minorChildren;
+                        UpdateMoney(-15000 * minorChildren);
 					}
 					//扣除个人赡养费
-					if (OldFlag > 0)
+					if (retiredParents > 0)
 					{
-						oldParentsPay= 36000 * OldFlag;
-                        UpdateMoney(-36000* OldFlag);
+						oldParentsPay= 36000 * retiredParents;
+                        UpdateMoney(-36000* retiredParents);
 					}
 
-                    if (Lostflag > 0 && isPayDeadMoney == false)
+                    if (deadParents > 0 && isPayDeadMoney == false)
                     {
                         isPayDeadMoney = true;
-                        UpdateMoney(-48000 * Lostflag);
+                        UpdateMoney(-48000 * deadParents);
                     }
 
                     if (Me.MyEstates.Count > 0)
@@ -861,19 +861,19 @@ namespace MyLife
 					UpdateMoney(-CateringExpenses);
 					if (Me.Children.Count > 0)
 					{
-						childrensPay= 56000 * count;
-						UpdateMoney(-56000* count);
+						childrensPay= 56000 * minorChildren;
+						UpdateMoney(-56000* minorChildren);
 					}
 					//扣除个人赡养费
-					if(OldFlag > 0)
+					if(retiredParents > 0)
 					{
-						oldParentsPay= 72000 * OldFlag;
-						UpdateMoney(-72000 * OldFlag);
+						oldParentsPay= 72000 * retiredParents;
+						UpdateMoney(-72000 * retiredParents);
 					}
-                    if (Lostflag > 0 && isPayDeadMoney == false)
+                    if (deadParents > 0 && isPayDeadMoney == false)
                     {
                         isPayDeadMoney = true;
-                        UpdateMoney(-68000 * Lostflag);
+                        UpdateMoney(-68000 * deadParents);
                     }
                     if (Me.MyEstates.Count > 0)
                     {
@@ -890,19 +890,19 @@ namespace MyLife
 					UpdateMoney(-CateringExpenses);
 					if (Me.Children.Count > 0)
 					{
-						childrensPay = 100000 * count;
-						UpdateMoney(-100000 * count);
+						childrensPay = 100000 * minorChildren;
+						UpdateMoney(-100000 * minorChildren);
 					}
 					//扣除个人赡养费
-					if (OldFlag > 0)
+					if (retiredParents > 0)
 					{
-						oldParentsPay= 140000 * OldFlag;
-						UpdateMoney(-140000 * OldFlag);
+						oldParentsPay= 140000 * retiredParents;
+						UpdateMoney(-140000 * retiredParents);
 					}
-                    if (Lostflag > 0 && isPayDeadMoney == false)
+                    if (deadParents > 0 && isPayDeadMoney == false)
                     {
                         isPayDeadMoney = true;
-                        UpdateMoney(-98000 * Lostflag);
+                        UpdateMoney(-98000 * deadParents);
                     }
                     if (Me.MyEstates.Count > 0)
                     {
@@ -928,19 +928,19 @@ namespace MyLife
 
                     if (Me.Children.Count > 0)
                     {
-                        childrensPay = 7800 * count;
-                        UpdateMoney(-7800 * count);
+                        childrensPay = 7800 * minorChildren;
+                        UpdateMoney(-7800 * minorChildren);
 					}
 					//扣除个人赡养费
-					if (OldFlag > 0)
+					if (retiredParents > 0)
 					{
-						oldParentsPay = 6000 * OldFlag;
-						UpdateMoney(-6000 * OldFlag);
+						oldParentsPay = 6000 * retiredParents;
+						UpdateMoney(-6000 * retiredParents);
 					}
-					if (Lostflag > 0 && isPayDeadMoney == false)
+					if (deadParents > 0 && isPayDeadMoney == false)
 					{
                         isPayDeadMoney = true;
-						UpdateMoney(-4000 * Lostflag);
+						UpdateMoney(-4000 * deadParents);
 					}
                     if (Me.MyEstates.Count > 0)
                     {
@@ -960,19 +960,19 @@ namespace MyLife
 
                     if (Me.Children.Count > 0)
                     {
-                        childrensPay= 7800 * count;
-                        UpdateMoney(-7800 * count);
+                        childrensPay= 7800 * minorChildren;
+                        UpdateMoney(-7800 * minorChildren);
 					}
 					//扣除个人赡养费
-					if (OldFlag > 0)
+					if (retiredParents > 0)
 					{
-						oldParentsPay= 12000 * OldFlag;
-                        UpdateMoney(-12000 * OldFlag);
+						oldParentsPay= 12000 * retiredParents;
+                        UpdateMoney(-12000 * retiredParents);
 					}
-                    if (Lostflag > 0 && isPayDeadMoney == false)
+                    if (deadParents > 0 && isPayDeadMoney == false)
                     {
                         isPayDeadMoney = true;
-                        UpdateMoney(-25000 * Lostflag);
+                        UpdateMoney(-25000 * deadParents);
                     }
                     if (Me.MyEstates.Count > 0)
                     {
@@ -994,19 +994,19 @@ namespace MyLife
 
                     if (Me.Children.Count > 0)
                     {
-                        childrensPay = 15000 * count;
-                        UpdateMoney(-15000 * count);
+                        childrensPay = 15000 * minorChildren;
+                        UpdateMoney(-15000 * minorChildren);
 					}
 					//扣除个人赡养费
-					if (OldFlag > 0)
+					if (retiredParents > 0)
 					{
-						oldParentsPay = 36000 * OldFlag;
-						UpdateMoney(-36000 * OldFlag);
+						oldParentsPay = 36000 * retiredParents;
+						UpdateMoney(-36000 * retiredParents);
 					}
-					if (Lostflag > 0 && isPayDeadMoney == false)
+					if (deadParents > 0 && isPayDeadMoney == false)
 					{
                         isPayDeadMoney = true;
-						UpdateMoney(-48000 * Lostflag);
+						UpdateMoney(-48000 * deadParents);
 					}
                     if (Me.MyEstates.Count > 0)
 
@@ -1027,19 +1027,19 @@ namespace MyLife
 
                     if (Me.Children.Count > 0)
                     {
-                        childrensPay = 56000 * count;
-                        UpdateMoney(-56000 * count);
+                        childrensPay = 56000 * minorChildren;
+                        UpdateMoney(-56000 * minorChildren);
 					}
 					//扣除个人赡养费
-					if (OldFlag > 0)
+					if (retiredParents > 0)
 					{
-						oldParentsPay = 72000 * OldFlag;
-						UpdateMoney(-72000 * OldFlag);
+						oldParentsPay = 72000 * retiredParents;
+						UpdateMoney(-72000 * retiredParents);
 					}
-					if (Lostflag > 0 && isPayDeadMoney == false)
+					if (deadParents > 0 && isPayDeadMoney == false)
 					{
                         isPayDeadMoney = true;
-						UpdateMoney(-68000 * Lostflag);
+						UpdateMoney(-68000 * deadParents);
 					}
                     if(Me.MyEstates.Count>0)
                     {
@@ -1068,19 +1068,19 @@ namespace MyLife
 
                     if (Me.Children.Count > 0)
                     {
-                        childrensPay = 7800 * count;
-                        UpdateMoney(-7800 * count);
+                        childrensPay = 7800 * minorChildren;
+                        UpdateMoney(-7800 * minorChildren);
 					}
 					//扣除个人赡养费
-					if (OldFlag > 0)
+					if (retiredParents > 0)
 					{
-						oldParentsPay = 6000 * OldFlag;
-						UpdateMoney(-6000 * OldFlag);
+						oldParentsPay = 6000 * retiredParents;
+						UpdateMoney(-6000 * retiredParents);
 					}
-					if (Lostflag > 0 && isPayDeadMoney == false)
+					if (deadParents > 0 && isPayDeadMoney == false)
 					{
                         isPayDeadMoney = true;
-						UpdateMoney(-4000 * Lostflag);
+						UpdateMoney(-4000 * deadParents);
 					}
                     if (Me.MyEstates.Count > 0)
                     {
@@ -1097,19 +1097,19 @@ namespace MyLife
 
                     if (Me.Children.Count > 0)
                     {
-                        childrensPay = 7800 * count;
-                        UpdateMoney(-7800 * count);
+                        childrensPay = 7800 * minorChildren;
+                        UpdateMoney(-7800 * minorChildren);
 					}
 					//扣除个人赡养费
-					if (OldFlag > 0)
+					if (retiredParents > 0)
 					{
-						oldParentsPay = 12000 * OldFlag;
-                        UpdateMoney(-12000 * OldFlag);
+						oldParentsPay = 12000 * retiredParents;
+                        UpdateMoney(-12000 * retiredParents);
 					}
-					if (Lostflag > 0 && isPayDeadMoney == false)
+					if (deadParents > 0 && isPayDeadMoney == false)
 					{
                         isPayDeadMoney = true;
-						UpdateMoney(-25000 * Lostflag);
+						UpdateMoney(-25000 * deadParents);
 					}
                     if (Me.MyEstates.Count > 0)
                     {
@@ -1127,19 +1127,19 @@ namespace MyLife
 
                     if (Me.Children.Count > 0)
                     {
-                        childrensPay = 15000 * count;
-                        UpdateMoney(-15000 * count);
+                        childrensPay = 15000 * minorChildren;
+                        UpdateMoney(-15000 * minorChildren);
 					}
 					//扣除个人赡养费
-					if (OldFlag > 0)
+					if (retiredParents > 0)
 					{
-						oldParentsPay =36000 * OldFlag;
-                        UpdateMoney(-36000* OldFlag);
+						oldParentsPay =36000 * retiredParents;
+                        UpdateMoney(-36000* retiredParents);
 					}
-					if (Lostflag > 0 && isPayDeadMoney == false)
+					if (deadParents > 0 && isPayDeadMoney == false)
 					{
                         isPayDeadMoney = true;
-						UpdateMoney(-48000 * Lostflag);
+						UpdateMoney(-48000 * deadParents);
 					}
                     if (Me.MyEstates.Count > 0)
                     {
@@ -1157,19 +1157,19 @@ namespace MyLife
 
                     if (Me.Children.Count > 0)
                     {
-                        childrensPay = 56000 * count;
-                        UpdateMoney(-56000 * count);
+                        childrensPay = 56000 * minorChildren;
+                        UpdateMoney(-56000 * minorChildren);
 				}
 					//扣除个人赡养费
-					if (OldFlag > 0)
+					if (retiredParents > 0)
 					{
-						oldParentsPay = 72000 * OldFlag;
-						UpdateMoney(-72000 * OldFlag);
+						oldParentsPay = 72000 * retiredParents;
+						UpdateMoney(-72000 * retiredParents);
 					}
-					if (Lostflag > 0 && isPayDeadMoney == false)
+					if (deadParents > 0 && isPayDeadMoney == false)
 					{
                         isPayDeadMoney = true;
-						UpdateMoney(-68000 * Lostflag);
+						UpdateMoney(-68000 * deadParents);
 					}
                     if (Me.MyEstates.Count > 0)
                     {
@@ -1182,8 +1182,8 @@ namespace MyLife
                 //计算抚养费开销
                 if (Me.Children.Count > 0)
                 {
-                    childrensPay = 7800 * count;
-                    UpdateMoney(-7800 * count);
+                    childrensPay = 7800 * minorChildren;
+                    UpdateMoney(-7800 * minorChildren);
 					}
 
                 // Players aged 22 or under on this path pay only child support and property fees.
@@ -1193,15 +1193,15 @@ namespace MyLife
                     CateringExpenses = 6000;
                     UpdateMoney(-CateringExpenses);
 
-                    if (OldFlag > 0)
+                    if (retiredParents > 0)
                     {
-                        oldParentsPay = 6000 * OldFlag;
-                        UpdateMoney(-6000 * OldFlag);
+                        oldParentsPay = 6000 * retiredParents;
+                        UpdateMoney(-6000 * retiredParents);
                     }
-                    if (Lostflag > 0 && isPayDeadMoney == false)
+                    if (deadParents > 0 && isPayDeadMoney == false)
                     {
                         isPayDeadMoney = true;
-                        UpdateMoney(-4000 * Lostflag);
+                        UpdateMoney(-4000 * deadParents);
                     }
                 }
                 if (Me.MyEstates.Count > 0)
