@@ -102,13 +102,13 @@ namespace MyLife {
             Transform Content = Dialog.Find("Content");
             Text Text = Object.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, Content);
             Text.text = Localization.L.GetString("罪名:") + Singleton<UserInfo>.Instance.Accusal;
-            Text GetIncome = Object.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, Content);
-            GetIncome.text = Localization.L.GetString("已完成：")+Singleton<UserInfo>.Instance.AlreadyPrisonYears+"年";
+            Text servedText = Object.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, Content);
+            servedText.text = Localization.L.GetString("已完成：")+Singleton<UserInfo>.Instance.AlreadyPrisonYears+"年";
 
-            Text GetData = Object.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, Content);
+            Text leftText = Object.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, Content);
             // The years left are PrisinYears minus AlreadyPrisonYears. For example, 5 years with 2
             // served shows 3. A failed escape raises PrisinYears, so the years left grow.
-            GetData.text = Localization.L.GetString("还剩：")+(Singleton<UserInfo>.Instance.PrisinYears - Singleton<UserInfo>.Instance.AlreadyPrisonYears)+ "年";
+            leftText.text = Localization.L.GetString("还剩：")+(Singleton<UserInfo>.Instance.PrisinYears - Singleton<UserInfo>.Instance.AlreadyPrisonYears)+ "年";
 
             Transform OptionContainer = Dialog.Find("OptionContainer");
 
@@ -156,9 +156,9 @@ namespace MyLife {
 			});
 
 			//上诉
-			Button Option03 = Object.Instantiate(MonoSingleton<GameCanvas>.Instance().Option, OptionContainer);
-			Option03.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("提出上诉");
-			Option03.GetComponent<Button>().onClick.AddListener(() => {
+			Button Option3 = Object.Instantiate(MonoSingleton<GameCanvas>.Instance().Option, OptionContainer);
+			Option3.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("提出上诉");
+			Option3.GetComponent<Button>().onClick.AddListener(() => {
 				Object.Destroy(customBg);
 				if (Singleton<UserInfo>.Instance.YearData.IsFirstDoSomething("appealsentence"))
 				{
@@ -172,9 +172,9 @@ namespace MyLife {
                 }
 			});
 			
-			Button Option1993 = Object.Instantiate(MonoSingleton<GameCanvas>.Instance().Option, OptionContainer);
-			Option1993.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("老实坐牢");
-			Option1993.GetComponent<Button>().onClick.AddListener(() => { DestroyCus(customBg); });
+			Button Option4 = Object.Instantiate(MonoSingleton<GameCanvas>.Instance().Option, OptionContainer);
+			Option4.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("老实坐牢");
+			Option4.GetComponent<Button>().onClick.AddListener(() => { DestroyCus(customBg); });
 			MonoSingleton<Dialog>.Instance().AddLast(customBg, AnimType.Scale);
         }
 
