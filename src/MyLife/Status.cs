@@ -468,7 +468,7 @@ namespace MyLife {
         public void AskRaiseJob (Person person, bool active = false) {
             Job job=Singleton<Database>.Instance.GetDatabase<CompanyDatabase>()?.GetJob(person.Job);
             if (job == null) return;
-            Job lastJob = null;
+            Job nextJob = null;
                 CompanyDatabase companyDatabase = Singleton<Database>.Instance.GetDatabase<CompanyDatabase>();
                 if (companyDatabase != null) {
                     foreach (Company company in companyDatabase.Companys) {
@@ -479,15 +479,15 @@ namespace MyLife {
                     if (selectedJob == null) continue;
                     int jobIndex = company.Jobs.IndexOf(selectedJob);
                     if (jobIndex < company.Jobs.Count - 1) {
-                        lastJob = company.Jobs[jobIndex + 1];
+                        nextJob = company.Jobs[jobIndex + 1];
                         Condition condition = new Condition(person);
-                        if (condition.CheckConditions(lastJob.Conditions) && (person.Major.Contains(lastJob.Major) || string.IsNullOrEmpty(lastJob.Major))) {
+                        if (condition.CheckConditions(nextJob.Conditions) && (person.Major.Contains(nextJob.Major) || string.IsNullOrEmpty(nextJob.Major))) {
                             // 在指定年份内已经申请过就默认失败
                             if (person.IsMe() && !Singleton<UserInfo>.Instance.YearData.IsFirstDoSomething("AskRaiseJob")){
-                                lastJob = null;
+                                nextJob = null;
                             }
                         } else {
-                            lastJob = null;
+                            nextJob = null;
                         }
                     } else {
                         // When the job is already at the top the method returns right away, and
@@ -502,10 +502,10 @@ namespace MyLife {
                     break;
                 }
             }
-                if (lastJob != null && person.JobTime >= lastJob.ExperienceRequirement) {
+                if (nextJob != null && person.JobTime >= nextJob.ExperienceRequirement) {
                     // The promoted salary is drawn fresh from the target job's range, and the
                     // integer Range excludes Salary.y, so it is not based on the current pay.
-                    int addedIncome = Random.Range(lastJob.Salary.x, lastJob.Salary.y);
+                    int addedIncome = Random.Range(nextJob.Salary.x, nextJob.Salary.y);
                     if (person.IsMe()){
                     GameObject customBg = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
                     Transform dialog = customBg.transform.Find("Dialog");
@@ -515,12 +515,12 @@ namespace MyLife {
                     Text statusText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
                     statusText.text = L.GetString("你升职了");
                     Text jobText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
-                    jobText.text = L.GetString("你的职位从")+ job.Name+ "上升到"+ lastJob.Name;
+                    jobText.text = L.GetString("你的职位从")+ job.Name+ "上升到"+ nextJob.Name;
                     Text moneyText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
                     moneyText.text = L.GetString("你的薪水从")+ person.Money+ "上升到"+ addedIncome;
                     string r = Utility.Text.Format(L.GetString("{0}接受了我的升职申请"), Singleton<UserInfo>.Instance.Me.Company);
                     MonoSingleton<HistoryRecord>.Instance().Append(r);
-                    string r2 = Utility.Text.Format(L.GetString("我的职位从{0}上升到{1}"), job.Name, lastJob.Name);
+                    string r2 = Utility.Text.Format(L.GetString("我的职位从{0}上升到{1}"), job.Name, nextJob.Name);
                     MonoSingleton<HistoryRecord>.Instance().Append(r2);
                     string r3 = Utility.Text.Format(L.GetString("我的薪水从{0}上升到{1}"), Utility.Text.FormatNumber(person.Money), Utility.Text.FormatNumber(addedIncome));
                     MonoSingleton<HistoryRecord>.Instance().Append(r3);
@@ -528,13 +528,13 @@ namespace MyLife {
                     // the job name. The player's JobTime resets so that experience starts counting
                     // again for the next rank.
                     Singleton<UserInfo>.Instance.RemoveIncome(Utility.Text.Format("{0}{1}", person.Company, job.Name));
-                    Singleton<UserInfo>.Instance.AppendIncome(Utility.Text.Format("{0}{1}", person.Company, lastJob.Name), addedIncome);
+                    Singleton<UserInfo>.Instance.AppendIncome(Utility.Text.Format("{0}{1}", person.Company, nextJob.Name), addedIncome);
                     Singleton<UserInfo>.Instance.Me.JobTime = 0;
                     MonoSingleton<Dialog>.Instance().AddLast(customBg,AnimType.Scale);
                     }
                     // Job and Money are updated for anyone promoted. The income entries and
                     // JobTime are reset only for the player.
-                    person.Job = lastJob.InstanceID;
+                    person.Job = nextJob.InstanceID;
                     person.Money = addedIncome;
                 }
                 else if(person.IsMe() && active){
@@ -615,7 +615,7 @@ namespace MyLife {
             Condition condition = new Condition(person);
                 if (!condition.CheckConditions(job.DismissConditions))
                     return;
-            Job lastJob = null;
+            Job lowerJob = null;
             CompanyDatabase companyDatabase = Singleton<Database>.Instance.GetDatabase<CompanyDatabase>();
             if (companyDatabase != null) {
                 foreach (Company company in companyDatabase.Companys) {
@@ -628,15 +628,15 @@ namespace MyLife {
                     // Index 0 is the lowest rank, so nothing is assigned there and DisMiss is
                     // called below.
                     if (jobIndex > 0) {
-                        lastJob = company.Jobs[jobIndex - 1];
+                        lowerJob = company.Jobs[jobIndex - 1];
                     }
                     break;
                 }
             }
-            if (lastJob != null) {
+            if (lowerJob != null) {
                 // The demoted salary is drawn from the lower job's range with the upper bound
                 // excluded, the same way promotion draws it.
-                int addedIncome = Random.Range(lastJob.Salary.x, lastJob.Salary.y);
+                int addedIncome = Random.Range(lowerJob.Salary.x, lowerJob.Salary.y);
                 if (person.IsMe()){
                     GameObject customBg = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
                     Transform dialog = customBg.transform.Find("Dialog");
@@ -646,19 +646,19 @@ namespace MyLife {
                     Text statusText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
                     statusText.text = L.GetString("你被降职了");
                     Text jobText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
-                    jobText.text = L.GetString("你的职位从")+ job.Name+ "降低到"+ lastJob.Name;
+                    jobText.text = L.GetString("你的职位从")+ job.Name+ "降低到"+ lowerJob.Name;
                     Text moneyText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
                     moneyText.text = L.GetString("你的薪水从")+ person.Money+ "降低到"+ addedIncome;
-                    string r2 = Utility.Text.Format(L.GetString("我的职位从{0}降低到{1}"), job.Name, lastJob.Name);
+                    string r2 = Utility.Text.Format(L.GetString("我的职位从{0}降低到{1}"), job.Name, lowerJob.Name);
                     MonoSingleton<HistoryRecord>.Instance().Append(r2);
                     string r3 = Utility.Text.Format(L.GetString("我的薪水从{0}降低到{1}"), Utility.Text.FormatNumber(person.Money), Utility.Text.FormatNumber(addedIncome));
                     MonoSingleton<HistoryRecord>.Instance().Append(r3);
                     Singleton<UserInfo>.Instance.RemoveIncome(Utility.Text.Format("{0}{1}", person.Company, job.Name));
-                    Singleton<UserInfo>.Instance.AppendIncome(Utility.Text.Format("{0}{1}", person.Company, lastJob.Name), addedIncome);
+                    Singleton<UserInfo>.Instance.AppendIncome(Utility.Text.Format("{0}{1}", person.Company, lowerJob.Name), addedIncome);
                     Singleton<UserInfo>.Instance.Me.JobTime = 0;
                     MonoSingleton<Dialog>.Instance().AddLast(customBg,AnimType.Scale);
                 }
-                person.Job = lastJob.InstanceID;
+                person.Job = lowerJob.InstanceID;
                 person.Money = addedIncome;
             }else DisMiss(person);
         }
@@ -765,26 +765,25 @@ namespace MyLife {
         public void AskRaiseMilitaryRank (Person person) {
                 Military military=Singleton<Database>.Instance.GetDatabase<MilitaryDatabase>()?.GetMilitary(person.Military);
                 MilitaryRank militaryRank=Singleton<Database>.Instance.GetDatabase<MilitaryDatabase>()?.GetMilitary(person.Military)?.GetMilitaryRank(person.MilitaryRank);
-                MilitaryRank lastMilitaryRank = null;
+                MilitaryRank nextMilitaryRank = null;
                 if (military != null && militaryRank != null)
                 {
                     int currentMilitaryRankIndex = military.MilitaryRanks.IndexOf(militaryRank);
                     if (currentMilitaryRankIndex < military.MilitaryRanks.Count - 1)
                     {
-                        int lastMilitaryRankIndex = currentMilitaryRankIndex + 1; 
-                        lastMilitaryRank = military.MilitaryRanks[lastMilitaryRankIndex];
+                        nextMilitaryRank = military.MilitaryRanks[currentMilitaryRankIndex + 1];
                     }
                     else
                     {
-                        lastMilitaryRank = null;
+                        nextMilitaryRank = null;
                     }
                 }
-                if (lastMilitaryRank != null)
+                if (nextMilitaryRank != null)
                 {
                     var condition = new Condition(person);
-                    if (person.JobTime > lastMilitaryRank.Years && condition.CheckCondition(lastMilitaryRank.Condition))
+                    if (person.JobTime > nextMilitaryRank.Years && condition.CheckCondition(nextMilitaryRank.Condition))
                     {
-                        int addedIncome = lastMilitaryRank.Salary;
+                        int addedIncome = nextMilitaryRank.Salary;
                         if (person.IsMe())
                         {
                             GameObject customBg = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
@@ -797,10 +796,10 @@ namespace MyLife {
 
                             int originSalary = militaryRank.Salary;
                             Text YearText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
-                            YearText.text = Utility.Text.Format(L.GetString("你的军衔从{0}升到{1}"), militaryRank.Name, lastMilitaryRank.Name);
+                            YearText.text = Utility.Text.Format(L.GetString("你的军衔从{0}升到{1}"), militaryRank.Name, nextMilitaryRank.Name);
                             Text moneyText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
                             moneyText.text = Utility.Text.Format(L.GetString("你的薪水从{0}上升到{1}"), Utility.Text.FormatNumber(originSalary), Utility.Text.FormatNumber(addedIncome));
-                            string r2 = Utility.Text.Format(L.GetString("我的军衔从{0}上升到{1}"), militaryRank.Name, lastMilitaryRank.Name);
+                            string r2 = Utility.Text.Format(L.GetString("我的军衔从{0}上升到{1}"), militaryRank.Name, nextMilitaryRank.Name);
                             MonoSingleton<HistoryRecord>.Instance().Append(r2);
                             string r3 = Utility.Text.Format(L.GetString("我的薪水从{0}上升到{1}"), Utility.Text.FormatNumber(originSalary), Utility.Text.FormatNumber(addedIncome));
                             MonoSingleton<HistoryRecord>.Instance().Append(r3);
@@ -809,13 +808,13 @@ namespace MyLife {
                             // the current rank, which is why the removal comes before MilitaryRank
                             // is reassigned.
                             Singleton<UserInfo>.Instance.RemoveIncome(Utility.Text.Format("{0}{1}", military.Name, militaryRank.Name));
-                            Singleton<UserInfo>.Instance.Me.MilitaryRank = lastMilitaryRank.InstanceID;
-                            Singleton<UserInfo>.Instance.AppendIncome(Utility.Text.Format("{0}{1}", military.Name, lastMilitaryRank.Name), addedIncome);
+                            Singleton<UserInfo>.Instance.Me.MilitaryRank = nextMilitaryRank.InstanceID;
+                            Singleton<UserInfo>.Instance.AppendIncome(Utility.Text.Format("{0}{1}", military.Name, nextMilitaryRank.Name), addedIncome);
                             MonoSingleton<Dialog>.Instance().AddLast(customBg,AnimType.Scale);
                         } else {
-                            person.MilitaryRank = lastMilitaryRank.InstanceID;
+                            person.MilitaryRank = nextMilitaryRank.InstanceID;
                             person.Money = addedIncome;
-                            MonoSingleton<HistoryRecord>.Instance().Append(Utility.Text.Format(L.GetString("我的{0}{1}军衔从{2}晋升至{3}"), person.Appellation, person.Name,militaryRank.Name,lastMilitaryRank.Name));
+                            MonoSingleton<HistoryRecord>.Instance().Append(Utility.Text.Format(L.GetString("我的{0}{1}军衔从{2}晋升至{3}"), person.Appellation, person.Name,militaryRank.Name,nextMilitaryRank.Name));
                         }
                     }
                 }
