@@ -418,15 +418,15 @@ namespace MyLife {
             // The new salary is the old one raised by a percentage from the job's range and then
             // clamped to the job's salary range. For example, 10000 with 5% gives 10500, and if
             // the cap is 10200 it becomes 10200.
-            int addedIncome = Utility.Math.MinMaxControl((int)(salary*(1f+percent)),job.Salary.x,job.Salary.y);
+            int newSalary = Utility.Math.MinMaxControl((int)(salary*(1f+percent)),job.Salary.x,job.Salary.y);
             // The raise is also treated as refused when the clamped value equals person.Money,
             // which covers the case of a salary already at the cap.
-            if (result && addedIncome!=person.Money){
-                 person.Money=addedIncome;
+            if (result && newSalary!=person.Money){
+                 person.Money=newSalary;
                 if (person.IsMe()){
                     // For the player the new salary is recorded under the same company-plus-job
                     // key that ShowJobPanel reads.
-                    Singleton<UserInfo>.Instance.AppendIncome(Utility.Text.Format("{0}{1}", person.Company, job.Name), addedIncome);
+                    Singleton<UserInfo>.Instance.AppendIncome(Utility.Text.Format("{0}{1}", person.Company, job.Name), newSalary);
                     GameObject customBg = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
                     Transform dialog = customBg.transform.Find("Dialog");
                     dialog.Find("Header").GetComponent<Text>().text = L.GetString("工作");
@@ -435,7 +435,7 @@ namespace MyLife {
                     Text salaryText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
                     salaryText.text = Singleton<UserInfo>.Instance.Me.Company+L.GetString("接受了你的加薪要求");
                     Text yearText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
-                    yearText.text = Utility.Text.Format(L.GetString("你的工资从¥{0}上升至¥{1}"), Utility.Text.FormatNumber(salary), Utility.Text.FormatNumber(addedIncome));
+                    yearText.text = Utility.Text.Format(L.GetString("你的工资从¥{0}上升至¥{1}"), Utility.Text.FormatNumber(salary), Utility.Text.FormatNumber(newSalary));
                     string r = Utility.Text.Format(L.GetString("{0}接受了我的加薪要求"), Singleton<UserInfo>.Instance.Me.Company);
                     MonoSingleton<HistoryRecord>.Instance().Append(r);
                     MonoSingleton<Dialog>.Instance().AddLast(customBg, AnimType.Scale);
@@ -505,7 +505,7 @@ namespace MyLife {
                 if (nextJob != null && person.JobTime >= nextJob.ExperienceRequirement) {
                     // The promoted salary is drawn fresh from the target job's range, and the
                     // integer Range excludes Salary.y, so it is not based on the current pay.
-                    int addedIncome = Random.Range(nextJob.Salary.x, nextJob.Salary.y);
+                    int newSalary = Random.Range(nextJob.Salary.x, nextJob.Salary.y);
                     if (person.IsMe()){
                     GameObject customBg = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
                     Transform dialog = customBg.transform.Find("Dialog");
@@ -517,25 +517,25 @@ namespace MyLife {
                     Text jobText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
                     jobText.text = L.GetString("你的职位从")+ job.Name+ "上升到"+ nextJob.Name;
                     Text moneyText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
-                    moneyText.text = L.GetString("你的薪水从")+ person.Money+ "上升到"+ addedIncome;
+                    moneyText.text = L.GetString("你的薪水从")+ person.Money+ "上升到"+ newSalary;
                     string r = Utility.Text.Format(L.GetString("{0}接受了我的升职申请"), Singleton<UserInfo>.Instance.Me.Company);
                     MonoSingleton<HistoryRecord>.Instance().Append(r);
                     string r2 = Utility.Text.Format(L.GetString("我的职位从{0}上升到{1}"), job.Name, nextJob.Name);
                     MonoSingleton<HistoryRecord>.Instance().Append(r2);
-                    string r3 = Utility.Text.Format(L.GetString("我的薪水从{0}上升到{1}"), Utility.Text.FormatNumber(person.Money), Utility.Text.FormatNumber(addedIncome));
+                    string r3 = Utility.Text.Format(L.GetString("我的薪水从{0}上升到{1}"), Utility.Text.FormatNumber(person.Money), Utility.Text.FormatNumber(newSalary));
                     MonoSingleton<HistoryRecord>.Instance().Append(r3);
                     // The old key is removed and the new key is added, since the key depends on
                     // the job name. The player's JobTime resets so that experience starts counting
                     // again for the next rank.
                     Singleton<UserInfo>.Instance.RemoveIncome(Utility.Text.Format("{0}{1}", person.Company, job.Name));
-                    Singleton<UserInfo>.Instance.AppendIncome(Utility.Text.Format("{0}{1}", person.Company, nextJob.Name), addedIncome);
+                    Singleton<UserInfo>.Instance.AppendIncome(Utility.Text.Format("{0}{1}", person.Company, nextJob.Name), newSalary);
                     Singleton<UserInfo>.Instance.Me.JobTime = 0;
                     MonoSingleton<Dialog>.Instance().AddLast(customBg,AnimType.Scale);
                     }
                     // Job and Money are updated for anyone promoted. The income entries and
                     // JobTime are reset only for the player.
                     person.Job = nextJob.InstanceID;
-                    person.Money = addedIncome;
+                    person.Money = newSalary;
                 }
                 else if(person.IsMe() && active){
                     GameObject customBg = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
@@ -636,7 +636,7 @@ namespace MyLife {
             if (lowerJob != null) {
                 // The demoted salary is drawn from the lower job's range with the upper bound
                 // excluded, the same way promotion draws it.
-                int addedIncome = Random.Range(lowerJob.Salary.x, lowerJob.Salary.y);
+                int newSalary = Random.Range(lowerJob.Salary.x, lowerJob.Salary.y);
                 if (person.IsMe()){
                     GameObject customBg = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
                     Transform dialog = customBg.transform.Find("Dialog");
@@ -648,18 +648,18 @@ namespace MyLife {
                     Text jobText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
                     jobText.text = L.GetString("你的职位从")+ job.Name+ "降低到"+ lowerJob.Name;
                     Text moneyText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
-                    moneyText.text = L.GetString("你的薪水从")+ person.Money+ "降低到"+ addedIncome;
+                    moneyText.text = L.GetString("你的薪水从")+ person.Money+ "降低到"+ newSalary;
                     string r2 = Utility.Text.Format(L.GetString("我的职位从{0}降低到{1}"), job.Name, lowerJob.Name);
                     MonoSingleton<HistoryRecord>.Instance().Append(r2);
-                    string r3 = Utility.Text.Format(L.GetString("我的薪水从{0}降低到{1}"), Utility.Text.FormatNumber(person.Money), Utility.Text.FormatNumber(addedIncome));
+                    string r3 = Utility.Text.Format(L.GetString("我的薪水从{0}降低到{1}"), Utility.Text.FormatNumber(person.Money), Utility.Text.FormatNumber(newSalary));
                     MonoSingleton<HistoryRecord>.Instance().Append(r3);
                     Singleton<UserInfo>.Instance.RemoveIncome(Utility.Text.Format("{0}{1}", person.Company, job.Name));
-                    Singleton<UserInfo>.Instance.AppendIncome(Utility.Text.Format("{0}{1}", person.Company, lowerJob.Name), addedIncome);
+                    Singleton<UserInfo>.Instance.AppendIncome(Utility.Text.Format("{0}{1}", person.Company, lowerJob.Name), newSalary);
                     Singleton<UserInfo>.Instance.Me.JobTime = 0;
                     MonoSingleton<Dialog>.Instance().AddLast(customBg,AnimType.Scale);
                 }
                 person.Job = lowerJob.InstanceID;
-                person.Money = addedIncome;
+                person.Money = newSalary;
             }else DisMiss(person);
         }
 
@@ -783,7 +783,7 @@ namespace MyLife {
                     var condition = new Condition(person);
                     if (person.JobTime > nextMilitaryRank.Years && condition.CheckCondition(nextMilitaryRank.Condition))
                     {
-                        int addedIncome = nextMilitaryRank.Salary;
+                        int newSalary = nextMilitaryRank.Salary;
                         if (person.IsMe())
                         {
                             GameObject customBg = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
@@ -798,10 +798,10 @@ namespace MyLife {
                             Text YearText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
                             YearText.text = Utility.Text.Format(L.GetString("你的军衔从{0}升到{1}"), militaryRank.Name, nextMilitaryRank.Name);
                             Text moneyText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
-                            moneyText.text = Utility.Text.Format(L.GetString("你的薪水从{0}上升到{1}"), Utility.Text.FormatNumber(originSalary), Utility.Text.FormatNumber(addedIncome));
+                            moneyText.text = Utility.Text.Format(L.GetString("你的薪水从{0}上升到{1}"), Utility.Text.FormatNumber(originSalary), Utility.Text.FormatNumber(newSalary));
                             string r2 = Utility.Text.Format(L.GetString("我的军衔从{0}上升到{1}"), militaryRank.Name, nextMilitaryRank.Name);
                             MonoSingleton<HistoryRecord>.Instance().Append(r2);
-                            string r3 = Utility.Text.Format(L.GetString("我的薪水从{0}上升到{1}"), Utility.Text.FormatNumber(originSalary), Utility.Text.FormatNumber(addedIncome));
+                            string r3 = Utility.Text.Format(L.GetString("我的薪水从{0}上升到{1}"), Utility.Text.FormatNumber(originSalary), Utility.Text.FormatNumber(newSalary));
                             MonoSingleton<HistoryRecord>.Instance().Append(r3);
                             Singleton<UserInfo>.Instance.Me.JobTime = 0;
                             // The old income key has to be built while militaryRank still names
@@ -809,11 +809,11 @@ namespace MyLife {
                             // is reassigned.
                             Singleton<UserInfo>.Instance.RemoveIncome(Utility.Text.Format("{0}{1}", military.Name, militaryRank.Name));
                             Singleton<UserInfo>.Instance.Me.MilitaryRank = nextMilitaryRank.InstanceID;
-                            Singleton<UserInfo>.Instance.AppendIncome(Utility.Text.Format("{0}{1}", military.Name, nextMilitaryRank.Name), addedIncome);
+                            Singleton<UserInfo>.Instance.AppendIncome(Utility.Text.Format("{0}{1}", military.Name, nextMilitaryRank.Name), newSalary);
                             MonoSingleton<Dialog>.Instance().AddLast(customBg,AnimType.Scale);
                         } else {
                             person.MilitaryRank = nextMilitaryRank.InstanceID;
-                            person.Money = addedIncome;
+                            person.Money = newSalary;
                             MonoSingleton<HistoryRecord>.Instance().Append(Utility.Text.Format(L.GetString("我的{0}{1}军衔从{2}晋升至{3}"), person.Appellation, person.Name,militaryRank.Name,nextMilitaryRank.Name));
                         }
                     }
