@@ -203,8 +203,8 @@ namespace MyLife {
             // an empty title and an empty remaining count.
             University university = Singleton<Database>.Instance.GetDatabase<UniversityDatabase>()?.GetUniversity(Singleton<UserInfo>.Instance.Me.University);
             Transform content = dialog.Find("Content");
-            Text readtimesText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
-            Text readedtimeText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
+            Text yearsLeftText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
+            Text yearsDoneText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
             // Below age 6 neither text is filled in, but the dialog and its options are still
             // built and shown.
             if (Singleton<UserInfo>.Instance.Me.Age < 6)
@@ -212,13 +212,13 @@ namespace MyLife {
             else if (Singleton<UserInfo>.Instance.Me.Age > 5 && Singleton<UserInfo>.Instance.Me.Age < 15) {
                 dialog.Find("Header").GetComponent<Text>().text = L.GetString("学校");
                 dialog.Find("Title").GetComponent<Text>().text = Singleton<UserInfo>.Instance.Me.OtherSchoolName;
-                readtimesText.text = Utility.Text.Format(L.GetString("离毕业还剩：{0}年"), 9 - Singleton<UserInfo>.Instance.ReadYears);
-                readedtimeText.text =  Utility.Text.Format(L.GetString("已完成学业：{0}年"), Singleton<UserInfo>.Instance.ReadYears);
+                yearsLeftText.text = Utility.Text.Format(L.GetString("离毕业还剩：{0}年"), 9 - Singleton<UserInfo>.Instance.ReadYears);
+                yearsDoneText.text =  Utility.Text.Format(L.GetString("已完成学业：{0}年"), Singleton<UserInfo>.Instance.ReadYears);
             } else if (Singleton<UserInfo>.Instance.Me.Age > 14 && Singleton<UserInfo>.Instance.Me.Age < 18) {
                 dialog.Find("Header").GetComponent<Text>().text = L.GetString("学校");
                 dialog.Find("Title").GetComponent<Text>().text = Singleton<UserInfo>.Instance.Me.OtherSchoolName;
-                readtimesText.text = Utility.Text.Format(L.GetString("离毕业还剩：{0}年"), 3 - Singleton<UserInfo>.Instance.ReadYears);
-                readedtimeText.text =  Utility.Text.Format(L.GetString("已完成学业：{0}年"), Singleton<UserInfo>.Instance.ReadYears);
+                yearsLeftText.text = Utility.Text.Format(L.GetString("离毕业还剩：{0}年"), 3 - Singleton<UserInfo>.Instance.ReadYears);
+                yearsDoneText.text =  Utility.Text.Format(L.GetString("已完成学业：{0}年"), Singleton<UserInfo>.Instance.ReadYears);
             } else {
                 dialog.Find("Header").GetComponent<Text>().text = L.GetString("学校");
 
@@ -231,8 +231,8 @@ namespace MyLife {
                 }
                 
                 dialog.Find("Title").GetComponent<Text>().text = university?.Name;
-                readtimesText.text = Utility.Text.Format(L.GetString("离毕业还剩：{0}年"),university?.Years - Singleton<UserInfo>.Instance.AlreadyUniversityyear) ;
-                readedtimeText.text =  Utility.Text.Format(L.GetString("已完成学业：{0}年"), Singleton<UserInfo>.Instance.AlreadyUniversityyear);
+                yearsLeftText.text = Utility.Text.Format(L.GetString("离毕业还剩：{0}年"),university?.Years - Singleton<UserInfo>.Instance.AlreadyUniversityyear) ;
+                yearsDoneText.text =  Utility.Text.Format(L.GetString("已完成学业：{0}年"), Singleton<UserInfo>.Instance.AlreadyUniversityyear);
             }
 
             Transform OptionContainer = dialog.Find("OptionContainer");
@@ -410,10 +410,10 @@ namespace MyLife {
                    if (job == null)
                 return;
             // 申请成功概率
-            int seed = (int) (MT19937.Real2() * 100);
+            int roll = (int) (MT19937.Real2() * 100);
             // The && short-circuits, so when the gate fails the success-rate check is skipped. For
             // the player the gate also records this year's attempt.
-            bool result = (person.IsMe()? Singleton<UserInfo>.Instance.YearData.IsFirstDoSomething("AskRaiseMoney"):MT19937.Real2()<0.5 ) && seed < job.AskForRaiseSuccessRate;
+            bool result = (person.IsMe()? Singleton<UserInfo>.Instance.YearData.IsFirstDoSomething("AskRaiseMoney"):MT19937.Real2()<0.5 ) && roll < job.AskForRaiseSuccessRate;
             float percent = Utility.Random.GetRandom(job.PercentageIncreaseRange.x, job.PercentageIncreaseRange.y) / 100f;
             // The new salary is the old one raised by a percentage from the job's range and then
             // clamped to the job's salary range. For example, 10000 with 5% gives 10500, and if
@@ -912,8 +912,7 @@ namespace MyLife {
         /// </summary>
         public void SureLeaveMilitary (string companyname, string jobname) {
                 Singleton<UserInfo>.Instance.militarytime = 0;
-                int Ranking=Random.Range(0,100);
-                if (Ranking < 10){
+                if (Random.Range(0,100) < 10){
                     Singleton<UserInfo>.Instance.isLeaveMilitarySuccess = true;
                     GameObject customBg = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
                     Transform dialog = customBg.transform.Find("Dialog");
