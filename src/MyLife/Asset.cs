@@ -15,11 +15,11 @@ namespace MyLife
         /// </summary>
         public static void Sell(string desc,long value)
         {
-            var xprice = value * 7 / 10;//折价处理
-            Singleton<UserInfo>.Instance.UpdateMoney(xprice);
-            var eventContent = Utility.Text.Format(Localization.L.GetString("我出售了{0},获得了¥{1}"), desc, Utility.Text.FormatNumber(xprice));
+            var salePrice = value * 7 / 10;//折价处理
+            Singleton<UserInfo>.Instance.UpdateMoney(salePrice);
+            var eventContent = Utility.Text.Format(Localization.L.GetString("我出售了{0},获得了¥{1}"), desc, Utility.Text.FormatNumber(salePrice));
             MonoSingleton<HistoryRecord>.Instance().Append(eventContent);
-            MonoSingleton<Dialog>.Instance().ShowResultDialog(Localization.L.GetString("买卖资产"), Utility.Text.Format(Localization.L.GetString("你出售了{0},获得了¥{1}"), desc, Utility.Text.FormatNumber(xprice)), Display.AddLast);
+            MonoSingleton<Dialog>.Instance().ShowResultDialog(Localization.L.GetString("买卖资产"), Utility.Text.Format(Localization.L.GetString("你出售了{0},获得了¥{1}"), desc, Utility.Text.FormatNumber(salePrice)), Display.AddLast);
         }
     }
 }
