@@ -27,10 +27,10 @@ namespace MyLife
         public int Salary;
         public Transform Transform;
 
-        public JobInstance(int salary, Transform instantiate)
+        public JobInstance(int salary, Transform transform)
         {
             this.Salary = salary;
-            Transform = instantiate;
+            Transform = transform;
         }
     }
 }
