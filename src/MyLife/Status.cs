@@ -795,8 +795,8 @@ namespace MyLife {
 
 
                             int originSalary = militaryRank.Salary;
-                            Text YearText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
-                            YearText.text = Utility.Text.Format(L.GetString("你的军衔从{0}升到{1}"), militaryRank.Name, nextMilitaryRank.Name);
+                            Text rankText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
+                            rankText.text = Utility.Text.Format(L.GetString("你的军衔从{0}升到{1}"), militaryRank.Name, nextMilitaryRank.Name);
                             Text moneyText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
                             moneyText.text = Utility.Text.Format(L.GetString("你的薪水从{0}上升到{1}"), Utility.Text.FormatNumber(originSalary), Utility.Text.FormatNumber(newSalary));
                             string r2 = Utility.Text.Format(L.GetString("我的军衔从{0}上升到{1}"), militaryRank.Name, nextMilitaryRank.Name);
