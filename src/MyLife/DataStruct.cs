@@ -808,11 +808,11 @@ namespace MyLife
 		}
 		[Description("子女经济条件")]
 		[UserData]
-		public bool ChildSalary(Person person, Expression relationship)
+		public bool ChildSalary(Person person, Expression salary)
 		{
 			if (person!=null)
 			{
-				return CalcExpression(person.Money, relationship);
+				return CalcExpression(person.Money, salary);
 			}
 
 			return false;
@@ -949,14 +949,14 @@ namespace MyLife
 				// and 30 pass and 31 fails. The cast needs Value to hold a Vector2, which
 				// OnSymbolChange sets when the symbol changes.
 				case Symbol.Inside:
-					Vector2 min = (Vector2) e.Value;
-					return value >= min.x && value <= min.y;
+					Vector2 insideRange = (Vector2) e.Value;
+					return value >= insideRange.x && value <= insideRange.y;
 				// Outside is also inclusive at both ends, so with (18, 30) the edges 18 and 30
 				// pass too, the same as with Inside. Value is converted to float to be compared
 				// with x and y.
 				case Symbol.Outside:
-					Vector2 max = (Vector2) e.Value;
-					return value <= max.x || value >= max.y;
+					Vector2 outsideRange = (Vector2) e.Value;
+					return value <= outsideRange.x || value >= outsideRange.y;
 				default:
 					return false;
 			}
