@@ -148,7 +148,7 @@ namespace MyLife
             var dialog = Instantiate(
                MonoSingleton<GameCanvas>.Instance().CustomDialogNoDestroy,
                MonoSingleton<GameCanvas>.Instance().DialogContainer);
-            DialogObj dialogObj1 = new DialogObj(dialog, AnimType.Scale);
+            DialogObj resultDialogObj = new DialogObj(dialog, AnimType.Scale);
             dialog.transform.Find("Header").GetComponent<Text>().text = Localization.L.GetString("考试");
             dialog.transform.Find("Title").GetComponent<Text>().text = Localization.L.GetString("公布成绩");
             Transform content = dialog.transform.Find("Content");
@@ -182,7 +182,7 @@ namespace MyLife
                 MonoSingleton<HistoryRecord>.Instance().Append(Localization.L.GetString("我从{0}毕业了"), UserInfo.Instance.Me.OtherSchoolName);
             }
 
-            MonoSingleton<Dialog>.Instance().AddAfter(dialogObj, dialogObj1);
+            MonoSingleton<Dialog>.Instance().AddAfter(dialogObj, resultDialogObj);
         }
     }
 }
