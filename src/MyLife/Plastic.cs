@@ -239,8 +239,8 @@ namespace MyLife
                 Transform d = customBg.transform.Find("Dialog");
                 Transform header = d.Find("Header");
                 header.GetComponent<Text>().text = Localization.L.GetString("整形");
-                Transform type1 = d.Find("Title");
-                type1.GetComponent<Text>().text = Localization.L.GetString("整形手术");
+                Transform title = d.Find("Title");
+                title.GetComponent<Text>().text = Localization.L.GetString("整形手术");
                 Transform optionCon = d.Find("OptionContainer");
                 //内容
                 Transform cusTxt = d.Find("Content");
@@ -299,8 +299,8 @@ namespace MyLife
             Transform d = customBg.transform.Find("Dialog");
             Transform header = d.Find("Header");
             header.GetComponent<Text>().text = Localization.L.GetString("整形");
-            Transform type1 = d.Find("Title");
-            type1.GetComponent<Text>().text = ActionNumber(type);
+            Transform title = d.Find("Title");
+            title.GetComponent<Text>().text = ActionNumber(type);
             Transform optionCon = d.Find("OptionContainer");
             //内容
             Transform cusTxt = d.Find("Content");
@@ -333,8 +333,8 @@ namespace MyLife
             Transform d = customBg.transform.Find("Dialog");
             Transform header = d.Find("Header");
             header.GetComponent<Text>().text = Localization.L.GetString("整形");
-            Transform type1 = d.Find("Title");
-            type1.GetComponent<Text>().text = ActionNumber(type);
+            Transform title = d.Find("Title");
+            title.GetComponent<Text>().text = ActionNumber(type);
             Transform optionCon = d.Find("OptionContainer");
             //内容
             Transform cusTxt = d.Find("Content");
@@ -649,8 +649,8 @@ namespace MyLife
             Transform d = customBg.transform.Find("Dialog");
             Transform header = d.Find("Header");
             header.GetComponent<Text>().text = Localization.L.GetString("整形");
-            Transform type = d.Find("Title");
-            type.GetComponent<Text>().text = Localization.L.GetString("整形手术");
+            Transform title = d.Find("Title");
+            title.GetComponent<Text>().text = Localization.L.GetString("整形手术");
             Transform optionCon = d.Find("OptionContainer");
             //内容
             Transform cusTxt = d.Find("Content");
@@ -698,8 +698,8 @@ namespace MyLife
             Transform d = customBg.transform.Find("Dialog");
             Transform header = d.Find("Header");
             header.GetComponent<Text>().text = Localization.L.GetString("整形");
-            Transform type = d.Find("Title");
-            type.GetComponent<Text>().text = Localization.L.GetString("变性手术");
+            Transform title = d.Find("Title");
+            title.GetComponent<Text>().text = Localization.L.GetString("变性手术");
             Transform optionCon = d.Find("OptionContainer");
             //内容
             Transform cusTxt = d.Find("Content");
@@ -737,8 +737,8 @@ namespace MyLife
             Transform d = customBg.transform.Find("Dialog");
             Transform header = d.Find("Header");
             header.GetComponent<Text>().text = Localization.L.GetString("整形");
-            Transform type = d.Find("Title");
-            type.GetComponent<Text>().text = Localization.L.GetString("变性手术");
+            Transform title = d.Find("Title");
+            title.GetComponent<Text>().text = Localization.L.GetString("变性手术");
             Transform optionCon = d.Find("OptionContainer");
             //内容
             Transform cusTxt = d.Find("Content");
