@@ -139,7 +139,7 @@ namespace MyLife
         }
 
         /// <summary>
-        /// The same index also picks the outcome table in GetBotox1. The result is stored in
+        /// The same index also picks the outcome table in GetSurgery. The result is stored in
         /// Actionname as well as returned.
         /// </summary>
         public string ActionNumber(int type)
@@ -178,7 +178,7 @@ namespace MyLife
         }
 
         /// <summary>
-        /// The first argument to Surgery is the index that ActionNumber and GetBotox1 switch on, so
+        /// The first argument to Surgery is the index that ActionNumber and GetSurgery switch on, so
         /// 0 to 8 here must stay in step with those switches.
         /// </summary>
         public void PlasticAction(PlasticType type)
@@ -220,7 +220,7 @@ namespace MyLife
         /// </summary>
         public void Surgery(int type, int price1, int price2)
         {
-            // The flag is per year and is set only when a paid surgery goes ahead in GetBotox1.
+            // The flag is per year and is set only when a paid surgery goes ahead in GetSurgery.
             // Cancelling or lacking money leaves it unset, so the player can try again.
             if (!Singleton<UserInfo>.Instance.YearData.isEnterPlastic)
             {
@@ -315,8 +315,8 @@ namespace MyLife
             UnityEngine.UI.Button op2 = UnityEngine.Object.Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionCon);
             op2.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("我再想想");
             //选项点击
-            op1.GetComponent<Button>().onClick.AddListener(delegate { GetBotox1(customBg, DoctorName, price1, type); });
-            op2.GetComponent<Button>().onClick.AddListener(delegate { NotGetBotox1(customBg); });
+            op1.GetComponent<Button>().onClick.AddListener(delegate { GetSurgery(customBg, DoctorName, price1, type); });
+            op2.GetComponent<Button>().onClick.AddListener(delegate { NotGetSurgery(customBg); });
             //添加到对话
             MonoSingleton<Dialog>.Instance().AddLast(customBg, AnimType.Scale);
         }
@@ -349,8 +349,8 @@ namespace MyLife
             UnityEngine.UI.Button op2 = UnityEngine.Object.Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionCon);
             op2.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("我再想想");
             //选项点击
-            op1.GetComponent<Button>().onClick.AddListener(delegate { GetBotox1(customBg, DoctorName, price2, type); });
-            op2.GetComponent<Button>().onClick.AddListener(delegate { NotGetBotox1(customBg); });
+            op1.GetComponent<Button>().onClick.AddListener(delegate { GetSurgery(customBg, DoctorName, price2, type); });
+            op2.GetComponent<Button>().onClick.AddListener(delegate { NotGetSurgery(customBg); });
             //添加到对话
             MonoSingleton<Dialog>.Instance().AddLast(customBg, AnimType.Scale);
         }
@@ -359,7 +359,7 @@ namespace MyLife
         /// Charges and resolves a standard surgery. The price is checked against current money, and
         /// an equal amount is allowed because only a larger price is refused.
         /// </summary>
-        public void GetBotox1(GameObject cus,string name,int price,int type)
+        public void GetSurgery(GameObject cus,string name,int price,int type)
         {
             UnityEngine.Object.Destroy(cus);
             #region 钱不够
@@ -632,7 +632,7 @@ namespace MyLife
         /// <summary>
         /// Declining only removes the dialog. Nothing is charged and the yearly flag stays unset.
         /// </summary>
-        public void NotGetBotox1(GameObject customBg)
+        public void NotGetSurgery(GameObject customBg)
         {
             UnityEngine.Object.Destroy(customBg);
         }
@@ -667,8 +667,8 @@ namespace MyLife
             UnityEngine.UI.Button op2 = UnityEngine.Object.Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionCon);
             op2.transform.Find("Text").GetComponent<Text>().text = Doctor2;
             //选项点击
-            op1.GetComponent<Button>().onClick.AddListener(() => Option13(customBg, Doctor1));
-            op2.GetComponent<Button>().onClick.AddListener(() => Option14(customBg, Doctor2));
+            op1.GetComponent<Button>().onClick.AddListener(() => SexChangeOption1(customBg, Doctor1));
+            op2.GetComponent<Button>().onClick.AddListener(() => SexChangeOption2(customBg, Doctor2));
             //选项三
             UnityEngine.UI.Button op3 = UnityEngine.Object.Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionCon);
             op3.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("我再想想");
@@ -682,7 +682,7 @@ namespace MyLife
             UnityEngine.Object.Destroy(cus);
         }
         //doctor1
-        public void Option13(GameObject cus, string DoctorName)
+        public void SexChangeOption1(GameObject cus, string DoctorName)
         {
             UnityEngine.Object.Destroy(cus);
             if (Singleton<UserInfo>.Instance.isSexChangedfalse)
@@ -721,7 +721,7 @@ namespace MyLife
             MonoSingleton<Dialog>.Instance().AddLast(customBg, AnimType.Scale);
         }
         //doctor2
-        public void Option14(GameObject cus, string DoctorName)
+        public void SexChangeOption2(GameObject cus, string DoctorName)
         {
             UnityEngine.Object.Destroy(cus);
             if (Singleton<UserInfo>.Instance.isSexChangedfalse)
@@ -850,7 +850,7 @@ namespace MyLife
                     string history = Localization.L.GetString("我的变性手术失败了，我不能再进行变性手术了");
                     MonoSingleton<HistoryRecord>.Instance().Append(history);
                     MonoSingleton<Dialog>.Instance().AddLast(customBgTapDestroy, AnimType.Scale);
-                    // Once this flag is set, Option13 and Option14 refuse every later sex change
+                    // Once this flag is set, SexChangeOption1 and SexChangeOption2 refuse every later sex change
                     // before any dialog or charge is shown.
                     Singleton<UserInfo>.Instance.isSexChangedfalse = true;
                     Singleton<UserInfo>.Instance.UpdateLooks(-15);
