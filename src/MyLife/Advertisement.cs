@@ -116,13 +116,13 @@ namespace MyLife
         public void ShowCustomBanner(Rect rect, Canvas canvas, Layout layout)
         {
             //从逻辑宽高转像素宽高   
-            float a = ((float)Screen.width) / canvas.GetComponent<CanvasScaler>().referenceResolution.x;
+            float scaleX = ((float)Screen.width) / canvas.GetComponent<CanvasScaler>().referenceResolution.x;
             // Width and height are scaled separately. For example, a 720x1280 reference on a
             // 1080x1920 screen gives 1.5 for both, so a 720x100 rect becomes 1080x150. The int
             // casts truncate any fraction.
-            float b = ((float)Screen.height) / canvas.GetComponent<CanvasScaler>().referenceResolution.y;
-            int width = (int)(rect.width * a);
-            int height = (int)(rect.height * b);
+            float scaleY = ((float)Screen.height) / canvas.GetComponent<CanvasScaler>().referenceResolution.y;
+            int width = (int)(rect.width * scaleX);
+            int height = (int)(rect.height * scaleY);
             Debug.Log("GarvoBexSDKBanner" + AdConfig.Instance().BannerId);
 
             GarvoBexSDK.ShowBanner(AdConfig.Instance().BannerId, width, height, layout);
