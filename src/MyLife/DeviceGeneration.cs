@@ -16,9 +16,9 @@ namespace MyLife
         {
             // Screen diagonal in inches. For example, 1536x2048 at 264 dpi gives 2560/264, about
             // 9.7. If dpi is reported as 0 the result is infinite, which counts as a pad.
-            float levelScreen = Mathf.Sqrt(((float)Screen.width) * Screen.width + ((float)Screen.height) * Screen.height) / Screen.dpi;
+            float diagonalInches = Mathf.Sqrt(((float)Screen.width) * Screen.width + ((float)Screen.height) * Screen.height) / Screen.dpi;
             Debug.Log("ScreenWidth:" + Screen.width + ",ScreenHeight:" + Screen.height + ",ScreenDpi:" + Screen.dpi);
-            if (levelScreen >= 7) {
+            if (diagonalInches >= 7) {
                 IsPad = true;
                 Debug.Log("安卓平板");
             }
