@@ -28,12 +28,12 @@ namespace MyLife
         {
             get
             {
-                string name = string.Empty;
-                foreach (string type in CompanysName)
+                string names = string.Empty;
+                foreach (string companyName in CompanysName)
                 {
-                    name += type + "、";
+                    names += companyName + "、";
                 }
-                return name;
+                return names;
             }
         }
 
