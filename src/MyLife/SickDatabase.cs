@@ -215,7 +215,7 @@ namespace MyLife
             // Checks Sicks, yet reads Addictions; OnEnable creates both lists.
             if (database != null && database.Sicks != null)
             {
-                return database.Addictions.Select(sick => new ValueDropdownItem(sick.Name, sick.Name));
+                return database.Addictions.Select(addiction => new ValueDropdownItem(addiction.Name, addiction.Name));
             }
             return null;
         }
