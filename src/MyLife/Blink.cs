@@ -29,7 +29,7 @@ namespace MyLife
         public void Status(int value)
         {
             // Any nonzero value shows the object; only 0 hides it.
-            gameObject.SetActive(value == 0 ? false : true);
+            gameObject.SetActive(value != 0);
         }
     }
 }
