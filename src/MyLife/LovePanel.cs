@@ -62,11 +62,11 @@ namespace MyLife
                 person.Occupation);
 
             Transform optionContainer = dialog.Find("OptionContainer");
-            GameObject sliderEq = Instantiate(GameCanvas.Instance().EasySlider, optionContainer);
+            GameObject sliderIq = Instantiate(GameCanvas.Instance().EasySlider, optionContainer);
             // Iq and Looks are divided by 100, but EconomicLevel is used directly as the fill
             // amount.
-            sliderEq.transform.Find("Frame/Image").GetComponent<Image>().fillAmount = person.Iq / 100f;
-            sliderEq.transform.Find("Text").GetComponent<Text>().text = L.GetString("智商");
+            sliderIq.transform.Find("Frame/Image").GetComponent<Image>().fillAmount = person.Iq / 100f;
+            sliderIq.transform.Find("Text").GetComponent<Text>().text = L.GetString("智商");
             GameObject sliderLooks = Instantiate(GameCanvas.Instance().EasySlider, optionContainer);
             sliderLooks.transform.Find("Frame/Image").GetComponent<Image>().fillAmount = person.Looks / 100f;
             sliderLooks.transform.Find("Text").GetComponent<Text>().text = L.GetString("魅力");
@@ -258,14 +258,14 @@ namespace MyLife
 
             // Regret is a roll from 50 to 100, minus Looks, floored at 0, then divided by 100. For
             // example, a roll of 80 with Looks 70 gives 0.10.
-            float reg =
+            float regret =
                 Math.Max(Utility.Random.GetRandom(50, 100) - hookUpPerson.Looks,
                     0) / 100f;
-            GameObject sliderReg = Instantiate(GameCanvas.Instance().EasySlider, dialog);
-            sliderReg.transform.Find("Frame/Image").GetComponent<Image>().fillAmount = reg;
-            sliderReg.transform.Find("Text").GetComponent<Text>().text = L.GetString("后悔");
+            GameObject sliderRegret = Instantiate(GameCanvas.Instance().EasySlider, dialog);
+            sliderRegret.transform.Find("Frame/Image").GetComponent<Image>().fillAmount = regret;
+            sliderRegret.transform.Find("Text").GetComponent<Text>().text = L.GetString("后悔");
             // The regret slider goes just before the dialog's last child.
-            sliderReg.transform.SetSiblingIndex(dialog.childCount - 2);
+            sliderRegret.transform.SetSiblingIndex(dialog.childCount - 2);
 
             Dialog.Instance().AddLast(customDialog, AnimType.Scale);
 
@@ -274,7 +274,7 @@ namespace MyLife
             {
                 // Happiness changes only on the year's first hook-up. Regret 0.10 gives (1 - 0.1)
                 // * 20 = 18.
-                UserInfo.Instance.UpdateHappiness((int)((1f - reg) * 20f));
+                UserInfo.Instance.UpdateHappiness((int)((1f - regret) * 20f));
                 if (MersenneTwister.MT19937.Real2() < .5f)
                 {
                     EventTimeline.Instance().RandomForEvent("HookUp");
