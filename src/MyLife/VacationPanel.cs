@@ -33,18 +33,18 @@ namespace MyLife
             var vacationDatabase = Singleton<Database>.Instance.GetDatabase<VacationDatabase>();
             if (vacationDatabase != null)
             {
-                foreach (var scriptableObjectVacation in vacationDatabase.Vacations)
+                foreach (var vacation in vacationDatabase.Vacations)
                 {
                     var item = Instantiate(m_VacationPrefab, m_ScrollRect.content);
-                    item.transform.Find("Icon").GetComponent<Image>().sprite = scriptableObjectVacation.Icon;
-                    item.transform.Find("Text").GetComponent<Text>().text = scriptableObjectVacation.Name;
+                    item.transform.Find("Icon").GetComponent<Image>().sprite = vacation.Icon;
+                    item.transform.Find("Text").GetComponent<Text>().text = vacation.Name;
                     item.SetActive(true);
 
                     // Each iteration captures its own loop variable, so each button opens the
                     // dialog for its own vacation.
                     item.GetComponent<Button>().onClick.AddListener(() =>
                     {
-                        ShowVacationDialog(scriptableObjectVacation);
+                        ShowVacationDialog(vacation);
                     });
                 }
             }
@@ -115,25 +115,25 @@ namespace MyLife
                 text.text = Localization.L.GetString("你的爱人想和你一起去");
 
                 var optionContainer = dialog.Find("OptionContainer");
-                var next = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
-                next.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("和爱人一起去");
-                next.onClick.AddListener(() =>
+                var withLover = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
+                withLover.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("和爱人一起去");
+                withLover.onClick.AddListener(() =>
                 {
                     Destroy(customBg);
                     // The people count decides the price multiplier and who gains relationship
                     // points in VacationResult.
                     ShowConfirmDialog(parentDialog, vacation, cabin, destination, 2);
                 });
-                var cancel = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
-                cancel.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("自己去");
-                cancel.onClick.AddListener(() =>
+                var alone = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
+                alone.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("自己去");
+                alone.onClick.AddListener(() =>
                 {
                     Destroy(customBg);
                     ShowConfirmDialog(parentDialog, vacation, cabin, destination, 1);
                 });
-                var bothWith = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
-                bothWith.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("我再想想");
-                bothWith.onClick.AddListener(() =>
+                var thinkAgain = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
+                thinkAgain.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("我再想想");
+                thinkAgain.onClick.AddListener(() =>
                 {
                     Destroy(customBg);
                     // "Think again" puts the parent dialog back in the queue so the player returns
@@ -165,9 +165,7 @@ namespace MyLife
             dialog.Find("Title").GetComponent<Text>().text = destination.Name;
             var content = dialog.Find("Content");
             var text = Object.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
-            // The cost is cast to long for display only; the purchase itself passes the
-            // unconverted product to VacationResult.
-            text.text = Utility.Text.Format(Localization.L.GetString("你选择了{0}，预计花费¥{1}"), cabin.Name, Utility.Text.FormatNumber((long)((cabin.Cost + destination.Cost) * peopleCount)));
+            text.text = Utility.Text.Format(Localization.L.GetString("你选择了{0}，预计花费¥{1}"), cabin.Name, Utility.Text.FormatNumber((cabin.Cost + destination.Cost) * peopleCount));
 
             var optionContainer = dialog.Find("OptionContainer");
             var next = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
@@ -213,7 +211,7 @@ namespace MyLife
                 var function = new Function(typeof(Influence), result.Method, result.Para);
                 function.Invoke(null);
             }
-            string eventName = string.Empty;
+            string companions = string.Empty;
             // With exactly 2 people only the lover gains 10 relationship; a lover who cannot be
             // found adds nothing and leaves the travel phrase empty.
             if (peopleCount == 2)
@@ -222,7 +220,7 @@ namespace MyLife
                 if (loverInfo != null)
                 {
                     loverInfo.Relationship += 10;
-                    eventName = Localization.L.GetString("和你的爱人一起");
+                    companions = Localization.L.GetString("和你的爱人一起");
                 }
             }
             else if (peopleCount > 2)
@@ -243,10 +241,10 @@ namespace MyLife
                         }
                     }
                 }
-                eventName = Localization.L.GetString("带着爱人和孩子一起");
+                companions = Localization.L.GetString("带着爱人和孩子一起");
             }
-            MonoSingleton<Dialog>.Instance().ShowResultDialog(Localization.L.GetString("度假"), Utility.Text.Format(Localization.L.GetString("你{0}去了{1}"), eventName, destination.Name), Display.AddLast);
-            MonoSingleton<HistoryRecord>.Instance().Append(Localization.L.GetString("我{0}去了{1}"), eventName, destination.Name);
+            MonoSingleton<Dialog>.Instance().ShowResultDialog(Localization.L.GetString("度假"), Utility.Text.Format(Localization.L.GetString("你{0}去了{1}"), companions, destination.Name), Display.AddLast);
+            MonoSingleton<HistoryRecord>.Instance().Append(Localization.L.GetString("我{0}去了{1}"), companions, destination.Name);
 
             //第一次度假和大家去
             if (Singleton<UserInfo>.Instance.YearData.IsFirstDoSomething(nameof(Vacation)) && MersenneTwister.MT19937.Real2() < 0.8)
