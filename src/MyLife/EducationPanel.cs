@@ -42,7 +42,7 @@ namespace MyLife
                 Utility.Random.RandomArray(data, data.Length);
                 for (int i = 0; i < data.Length; i++)
                 {
-                    University scriptableObjectUniversity = data[i];
+                    University university = data[i];
                     Transform item = m_ScrollRect.content.Find(i.ToString());
                     if (item == null)
                     {
@@ -50,9 +50,9 @@ namespace MyLife
                         item.name = i.ToString();
 
                     }
-                    item.Find("Icon").GetComponent<Image>().sprite = scriptableObjectUniversity.Icon;
-                    item.Find("Name").GetComponent<Text>().text = scriptableObjectUniversity.Name;
-                    item.Find("RequiredScore").GetComponent<Text>().text = Utility.Text.Format(Localization.L.GetString("分数线：{0}分"), scriptableObjectUniversity.RequiredScore);
+                    item.Find("Icon").GetComponent<Image>().sprite = university.Icon;
+                    item.Find("Name").GetComponent<Text>().text = university.Name;
+                    item.Find("RequiredScore").GetComponent<Text>().text = Utility.Text.Format(Localization.L.GetString("分数线：{0}分"), university.RequiredScore);
                     // Listeners are cleared because reused rows would otherwise stack handlers
                     // from earlier opens.
                     item.GetComponent<Button>().onClick.RemoveAllListeners();
@@ -60,9 +60,9 @@ namespace MyLife
                      {
                          // Entry needs the score from the last exam to be at least the
                          // university's required score.
-                         if (UserInfo.Instance.Score >= scriptableObjectUniversity.RequiredScore)
+                         if (UserInfo.Instance.Score >= university.RequiredScore)
                          {
-                             ShowDialog(scriptableObjectUniversity);
+                             ShowDialog(university);
                          }
                          else
                          {
