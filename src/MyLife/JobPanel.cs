@@ -49,8 +49,7 @@ namespace MyLife
             var companyDatabase = Singleton<Database>.Instance.GetDatabase<CompanyDatabase>();
             if (companyDatabase != null)
             {
-                var companyArray = companyDatabase.Companys.ToArray();
-                var companies = companyArray.ToArray();
+                var companies = companyDatabase.Companys.ToArray();
                 m_JobInstances.Clear();
                 foreach (Transform row in m_ScrollRect.content)
                 {
@@ -85,7 +84,7 @@ namespace MyLife
                                      job.Salary.x;
                         jobTrans.Find("Icon").GetComponent<Image>().sprite = job.Icon;
                         jobTrans.Find("Name").GetComponent<Text>().text = Format("{0}({1})", job.Name, compayName);
-                        jobTrans.Find("Salary").GetComponent<Text>().text = FormatNumber("年薪：¥{0}", (long) salary);
+                        jobTrans.Find("Salary").GetComponent<Text>().text = FormatNumber("年薪：¥{0}", salary);
                         // Reused rows still hold the listener from the previous rebuild, so it is
                         // cleared before a new one is added.
                         jobTrans.GetComponent<Button>().onClick.RemoveAllListeners();
@@ -116,7 +115,7 @@ namespace MyLife
                             jobTrans2.Find("Icon").GetComponent<Image>().sprite = otherJob.Icon;
                             jobTrans2.Find("Name").GetComponent<Text>().text = Format("{0}({1})", otherJob.Name, compayName);
                             jobTrans2.Find("Salary").GetComponent<Text>().text =
-                                FormatNumber("年薪：¥{0}", (long) salary2);
+                                FormatNumber("年薪：¥{0}", salary2);
                             jobTrans2.GetComponent<Button>().onClick.RemoveAllListeners();
                             jobTrans2.GetComponent<Button>().onClick.AddListener(() =>
                             {
