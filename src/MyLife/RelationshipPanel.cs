@@ -438,9 +438,9 @@ namespace MyLife
                     }
                     else
                     {
-                        var cabinet = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
-                        cabinet.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("要抱抱");
-                        cabinet.onClick.AddListener(() =>
+                        var hug = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
+                        hug.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("要抱抱");
+                        hug.onClick.AddListener(() =>
                         {
                             Destroy(customBg);
                             MonoSingleton<Dialog>.Instance().ShowResultDialog("抱抱", Utility.Text.Format("你的{0}把你抱了起来", person.Appellation), Display.AddLast);
@@ -449,41 +449,41 @@ namespace MyLife
                 }
                 else if (instantiateName == "Lover")
                 {
-                    var cabinet = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
+                    var wedding = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
 
-                    string spendname = string.Empty;
+                    string weddingActionName = string.Empty;
 
                     // The wording of the first lover action follows the marriage state: isWedding
                     // (married) → review the wedding, isMarriage (engaged) → plan the wedding,
                     // otherwise → break up.
                     if (UserInfo.Instance.isWedding)
                     {
-                        spendname = Localization.L.GetString("回顾婚礼");
+                        weddingActionName = Localization.L.GetString("回顾婚礼");
                     }
                     else if (UserInfo.Instance.isMarriage)
                     {
-                        spendname = Localization.L.GetString("计划婚礼");
+                        weddingActionName = Localization.L.GetString("计划婚礼");
                     }               
                     else
                     {
-                        spendname = Localization.L.GetString("分手");
+                        weddingActionName = Localization.L.GetString("分手");
                     }
 
-                    cabinet.transform.Find("Text").GetComponent<Text>().text = spendname;
+                    wedding.transform.Find("Text").GetComponent<Text>().text = weddingActionName;
 
                     // The caption is read back and compared with localized strings on click; the
                     // three captions must stay distinct in every language or the wrong action
                     // runs.
-                    string name = cabinet.transform.Find("Text").GetComponent<Text>().text;
+                    string weddingAction = wedding.transform.Find("Text").GetComponent<Text>().text;
 
-                    cabinet.onClick.AddListener(() =>
+                    wedding.onClick.AddListener(() =>
                     {
                         Destroy(customBg);
-                        if (name == Localization.L.GetString("回顾婚礼"))
+                        if (weddingAction == Localization.L.GetString("回顾婚礼"))
                         {
                             Renewwedding();
                         }
-                        else if (name == Localization.L.GetString("计划婚礼"))
+                        else if (weddingAction == Localization.L.GetString("计划婚礼"))
                         {
                             PlanWeeding();
                         }
@@ -493,11 +493,11 @@ namespace MyLife
                         }
                     });
 
-                    var drive = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
-                    drive.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("陪伴");
-                    drive.gameObject.SetActive(!person.WhetherAccompanied);
+                    var accompany = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
+                    accompany.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("陪伴");
+                    accompany.gameObject.SetActive(!person.WhetherAccompanied);
 
-                    drive.onClick.AddListener(() =>
+                    accompany.onClick.AddListener(() =>
                     {
                         Destroy(customBg);
                         SpendTimeWithPerson(person);
@@ -507,15 +507,15 @@ namespace MyLife
                     // only makes sure a married or engaged player can press it.
                     if (UserInfo.Instance.isWedding || UserInfo.Instance.isMarriage)
                     {
-                        drive.interactable = true;
-                        drive.enabled = true;
+                        accompany.interactable = true;
+                        accompany.enabled = true;
                     }                  
 
 
-                    var date = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
-                    date.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("生孩子");
+                    var haveBaby = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
+                    haveBaby.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("生孩子");
 
-                    date.onClick.AddListener(() =>
+                    haveBaby.onClick.AddListener(() =>
                     {
                         // active = true, so a failed attempt shows the "try harder" result instead
                         // of failing silently.
@@ -525,35 +525,35 @@ namespace MyLife
 
                     var marriage = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
 
-                    string Marriagename = string.Empty;
+                    string marriageActionName = string.Empty;
 
                     // Same state mapping as above: married → divorce, engaged → call off the
                     // engagement, otherwise → propose.
                     if (UserInfo.Instance.isWedding)
                     {
-                        Marriagename = Localization.L.GetString("离婚");
+                        marriageActionName = Localization.L.GetString("离婚");
                     }
                     else if (UserInfo.Instance.isMarriage)
                     {
-                        Marriagename = Localization.L.GetString("取消订婚");
+                        marriageActionName = Localization.L.GetString("取消订婚");
                     }
                     else
                     {
-                        Marriagename = Localization.L.GetString("求婚");
+                        marriageActionName = Localization.L.GetString("求婚");
                     }
 
-                    marriage.transform.Find("Text").GetComponent<Text>().text = Marriagename;
+                    marriage.transform.Find("Text").GetComponent<Text>().text = marriageActionName;
 
-                    string name2 = marriage.transform.Find("Text").GetComponent<Text>().text;
+                    string marriageAction = marriage.transform.Find("Text").GetComponent<Text>().text;
 
                     marriage.onClick.AddListener(() =>
                     {
                         Destroy(customBg);
-                        if (name2 == Localization.L.GetString("离婚"))
+                        if (marriageAction == Localization.L.GetString("离婚"))
                         {
                             Divorce();
                         }
-                        else if (name2 == Localization.L.GetString("取消订婚"))
+                        else if (marriageAction == Localization.L.GetString("取消订婚"))
                         {
                             CallOffMarriage();
                         }
@@ -594,11 +594,11 @@ namespace MyLife
                     });
 
 
-                    var drive = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
-                    drive.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("陪伴");
-                    drive.gameObject.SetActive(!person.WhetherAccompanied);
+                    var accompany = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
+                    accompany.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("陪伴");
+                    accompany.gameObject.SetActive(!person.WhetherAccompanied);
 
-                    drive.onClick.AddListener(() =>
+                    accompany.onClick.AddListener(() =>
                     {
                         SpendTimeWithPerson(person);
                         Destroy(customBg);
@@ -636,7 +636,7 @@ namespace MyLife
         /// </summary>
         public void Divorce()
         {
-            string sex = UserInfo.Instance.Me.Gender == Gender.Male ? Localization.L.GetString("妻子")  : Localization.L.GetString("丈夫");
+            string spouse = UserInfo.Instance.Me.Gender == Gender.Male ? Localization.L.GetString("妻子")  : Localization.L.GetString("丈夫");
             GameObject customBg = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialog, MonoSingleton<GameCanvas>.Instance().DialogContainer);
             Transform dialog = customBg.transform.Find("Dialog");
             dialog.Find("Header").GetComponent<Text>().text = Localization.L.GetString("爱情");
@@ -644,22 +644,22 @@ namespace MyLife
 
             Transform content = dialog.Find("Content");
             Text text = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
-            text.text = Utility.Text.Format(Localization.L.GetString("你确定和你的{0}离婚吗？"), sex);
+            text.text = Utility.Text.Format(Localization.L.GetString("你确定和你的{0}离婚吗？"), spouse);
 
             Transform optionContainer = dialog.Find("OptionContainer");
-            var drive = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
-            drive.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("确定");
+            var confirm = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
+            confirm.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("确定");
 
-            drive.onClick.AddListener(() =>
+            confirm.onClick.AddListener(() =>
             {
                 Destroy(customBg);
                 SureDevorce();
             });
 
-            var relax = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
-            relax.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("还是算了");
+            var cancel = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
+            cancel.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("还是算了");
 
-            relax.onClick.AddListener(() =>
+            cancel.onClick.AddListener(() =>
             {
                 Destroy(customBg);
             });
@@ -670,7 +670,7 @@ namespace MyLife
 
         public void SureDevorce()
         {
-            string sex = UserInfo.Instance.Me.Gender == Gender.Male ? Localization.L.GetString("妻子") : Localization.L.GetString("丈夫");
+            string spouse = UserInfo.Instance.Me.Gender == Gender.Male ? Localization.L.GetString("妻子") : Localization.L.GetString("丈夫");
             // This prefab has Header, Title, Content/Text and OptionContainer/Option directly on
             // its root, unlike CustomDialog, which nests them under "Dialog".
             var dialog = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogNoDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
@@ -681,10 +681,10 @@ namespace MyLife
             Text text = content.Find("Text").GetComponent<Text>();
             text.text = Localization.L.GetString("民政局裁定你们不需要任何和解金额来终结你的婚姻");
             Transform optionContainer = dialog.transform.Find("OptionContainer");
-            var drive = optionContainer.Find("Option").GetComponent<Button>();
-            drive.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("确定离婚");
+            var confirm = optionContainer.Find("Option").GetComponent<Button>();
+            confirm.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("确定离婚");
 
-            drive.onClick.AddListener(() =>
+            confirm.onClick.AddListener(() =>
             {
                 ActuallyDevorce();
                 Destroy(dialog);
@@ -697,8 +697,8 @@ namespace MyLife
         {
             HidePanel();
 
-            string sex = UserInfo.Instance.Me.Gender == Gender.Male ? Localization.L.GetString("妻子") : Localization.L.GetString("丈夫");
-            string content = Utility.Text.Format(Localization.L.GetString("我和我的{0}和平离婚"), sex);
+            string spouse = UserInfo.Instance.Me.Gender == Gender.Male ? Localization.L.GetString("妻子") : Localization.L.GetString("丈夫");
+            string content = Utility.Text.Format(Localization.L.GetString("我和我的{0}和平离婚"), spouse);
 
             MonoSingleton<HistoryRecord>.Instance().Append(content);
 
@@ -727,10 +727,10 @@ namespace MyLife
         {
             HidePanel();
 
-            string sex = UserInfo.Instance.Me.Gender == Gender.Male ? Localization.L.GetString("妻子") : "丈夫";
+            string spouse = UserInfo.Instance.Me.Gender == Gender.Male ? Localization.L.GetString("妻子") : "丈夫";
 
-            int num = (int)(MersenneTwister.MT19937.Real2() * 100);
-            if (num < 50)
+            int roll = (int)(MersenneTwister.MT19937.Real2() * 100);
+            if (roll < 50)
             {
                 GameObject customBg = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialog, MonoSingleton<GameCanvas>.Instance().DialogContainer);
                 Transform dialog = customBg.transform.Find("Dialog");
@@ -740,7 +740,7 @@ namespace MyLife
                 Transform content = dialog.Find("Content");
 
                 Text text = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
-                text.text = Utility.Text.Format(Localization.L.GetString("你的{0}不愿意回想你们当年的婚礼"), sex);
+                text.text = Utility.Text.Format(Localization.L.GetString("你的{0}不愿意回想你们当年的婚礼"), spouse);
                 // The int overload of Random.Range excludes its max, so the value is 0 to 11.
                 UserInfo.Instance.UpdateHappiness(-UnityEngine.Random.Range(0, 12));
 
@@ -756,11 +756,11 @@ namespace MyLife
                 Transform content = dialog.Find("Content");
 
                 Text text = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
-                text.text = Utility.Text.Format(Localization.L.GetString("你和你的{0}回忆了你们当年的婚礼，真的非常浪漫"), sex);
+                text.text = Utility.Text.Format(Localization.L.GetString("你和你的{0}回忆了你们当年的婚礼，真的非常浪漫"), spouse);
 
                 UserInfo.Instance.UpdateHappiness(UnityEngine.Random.Range(0, 12));
 
-                string history = Utility.Text.Format(Localization.L.GetString("我和我的{0}回忆了我们当年的婚礼，真的非常浪漫"), sex);
+                string history = Utility.Text.Format(Localization.L.GetString("我和我的{0}回忆了我们当年的婚礼，真的非常浪漫"), spouse);
                 MonoSingleton<HistoryRecord>.Instance().Append(history);
 
                 MonoSingleton<Dialog>.Instance().AddLast(customBg, AnimType.Scale);
@@ -840,25 +840,25 @@ namespace MyLife
             Text text1 = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
             text1.text = Localization.L.GetString("计划你的婚礼内容");
 
-            Transform OptionContainer = dialog.Find("OptionContainer");
+            Transform optionContainer = dialog.Find("OptionContainer");
 
 
-            Text table1 = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, OptionContainer);
-            var fit = table1.gameObject.AddComponent<ContentSizeFitter>();
+            Text venueLabel = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, optionContainer);
+            var fit = venueLabel.gameObject.AddComponent<ContentSizeFitter>();
             fit.verticalFit = ContentSizeFitter.FitMode.PreferredSize;
             fit.horizontalFit = ContentSizeFitter.FitMode.PreferredSize;
-            table1.text = Localization.L.GetString("选择结婚地点：");
-            Dropdown cabinDropDown = Instantiate(MonoSingleton<GameCanvas>.Instance().Dropdown, OptionContainer);
-            cabinDropDown.AddOptions(VenueplaceList);
+            venueLabel.text = Localization.L.GetString("选择结婚地点：");
+            Dropdown venueDropDown = Instantiate(MonoSingleton<GameCanvas>.Instance().Dropdown, optionContainer);
+            venueDropDown.AddOptions(VenueplaceList);
 
 
-            Text text3 = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, OptionContainer);
-            fit = text3.gameObject.AddComponent<ContentSizeFitter>();
+            Text honeymoonLabel = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, optionContainer);
+            fit = honeymoonLabel.gameObject.AddComponent<ContentSizeFitter>();
             fit.verticalFit = ContentSizeFitter.FitMode.PreferredSize;
             fit.horizontalFit = ContentSizeFitter.FitMode.PreferredSize;
-            text3.text = Localization.L.GetString("选择度蜜月地点：");
+            honeymoonLabel.text = Localization.L.GetString("选择度蜜月地点：");
 
-            Dropdown cabinDropDown1 = Instantiate(MonoSingleton<GameCanvas>.Instance().Dropdown, OptionContainer);
+            Dropdown honeymoonDropDown = Instantiate(MonoSingleton<GameCanvas>.Instance().Dropdown, optionContainer);
 
         
 
@@ -872,17 +872,17 @@ namespace MyLife
                 foreach (var vacation in database.Vacations)
                 {
 
-                    cabinDropDown1.AddOptions(vacation.Destinations.Select(destination => destination.Name).ToList());
+                    honeymoonDropDown.AddOptions(vacation.Destinations.Select(destination => destination.Name).ToList());
 
-                    var cabinet = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, OptionContainer);
-                    cabinet.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("准备好了");
-                    cabinet.onClick.AddListener(() =>
+                    var ready = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
+                    ready.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("准备好了");
+                    ready.onClick.AddListener(() =>
                     {
                         // The venue is told by its place in the list, which is the same in every
                         // language; the caption is the localized name.
-                        string value = cabinDropDown.captionText.text;
+                        string venueplace = venueDropDown.captionText.text;
 
-                        switch ((venue)cabinDropDown.value)
+                        switch ((venue)venueDropDown.value)
                         {
                             case venue.family:
                                 SwitchVenue(venue.family);
@@ -906,7 +906,7 @@ namespace MyLife
                         }
 
                         Destroy(customBg);
-                        Actionhoneymoom(database.Vacations.SelectMany(v => v.Destinations).First(destination => destination.Name == cabinDropDown1.captionText.text), value);
+                        Actionhoneymoom(database.Vacations.SelectMany(v => v.Destinations).First(destination => destination.Name == honeymoonDropDown.captionText.text), venueplace);
 
                     });
 
@@ -941,9 +941,9 @@ namespace MyLife
 
             Text text1 = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
             text1.text = Localization.L.GetString("花费：¥") + allMoney.ToString();
-            Transform OptionContainer = dialog.Find("OptionContainer");
+            Transform optionContainer = dialog.Find("OptionContainer");
 
-            var option1 = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, OptionContainer);
+            var option1 = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
             option1.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("出发吧");
            
 
@@ -954,7 +954,7 @@ namespace MyLife
                 LetDoit(venueplace, destination, allMoney);
             });
 
-            var option2 = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, OptionContainer);
+            var option2 = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
             option2.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("重新规划");
 
             option2.onClick.AddListener(() =>
@@ -964,7 +964,7 @@ namespace MyLife
                 Destroy(customBg);
             });
 
-            var option3 = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, OptionContainer);
+            var option3 = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
             option3.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("我再想想");
 
             option3.onClick.AddListener(() =>
@@ -983,14 +983,14 @@ namespace MyLife
         /// Pays and marks the couple as married only if the money strictly exceeds the cost; an
         /// exact balance counts as too little.
         /// </summary>
-        public void LetDoit(string ven, Destination destination, int cast)
+        public void LetDoit(string venueplace, Destination destination, int cost)
         {
             HidePanel();
 
-            if (UserInfo.Instance.Money > cast)
+            if (UserInfo.Instance.Money > cost)
             {
                 Person lover = PersonCollection.Instance.FindPerson(UserInfo.Instance.Me.Lover);
-                UserInfo.Instance.UpdateMoney(-cast);
+                UserInfo.Instance.UpdateMoney(-cost);
                 GameObject customBg = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
                 Transform dialog = customBg.transform.Find("Dialog");
                 dialog.Find("Header").GetComponent<Text>().text = Localization.L.GetString("爱情");
@@ -999,14 +999,14 @@ namespace MyLife
                 Transform content = dialog.Find("Content");
 
                 Text text = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
-                text.text = Utility.Text.Format(Localization.L.GetString("你和{0}在{1}结婚了"), lover.Name, ven);
+                text.text = Utility.Text.Format(Localization.L.GetString("你和{0}在{1}结婚了"), lover.Name, venueplace);
 
                 Text text1 = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
                 text1.text = Utility.Text.Format(Localization.L.GetString("你们去了{0}度蜜月"), destination.Name);
 
           
 
-                string history = Utility.Text.Format(Localization.L.GetString("我和{0}在{1}结婚了"), lover.Name, ven);
+                string history = Utility.Text.Format(Localization.L.GetString("我和{0}在{1}结婚了"), lover.Name, venueplace);
                 MonoSingleton<HistoryRecord>.Instance().Append(history);
 
                 string history1 = Utility.Text.Format(Localization.L.GetString("我们去了{0}度蜜月"), destination.Name);
@@ -1050,9 +1050,9 @@ namespace MyLife
             Person person = PersonCollection.Instance.FindPerson(UserInfo.Instance.Me.Lover);
 
             // Real2 × 100 truncated gives 0–99; 41–99 rejects, so acceptance is about 41%.
-            int num = (int)(MersenneTwister.MT19937.Real2() * 100);
+            int roll = (int)(MersenneTwister.MT19937.Real2() * 100);
 
-            if (num > 40)
+            if (roll > 40)
             {
                 GameObject customBg = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
                 Transform dialog = customBg.transform.Find("Dialog");
@@ -1068,8 +1068,8 @@ namespace MyLife
 
 
                 // The happiness change is 0–9.
-                int num2 = (int)(MersenneTwister.MT19937.Real2() * 10);
-                UserInfo.Instance.UpdateHappiness(-num2);
+                int happinessChange = (int)(MersenneTwister.MT19937.Real2() * 10);
+                UserInfo.Instance.UpdateHappiness(-happinessChange);
                 MonoSingleton<Dialog>.Instance().AddLast(customBg, AnimType.Scale);
             }
             else
@@ -1089,8 +1089,8 @@ namespace MyLife
                 MonoSingleton<HistoryRecord>.Instance().Append(history);
 
 
-                int num2 = (int)(MersenneTwister.MT19937.Real2() * 10);
-                UserInfo.Instance.UpdateHappiness(num2);
+                int happinessChange = (int)(MersenneTwister.MT19937.Real2() * 10);
+                UserInfo.Instance.UpdateHappiness(happinessChange);
                 person.Appellation = person.Gender == Gender.Male ? "未婚夫" : "未婚妻";
                 // Init runs before and after the relationship change; only the second call shows
                 // Relationship = 100.
@@ -1123,8 +1123,8 @@ namespace MyLife
             MonoSingleton<HistoryRecord>.Instance().Append(history);
 
 
-            int num2 = (int)(MersenneTwister.MT19937.Real2() * 10);
-            UserInfo.Instance.UpdateHappiness(-num2);
+            int happinessChange = (int)(MersenneTwister.MT19937.Real2() * 10);
+            UserInfo.Instance.UpdateHappiness(-happinessChange);
             UserInfo.Instance.isMarriage = false;
             person.Appellation = UserInfo.Instance.Me.Gender == Gender.Female ? "男朋友" : "女朋友";
             person.Relationship = 50;
