@@ -319,8 +319,7 @@ namespace MyLife
             wwwF.AddField("Evaliate", info.Evaliate);
             // History entries are joined with "?" into a single field. The receiving side has to
             // split on the same character.
-            string hr = string.Join("?", info.HistoryRecord);
-            wwwF.AddField("HistoryRecord", hr);
+            wwwF.AddField("HistoryRecord", string.Join("?", info.HistoryRecord));
             wwwF.AddField("Sweeters", info.Sweeters.ToString());
             wwwF.AddField("HookTime", info.HookTime);
             wwwF.AddField("VersionNumber", AppConfigure.VersionCode);
@@ -616,8 +615,8 @@ namespace MyLife
                 Singleton<UserInfo>.Instance.Me.Name, reason, person.Age, pronoun,
                 (Singleton<UserInfo>.Instance.Me.Children?.Count ?? 0) == 0 ? "殡仪馆司仪" : child.Name);
 
-            string evaliate = string.Empty;
-            string evaliate1 = string.Empty;
+            string profileText = string.Empty;
+            string assessmentText = string.Empty;
             LifeAssessmentDatabase lifeAssessment = Singleton<Database>.Instance.GetDatabase<LifeAssessmentDatabase>();
             if (lifeAssessment != null)
             {
@@ -630,7 +629,7 @@ namespace MyLife
                     Condition condition = new Condition(Singleton<UserInfo>.Instance.Me);
                     if (condition.CheckConditions(assessments[i].AssessmentConditions, null))
                     {
-                        evaliate1 = assessments[i].Content;
+                        assessmentText = assessments[i].Content;
                         break;
                     }
                 }
@@ -641,7 +640,7 @@ namespace MyLife
                     Condition condition = new Condition(Singleton<UserInfo>.Instance.Me);
                     if (condition.CheckConditions(lifeProfile[i].AssessmentConditions, null))
                     {
-                        evaliate = lifeProfile[i].Content;
+                        profileText = lifeProfile[i].Content;
                         break;
                     }
                 }
@@ -656,10 +655,10 @@ namespace MyLife
             {
                 tomb.Evaliate = Utility.Text.Format(
                     Localization.L.GetString("{0}是一个{1}的{2}，{3}在{4}{5}，{3}{6}，{3}的朋友们认为{3}{7}"),
-                    Singleton<UserInfo>.Instance.Me.Name, evaliate,
+                    Singleton<UserInfo>.Instance.Me.Name, profileText,
                     Singleton<UserInfo>.Instance.Me.Gender == Gender.Male
                         ? Localization.L.GetString("男士")
-                        : Localization.L.GetString("女士"), pronoun, education, subject, jobName, evaliate1);
+                        : Localization.L.GetString("女士"), pronoun, education, subject, jobName, assessmentText);
             }
 
             tomb.Sweeters = Singleton<UserInfo>.Instance.Sweeters;
