@@ -66,9 +66,9 @@ namespace MyLife
             // cutout. Only y changes, and x keeps its prefab value.
             if (DeviceGeneration.IsiPhoneX)
             {
-                Vector2 temp = transform.GetComponent<RectTransform>().anchoredPosition;
-                temp.y = -70;
-                transform.GetComponent<RectTransform>().anchoredPosition = temp;
+                Vector2 position = transform.GetComponent<RectTransform>().anchoredPosition;
+                position.y = -70;
+                transform.GetComponent<RectTransform>().anchoredPosition = position;
             }
             // Every lookup below depends on these exact child paths. If a child is renamed, Find
             // returns null and the GetComponent call throws at start-up.
@@ -468,9 +468,7 @@ namespace MyLife
                         // would store 0 and make the reversal restore 0.
                         Singleton<UserInfo>.Instance.PregnancyProbabilityBeforeLigation = Singleton<UserInfo>.Instance.Me.PregnancyProbability;
                         Singleton<UserInfo>.Instance.Me.PregnancyProbability = 0;
-                        string text = Localization.L.GetString("结扎手术进行的很成功");
-
-                        MonoSingleton<HistoryRecord>.Instance().Append(text);
+                        MonoSingleton<HistoryRecord>.Instance().Append(Localization.L.GetString("结扎手术进行的很成功"));
                         // The flag is set only after the charge and the probability change, so a
                         // refused purchase keeps offering sterilisation.
                         Singleton<UserInfo>.Instance.isActionLigation = true;
@@ -536,9 +534,7 @@ namespace MyLife
                         // This restores the probability saved at sterilisation time, so any change
                         // made to it while sterilised does not carry over.
                         Singleton<UserInfo>.Instance.Me.PregnancyProbability = Singleton<UserInfo>.Instance.PregnancyProbabilityBeforeLigation;
-                        string text = Localization.L.GetString("解除结扎手术进行的很成功");
-
-                        MonoSingleton<HistoryRecord>.Instance().Append(text);
+                        MonoSingleton<HistoryRecord>.Instance().Append(Localization.L.GetString("解除结扎手术进行的很成功"));
                     }
                     // The dialog is destroyed whether or not the money check passed.
                     Destroy(customBg);
