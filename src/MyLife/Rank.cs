@@ -474,7 +474,7 @@ namespace MyLife
         /// Rebuilds the history list with one text row per entry, cloned from a hidden template
         /// under the viewport. Does nothing if the panel has no HistoryRecord child.
         /// </summary>
-        public void ShowHistory(List<string> tombInfo)
+        public void ShowHistory(List<string> records)
         {
             Transform history = DeathPanel.transform.Find("HistoryRecord");
             if (history != null)
@@ -483,16 +483,16 @@ namespace MyLife
                 ScrollRect scroll = history.transform.Find("Scroll View").GetComponent<ScrollRect>();
                 // The template sits in the viewport rather than in content, so clearing content
                 // below does not destroy it.
-                Text clone_text_old = scroll.viewport.Find("Text").GetComponent<Text>();
+                Text templateText = scroll.viewport.Find("Text").GetComponent<Text>();
                 foreach (Transform item in scroll.content)
                 {
                     Destroy(item.gameObject);
                 }
-                foreach (var item in tombInfo)
+                foreach (var item in records)
                 {
-                    Text clone_text_new = Instantiate(clone_text_old, scroll.content);
-                    clone_text_new.text = item;
-                    clone_text_new.gameObject.SetActive(true);
+                    Text rowText = Instantiate(templateText, scroll.content);
+                    rowText.text = item;
+                    rowText.gameObject.SetActive(true);
                 }
             }
         }
