@@ -317,7 +317,7 @@ namespace MyLife
                             else
                             {
                                 m_LicenseButton.enabled = true;
-                                m_LicenseImage.material = m_LicenseImage.defaultMaterial; ;
+                                m_LicenseImage.material = m_LicenseImage.defaultMaterial;
                                 m_LicenseText.color = new Color32(59, 78, 97, 255);
                             }
 
