@@ -36,7 +36,7 @@ namespace MyLife
                 carObj.gameObject.SetActive(true);
                 carObj.Find("Name").GetComponent<Text>().text = car.Name;
                 carObj.Find("Image").GetComponent<Image>().color = car.Color;
-                carObj.Find("Money").GetComponent<Text>().text = Utility.Text.FormatNumber(Localization.L.GetString("¥{0}"), (long)car.Price);
+                carObj.Find("Money").GetComponent<Text>().text = Utility.Text.FormatNumber(Localization.L.GetString("¥{0}"), car.Price);
                 // Listeners are added on every refresh and never removed, so a reused row runs one
                 // ShowCar per refresh, including for cars of earlier brands.
                 carObj.GetComponent<Button>().onClick.AddListener(() =>
@@ -57,28 +57,28 @@ namespace MyLife
             dialog.Find("Title").GetComponent<Text>().text = car.Name;
             var content = dialog.Find("Content");
             var text = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
-            text.text = Utility.Text.Format(Localization.L.GetString("价格：{0}"), Utility.Text.FormatNumber("¥{0}", (long)car.Price));
+            text.text = Utility.Text.Format(Localization.L.GetString("价格：{0}"), Utility.Text.FormatNumber("¥{0}", car.Price));
             var typeText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
             typeText.text = Utility.Text.Format(Localization.L.GetString("类型：{0}"), car.Model);
             var costText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
-            costText.text = Utility.Text.Format(Localization.L.GetString("保养费：{0}"), Utility.Text.FormatNumber("¥{0}", (long)car.MonthExpense));
+            costText.text = Utility.Text.Format(Localization.L.GetString("保养费：{0}"), Utility.Text.FormatNumber("¥{0}", car.MonthExpense));
 
             var optionContainer = dialog.Find("OptionContainer");
-            var next = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
-            next.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("申请贷款");
-            var next0 = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
-            next0.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("现金支付");
+            var loanButton = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
+            loanButton.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("申请贷款");
+            var cashButton = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
+            cashButton.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("现金支付");
             var cancel = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
             cancel.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("我再想想");
 
-            next.GetComponent<Button>().onClick.AddListener(() =>
+            loanButton.GetComponent<Button>().onClick.AddListener(() =>
             {
                 Destroy(customBg);
                 // The loan result and the car are passed to BuyCarResult through the callback and
                 // its userData.
                 Singleton<UserInfo>.Instance.Me.BankAccount.Loan(car.Name, car.Price, Singleton<UserInfo>.Instance.Me, BuyCarResult, car);
             });
-            next0.GetComponent<Button>().onClick.AddListener(() =>
+            cashButton.GetComponent<Button>().onClick.AddListener(() =>
             {
                 Destroy(customBg);
                 // A cash purchase needs the full price on hand; with too little, no money is taken
