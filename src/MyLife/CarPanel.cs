@@ -42,13 +42,13 @@ namespace MyLife
             var carDatabase = Singleton<Database>.Instance.GetDatabase<CarDatabase>();
             // Hides every existing row instead of destroying it, so rows are pooled; the child
             // named "Function" is always left visible.
-            foreach (Transform transform1 in CarPanelScrollRect.content)
+            foreach (Transform child in CarPanelScrollRect.content)
             {
-                if (transform1.name == "Function")
+                if (child.name == "Function")
                 {
                     continue;
                 }
-                transform1.gameObject.SetActive(false);
+                child.gameObject.SetActive(false);
             }
             for (var index = 0; index < Singleton<UserInfo>.Instance.Me.MyCars.Count; index++)
             {
