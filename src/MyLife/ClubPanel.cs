@@ -26,7 +26,7 @@ namespace MyLife
             {
                 // A copy of the club list, so removing picked names leaves the database list
                 // untouched.
-                List<string> rd = db.Clubs.ToList();
+                List<string> clubs = db.Clubs.ToList();
                 
                 var optionContainer = t.Find("OptionContainer");
                 // Up to three distinct bars are offered; each pick is removed from the copy, so
@@ -34,12 +34,12 @@ namespace MyLife
                 // dialog shows only the question.
                 for (int i = 0; i < 3; i++)
                 {
-                    if (rd.Count > 0)
+                    if (clubs.Count > 0)
                     {
-                        string clubName = rd[Utility.Random.GetRandom(rd.Count)];
+                        string clubName = clubs[Utility.Random.GetRandom(clubs.Count)];
                         Button button = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
                         button.transform.Find("Text").GetComponent<Text>().text = clubName;
-                        rd.Remove(clubName);
+                        clubs.Remove(clubName);
                         // clubName is declared inside the loop, so each button captures its own
                         // bar name.
                         button.onClick.AddListener(() =>
@@ -68,9 +68,9 @@ namespace MyLife
             
             // One roll drives both the shown enjoyment bar and the happiness gain, e.g. 0.65 fills
             // the bar to 65% and adds (int)(0.65*20) = 13 happiness.
-            float rv = Random.value;
+            float enjoyment = Random.value;
             GameObject slider = Instantiate(MonoSingleton<GameCanvas>.Instance().EasySlider, t);
-            slider.transform.Find("Frame/Image").GetComponent<Image>().fillAmount = rv;
+            slider.transform.Find("Frame/Image").GetComponent<Image>().fillAmount = enjoyment;
             slider.transform.Find("Text").GetComponent<Text>().text = L.GetString("愉悦");
             MonoSingleton<Dialog>.Instance().AddLast(obj, AnimType.Scale);
             
@@ -82,7 +82,7 @@ namespace MyLife
             if (Singleton<UserInfo>.Instance.YearData.IsFirstDoSomething("GoToClub"))
             {
                 // 快乐属性增加
-                Singleton<UserInfo>.Instance.UpdateHappiness((int) (rv * 20));
+                Singleton<UserInfo>.Instance.UpdateHappiness((int) (enjoyment * 20));
                 
                 
                 // 出随机事件
