@@ -73,9 +73,9 @@ namespace MyLife
                 var text = sr.viewport.Find("Text").GetComponent<Text>();
                 // Destroy runs at the end of the frame, so the old entries stay until then while
                 // the new ones are added.
-                foreach (Transform transform1 in sr.content)
+                foreach (Transform child in sr.content)
                 {
-                    Destroy(transform1.gameObject);
+                    Destroy(child.gameObject);
                 }
                 foreach (var des in tombInfo.HistoryRecord)
                 {
