@@ -15,21 +15,21 @@ namespace MyLife
         /// 1 gives a male name, 2 a female name; any other value, or a missing name database, gives
         /// an empty string or null.
         /// </summary>
-        public string GetAllName(int i)
+        public string GetAllName(int gender)
         {
             // Both names are drawn on every call, though only one is returned.
             string name = string.Empty;
             var db = Singleton<Database>.Instance.GetDatabase<NameDatabase>();
-            string n1 = db?.GetRandomMaleName();
-            string n2 = db?.GetRandomFemaleName();
-            switch (i)
+            string maleName = db?.GetRandomMaleName();
+            string femaleName = db?.GetRandomFemaleName();
+            switch (gender)
             {
                 case 1:
-                    name = n1;
+                    name = maleName;
                     break;
 
                 case 2:
-                    name = n2;
+                    name = femaleName;
                     break;
             }
 
@@ -63,31 +63,31 @@ namespace MyLife
         }
         private void DoctorAction(Doctors doc)
         {
-            string[] all = new string[] { L.GetString("神仙土"), L.GetString("铃兰散"), L.GetString("九转丹"), L.GetString("海龙液") };
+            string[] elixirs = new string[] { L.GetString("神仙土"), L.GetString("铃兰散"), L.GetString("九转丹"), L.GetString("海龙液") };
             switch (doc)
             {
                 case Doctors.MedicalDoctor:
-                    string t = L.GetString("医生");
-                    string c = L.GetString("请问您要咨询哪一位医生？");
-                    string ft = L.GetString("咨询费：¥");
-                    int f = 50;
-                    string o1 = GetName1() + L.GetString("医生");
-                    string o2 = GetName2() + L.GetString("医生");
-                    ShowTreatmentPanel(t, c, ft, f, o1, o2, doc, string.Empty);
+                    string title = L.GetString("医生");
+                    string info = L.GetString("请问您要咨询哪一位医生？");
+                    string feeLabel = L.GetString("咨询费：¥");
+                    int fee = 50;
+                    string option1 = GetName1() + L.GetString("医生");
+                    string option2 = GetName2() + L.GetString("医生");
+                    ShowTreatmentPanel(title, info, feeLabel, fee, option1, option2, doc, string.Empty);
                     break;
                 case Doctors.WitchDoctor:
-                    // Range with int bounds excludes the upper bound, so r is 0..3 and always
-                    // indexes the four entries of all.
-                    var r = UnityEngine.Random.Range(0, 4);
-                    string t1 = L.GetString("方士");
-                    string c1 = L.GetString("方士给你提供了") + all[r];
-                    string ft1 = L.GetString("花费：¥");
-                    int f1 = 204;
-                    string o3 = L.GetString("求取仙药");
-                    string o4 = L.GetString("我再想想");
+                    // Range with int bounds excludes the upper bound, so elixirIndex is 0..3 and
+                    // always indexes the four entries of elixirs.
+                    var elixirIndex = UnityEngine.Random.Range(0, 4);
+                    string healerTitle = L.GetString("方士");
+                    string healerInfo = L.GetString("方士给你提供了") + elixirs[elixirIndex];
+                    string healerFeeLabel = L.GetString("花费：¥");
+                    int healerFee = 204;
+                    string acceptOption = L.GetString("求取仙药");
+                    string cancelOption = L.GetString("我再想想");
                     // The chosen elixir name goes last so the death message can name what was
                     // taken.
-                    ShowTreatmentPanel(t1, c1, ft1, f1, o3, o4, doc, all[r]);
+                    ShowTreatmentPanel(healerTitle, healerInfo, healerFeeLabel, healerFee, acceptOption, cancelOption, doc, elixirs[elixirIndex]);
                     break;
             }
         }
@@ -96,7 +96,7 @@ namespace MyLife
         /// Builds the offer dialog. The fee line is shown only to players older than 17, matching
         /// the age checks that decide who pays.
         /// </summary>
-        private void ShowTreatmentPanel(string title, string info, string cast, int price, string option1, string option2, Doctors doc, string i)
+        private void ShowTreatmentPanel(string title, string info, string feeLabel, int price, string option1, string option2, Doctors doc, string elixir)
         {
             GameObject obj = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialog, MonoSingleton<GameCanvas>.Instance().DialogContainer);
             Transform t = obj.transform.Find("Dialog");
@@ -108,7 +108,7 @@ namespace MyLife
             if (Singleton<UserInfo>.Instance.Me.Age > 17)
             {
                 Text text1 = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, c);
-                text1.text = cast + price;
+                text1.text = feeLabel + price;
             }
 
             var optionContainer = t.Find("OptionContainer");
@@ -136,7 +136,7 @@ namespace MyLife
                 case Doctors.WitchDoctor:
                     btn.GetComponent<Button>().onClick.AddListener(() =>
                     {
-                        GetWitchDoctor(info, price, obj, i);
+                        GetWitchDoctor(info, price, obj, elixir);
                     });
                     // The healer needs only one accept button; the second option is hidden and the
                     // shared "think again" button below serves as the cancel.
@@ -167,8 +167,8 @@ namespace MyLife
             if (Singleton<UserInfo>.Instance.Money < fee && Singleton<UserInfo>.Instance.Me.Age > 17)
             {
                 Debug.Log("cccccccccc");
-                GameObject noo = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
-                Transform t = noo.transform.Find("Dialog");
+                GameObject noMoneyDialog = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
+                Transform t = noMoneyDialog.transform.Find("Dialog");
                 t.Find("Header").GetComponent<Text>().text = L.GetString("医疗");
                 t.Find("Title").GetComponent<Text>().text = L.GetString("咨询失败");
                 Transform c = t.Find("Content");
@@ -183,7 +183,7 @@ namespace MyLife
                 Text text2 = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, c);
                 text2.text = L.GetString("可用余额：¥") + Singleton<UserInfo>.Instance.Money;
                 Destroy(cus);
-                MonoSingleton<Dialog>.Instance().AddLast(noo, AnimType.Scale);
+                MonoSingleton<Dialog>.Instance().AddLast(noMoneyDialog, AnimType.Scale);
             }
             else
             {
@@ -219,10 +219,10 @@ namespace MyLife
                     var optionContainer = t.Find("OptionContainer");
                     foreach (string sickName in sicks)
                     {
-                        Button s = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
-                        s.transform.Find("Text").GetComponent<Text>().text = sickName;
+                        Button sickButton = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
+                        sickButton.transform.Find("Text").GetComponent<Text>().text = sickName;
 
-                        s.GetComponent<Button>().onClick.AddListener(() =>
+                        sickButton.GetComponent<Button>().onClick.AddListener(() =>
                         {
                             CureInfo(sickName, obj, doctorname, prices.GetValueOrDefault(sickName));
                         });
@@ -230,29 +230,29 @@ namespace MyLife
 
                     Text text = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, c);
                     text.text = Utility.Text.Format(L.GetString("{0}根据诊断，提出了以下治疗方案"), doctorname);
-                    var sd = Singleton<Database>.Instance.GetDatabase<SickDatabase>();
+                    var sickDatabase = Singleton<Database>.Instance.GetDatabase<SickDatabase>();
                     foreach (var item in sicks)
                     {
-                        var sick = sd?.GetSick(item);
+                        var sick = sickDatabase?.GetSick(item);
                         // Illnesses missing from the database get a button but no price line.
                         if (sick == null) continue;
                         // Range with float bounds can return the upper bound. The shown price is
                         // truncated, e.g. 123.9 is shown as 123.
                         float price = prices[item] = UnityEngine.Random.Range(sick.RangePrice.x, sick.RangePrice.y);
-                        Text getPrice = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, c);
+                        Text priceText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, c);
                         if (Singleton<UserInfo>.Instance.Me.Age > 17)
                         {
-                            getPrice.text = item + "：¥" + (int)price;
+                            priceText.text = item + "：¥" + (int)price;
                         }
                         else
                         {
-                            getPrice.text = item;
+                            priceText.text = item;
                         }
                     }
                     
-                    Button go = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
-                    go.transform.Find("Text").GetComponent<Text>().text = L.GetString("我再想想");
-                    go.GetComponent<Button>().onClick.AddListener(() =>
+                    Button cancelButton = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
+                    cancelButton.transform.Find("Text").GetComponent<Text>().text = L.GetString("我再想想");
+                    cancelButton.GetComponent<Button>().onClick.AddListener(() =>
                     {
                         DestroyCus(obj);
                     });
@@ -269,8 +269,8 @@ namespace MyLife
         private void CureInfo(string sickName, GameObject cus, string docname, float price)
         {
             Destroy(cus);
-            var sd = Singleton<Database>.Instance.GetDatabase<SickDatabase>();
-            var sick = sd?.GetSick(sickName);
+            var sickDatabase = Singleton<Database>.Instance.GetDatabase<SickDatabase>();
+            var sick = sickDatabase?.GetSick(sickName);
 
             // The money check compares against the unrounded price, while a successful cure
             // charges the truncated amount.
@@ -290,9 +290,9 @@ namespace MyLife
                 HideAllPanel();
                 // Range gives 0..99, so a CureProbability of 30 succeeds on 30 of the 100 values;
                 // 0 never succeeds and 100 or more always does.
-                int curePro = Random.Range(0, 100);
+                int cureRoll = Random.Range(0, 100);
                 // An illness missing from the database always fails.
-                if (sick?.CureProbability != null &&  curePro < sick?.CureProbability)
+                if (sick?.CureProbability != null &&  cureRoll < sick?.CureProbability)
                 {
                     GameObject obj = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
                     Transform t = obj.transform.Find("Dialog");
@@ -335,7 +335,7 @@ namespace MyLife
             }
         }
         // 巫医治疗
-        private void GetWitchDoctor(string s, int price, GameObject cus, string i)
+        private void GetWitchDoctor(string info, int price, GameObject cus, string elixir)
         {
             // The offer dialog is closed first, whatever the outcome.
             Destroy(cus);
@@ -359,7 +359,7 @@ namespace MyLife
                 int result = (int)(MersenneTwister.MT19937.Real2() * 100);
                 if (result < 80)
                 {
-                    Singleton<UserInfo>.Instance.Me.Dead(Utility.Text.Format(L.GetString("服下了{0}"), i));
+                    Singleton<UserInfo>.Instance.Me.Dead(Utility.Text.Format(L.GetString("服下了{0}"), elixir));
                     // After death both this panel and the activities panel close, so the player
                     // cannot keep using them.
                     HidePanel();
@@ -373,8 +373,8 @@ namespace MyLife
                     t.Find("Title").GetComponent<Text>().text = L.GetString("方士");
                     Transform c = t.Find("Content");
                     Text text = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, c);
-                    text.text = Utility.Text.Format(L.GetString("你吃下了{0},但是并没有什么用"), i);
-                    string m = Utility.Text.Format(L.GetString("我吃下了{0},但是并没有什么用"), i);
+                    text.text = Utility.Text.Format(L.GetString("你吃下了{0},但是并没有什么用"), elixir);
+                    string m = Utility.Text.Format(L.GetString("我吃下了{0},但是并没有什么用"), elixir);
                     MonoSingleton<HistoryRecord>.Instance().Append(m);
                     MonoSingleton<Dialog>.Instance().AddLast(obj, AnimType.Scale);
                 }
