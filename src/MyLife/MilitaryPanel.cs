@@ -65,8 +65,8 @@ namespace MyLife
             var optionContainer = dialog.Find("OptionContainer");
             Button requestBtn = Instantiate(GameCanvas.Instance().Option, optionContainer);
             requestBtn.transform.Find("Text").GetComponent<Text>().text = L.GetString("申请");
-            Button removeFriendBtn = Instantiate(GameCanvas.Instance().Option, optionContainer);
-            removeFriendBtn.transform.Find("Text").GetComponent<Text>().text = L.GetString("算了吧");
+            Button cancelBtn = Instantiate(GameCanvas.Instance().Option, optionContainer);
+            cancelBtn.transform.Find("Text").GetComponent<Text>().text = L.GetString("算了吧");
             requestBtn.onClick.AddListener(() =>
             {
                 Condition condition = new Condition(Singleton<UserInfo>.Instance.Me);
@@ -129,7 +129,7 @@ namespace MyLife
                 }
             });
             // Cancelling only destroys the dialog and leaves the player's status unchanged.
-            removeFriendBtn.onClick.AddListener(() => { Destroy(customBg); });
+            cancelBtn.onClick.AddListener(() => { Destroy(customBg); });
             MonoSingleton<Dialog>.Instance().AddLast(customBg, AnimType.Scale);
         }
     }
