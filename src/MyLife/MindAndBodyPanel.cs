@@ -37,18 +37,18 @@ namespace MyLife
 
             // This single value drives both the price shown in the dialog and the amount checked
             // and charged in GoToGym, so both stay in step when it changes.
-            int cast = 21;
+            int price = 21;
             Text cost = GameObject.Instantiate(GameCanvas.Instance().Text, content);  //spawn a Text
-            cost.text = Localization.L.GetString("花费：¥") + cast;
+            cost.text = Localization.L.GetString("花费：¥") + price;
 
             Transform oc = dialog.Find("OptionContainer");
             Button opt1 = GameObject.Instantiate(GameCanvas.Instance().Option, oc);
             opt1.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("去健身房");
-            // The lambda captures cast and cus, so the handler charges the same amount that the
+            // The lambda captures price and cus, so the handler charges the same amount that the
             // dialog displays.
             opt1.GetComponent<Button>().onClick.AddListener(delegate ()
             {
-                GoToGym(cast, cus);
+                GoToGym(price, cus);
             });
 
             Button opt2 = GameObject.Instantiate(GameCanvas.Instance().Option, oc);
@@ -61,7 +61,7 @@ namespace MyLife
         }
 
 
-        public void GoToGym(int cast, GameObject cus)
+        public void GoToGym(int price, GameObject cus)
         {
             // The confirmation dialog is destroyed and the panels are hidden before the money
             // check, so the player sees only the result or the shortage notice.
@@ -69,7 +69,7 @@ namespace MyLife
             Panel.HideAllPanel();
             // The check uses strict less-than, so money exactly equal to the cost is enough and
             // brings the balance to zero.
-            if (UserInfo.Instance.Money < cast)
+            if (UserInfo.Instance.Money < price)
             {
                 GameObject cus1 = GameObject.Instantiate(GameCanvas.Instance().CustomDialogTapDestroy, GameCanvas.Instance().DialogContainer);
                 Transform dialog1 = cus1.transform.Find("Dialog");
@@ -87,7 +87,7 @@ namespace MyLife
             {
                 // The charge happens before the first-of-year check, so a repeat visit in the same
                 // year still pays the full cost.
-                UserInfo.Instance.UpdateMoney(-cast);
+                UserInfo.Instance.UpdateMoney(-price);
                 bool event_trigger = false;
                 // Stat gains and the random event roll happen only on the first gym visit of the
                 // current year; later visits that year still cost money and still write history,
@@ -110,7 +110,7 @@ namespace MyLife
                     // example 37 becomes 0.37 of the slider bar, and no stat depends on it.
                     float random = rand / 100.0f;
                     Transform dialog1 = cus1.transform.Find("Dialog");
-                    GameObject progress = (GameObject)GameObject.Instantiate(GameCanvas.Instance().EasySlider, dialog1);
+                    GameObject progress = GameObject.Instantiate(GameCanvas.Instance().EasySlider, dialog1);
                     dialog1.Find("Header").GetComponent<Text>().text = "锻炼";
                     dialog1.Find("Title").GetComponent<Text>().text = Localization.L.GetString("健身房");
 
