@@ -17,9 +17,9 @@ namespace MyLife
         {
             // Hides all pooled rows first, so a developer with fewer listings does not leave rows
             // from the previous one visible.
-            foreach (Transform transform1 in RealEstateMarketPanelScrollRect.content)
+            foreach (Transform child in RealEstateMarketPanelScrollRect.content)
             {
-                transform1.gameObject.SetActive(false);
+                child.gameObject.SetActive(false);
             }
             for (var index = 0; index < developers.RealEstates.Count; index++)
             {
@@ -58,8 +58,8 @@ namespace MyLife
             var optionContainer = dialog.Find("OptionContainer");
             var loanButton = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
             loanButton.transform.Find("Text").GetComponent<Text>().text = L.GetString("申请贷款");
-            var dollarButton = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
-            dollarButton.transform.Find("Text").GetComponent<Text>().text = L.GetString("现金支付");
+            var cashButton = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
+            cashButton.transform.Find("Text").GetComponent<Text>().text = L.GetString("现金支付");
             var cancelButton = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
             cancelButton.transform.Find("Text").GetComponent<Text>().text = L.GetString("我再想想");
             loanButton.GetComponent<Button>().onClick.AddListener(() =>
@@ -72,7 +72,7 @@ namespace MyLife
                 Singleton<UserInfo>.Instance.Me.BankAccount.Loan(realEstate.Name, realEstate.PriceRange.x,
                     Singleton<UserInfo>.Instance.Me, BuyRealEstateResult, realEstate);
             });
-            dollarButton.GetComponent<Button>().onClick.AddListener(() =>
+            cashButton.GetComponent<Button>().onClick.AddListener(() =>
             {
                 Destroy(customBg);
                 // Money is taken only when the balance covers the price; an equal balance is
@@ -114,8 +114,8 @@ namespace MyLife
                 var content = dialog.Find("Content");
                 var text = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
                 text.text = Utility.Text.Format(L.GetString("喜获新房{0}"), realEstate.Name);
-                var hr = Utility.Text.Format(L.GetString("我买了一套{0}"), realEstate.Name);
-                MonoSingleton<HistoryRecord>.Instance().Append(hr);
+                var historyText = Utility.Text.Format(L.GetString("我买了一套{0}"), realEstate.Name);
+                MonoSingleton<HistoryRecord>.Instance().Append(historyText);
                 MonoSingleton<Dialog>.Instance().AddLast(customBg, AnimType.Scale);
                 // Refreshes the owned-homes panel so the new home appears without reopening it.
                 RealEstatePanel.RefeshMyRealEstate();
