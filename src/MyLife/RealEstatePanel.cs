@@ -40,13 +40,13 @@ namespace MyLife
 
             var realEstateDatabase = Singleton<Database>.Instance.GetDatabase<RealEstateDatabase>();
             // The child named "Function" is never hidden; every other row is hidden and reused.
-            foreach (Transform transform1 in RealEstatePanelScrollRect.content)
+            foreach (Transform child in RealEstatePanelScrollRect.content)
             {
-                if (transform1.name == "Function")
+                if (child.name == "Function")
                 {
                     continue;
                 }
-                transform1.gameObject.SetActive(false);
+                child.gameObject.SetActive(false);
             }
             for (var index = 0; index < Singleton<UserInfo>.Instance.Me.MyEstates.Count; index++)
             {
@@ -91,9 +91,9 @@ namespace MyLife
             var text2 = Instantiate(MonoSingleton<GameCanvas>.Instance().Text,content);
             text2.text = Utility.Text.Format(L.GetString("{0}室 {1}厅 {2}卫"), realEstate.BrLrBa.x, realEstate.BrLrBa.y, realEstate.BrLrBa.z);
             var optionContainer = dialog.Find("OptionContainer");
-            var sellCarButton = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
-            sellCarButton.transform.Find("Text").GetComponent<Text>().text = L.GetString("出售");
-            sellCarButton.GetComponent<Button>().onClick.AddListener(() =>
+            var sellButton = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
+            sellButton.transform.Find("Text").GetComponent<Text>().text = L.GetString("出售");
+            sellButton.GetComponent<Button>().onClick.AddListener(() =>
             {
                 Destroy(customBg);
                 SellRealEstate(realEstate);
