@@ -96,34 +96,34 @@ namespace MyLife
 
         /// <summary>
         /// Charges the chosen treatment's cost and rolls a cure against a percent chance. The
-        /// outcome is shown in a tap-to-close dialog and written to the history. The ina parameter
-        /// is accepted but not read here.
+        /// outcome is shown in a tap-to-close dialog and written to the history. The addiction
+        /// parameter is accepted but not read here.
         /// </summary>
-        public void ResultInfo(int cast, int probability, GameObject cus, string name, Addiction ina)
+        public void ResultInfo(int cost, int probability, GameObject cus, string name, Addiction addiction)
         {
             GameObject.Destroy(cus);
             HideAllPanel();
             // The money check comes after the offer dialog is destroyed and the panels are hidden,
             // so a player who cannot pay sees only the "not enough money" dialog and has to open
             // the rehab center again.
-            if (Singleton<UserInfo>.Instance.Money < cast)
+            if (Singleton<UserInfo>.Instance.Money < cost)
             {
                 GameObject cus_bg = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
                 Transform cus_tran = cus_bg.transform.Find("Dialog");
                 cus_tran.Find("Header").GetComponent<Text>().text = Localization.L.GetString("医疗");
                 cus_tran.Find("Title").GetComponent<Text>().text = Localization.L.GetString("钱不够");
                 Transform cus_content = cus_tran.Find("Content");
-                Text _text = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, cus_content);
-                _text.text = Localization.L.GetString("你所拥有的钱不足以支付费用");
-                Text _cast = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, cus_content);
-                _cast.text = Localization.L.GetString("价格：¥") + Utility.Text.FormatNumber(cast);
+                Text noticeText = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, cus_content);
+                noticeText.text = Localization.L.GetString("你所拥有的钱不足以支付费用");
+                Text costText = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, cus_content);
+                costText.text = Localization.L.GetString("价格：¥") + Utility.Text.FormatNumber(cost);
                 MonoSingleton<Dialog>.Instance().AddLast(cus_bg);
             }
             else
             {
                 // The fee is taken before the roll, so the player pays whether the treatment works
                 // or fails.
-                Singleton<UserInfo>.Instance.UpdateMoney(-cast);
+                Singleton<UserInfo>.Instance.UpdateMoney(-cost);
                 // Real2 is taken as a value in [0,1), so p is an integer from 0 to 99. The cure
                 // chance is then read as a percent: a probability of 30 cures when p is 0 to 29,
                 // 100 always cures and 0 never does.
@@ -139,10 +139,10 @@ namespace MyLife
                     cus_tran.Find("Header").GetComponent<Text>().text = Localization.L.GetString("医疗");
                     cus_tran.Find("Title").GetComponent<Text>().text = Localization.L.GetString("治疗结束");
                     Transform cus_content = cus_tran.Find("Content");
-                    Text text_normal = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, cus_content);
-                    text_normal.text = Localization.L.GetString("治疗成功");
-                    Text text_luxury = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, cus_content);
-                    text_luxury.text = Localization.L.GetString("你已经戒除了")+ name;
+                    Text resultText = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, cus_content);
+                    resultText.text = Localization.L.GetString("治疗成功");
+                    Text detailText = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, cus_content);
+                    detailText.text = Localization.L.GetString("你已经戒除了")+ name;
                     string historyText = Localization.L.GetString("进过长时间的成瘾戒除治疗，我不再患有") + name;
                     MonoSingleton<HistoryRecord>.Instance().Append(historyText);
                     MonoSingleton<Dialog>.Instance().AddLast(cus_bg);
@@ -154,10 +154,10 @@ namespace MyLife
                     cus_tran.Find("Header").GetComponent<Text>().text = Localization.L.GetString("医疗");
                     cus_tran.Find("Title").GetComponent<Text>().text = Localization.L.GetString("治疗结束");
                     Transform cus_content = cus_tran.Find("Content");
-                    Text text_normal = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, cus_content);
-                    text_normal.text = Localization.L.GetString("治疗失败");
-                    Text text_luxury = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, cus_content);
-                    text_luxury.text = Localization.L.GetString("你仍然患有")+ name;
+                    Text resultText = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, cus_content);
+                    resultText.text = Localization.L.GetString("治疗失败");
+                    Text detailText = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, cus_content);
+                    detailText.text = Localization.L.GetString("你仍然患有")+ name;
                     string historyText = Localization.L.GetString("治疗失败了，我仍然患有") + name;
                     MonoSingleton<HistoryRecord>.Instance().Append(historyText);
                     MonoSingleton<Dialog>.Instance().AddLast(cus_bg);
@@ -174,45 +174,45 @@ namespace MyLife
             // The same price is shown in the offer and passed on for the charge, so changing it
             // here changes both.
             int price = 107;
-            GameObject _cus_bg = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialog, MonoSingleton<GameCanvas>.Instance().DialogContainer);
-            Transform _cus_tran = _cus_bg.transform.Find("Dialog");
-            _cus_tran.Find("Header").GetComponent<Text>().text = Localization.L.GetString("康复");
-            _cus_tran.Find("Title").GetComponent<Text>().text = Localization.L.GetString("催眠治疗");
-            Transform _cus_content = _cus_tran.Find("Content");
+            GameObject cus_bg = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialog, MonoSingleton<GameCanvas>.Instance().DialogContainer);
+            Transform cus_tran = cus_bg.transform.Find("Dialog");
+            cus_tran.Find("Header").GetComponent<Text>().text = Localization.L.GetString("康复");
+            cus_tran.Find("Title").GetComponent<Text>().text = Localization.L.GetString("催眠治疗");
+            Transform cus_content = cus_tran.Find("Content");
             List<string> addiction = Singleton<UserInfo>.Instance.Me.Addictions;
             if (addiction.Count < 1)
             {
-                Text text = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, _cus_content);
+                Text text = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, cus_content);
                 text.text = Localization.L.GetString("你当前没有任何成瘾症状");
             }
             else
             {
                 foreach (string addictionName in addiction)
                 {
-                    Text text = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, _cus_content);
+                    Text text = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, cus_content);
                     text.text = Localization.L.GetString("你正患有") + addictionName;
                 }
             }
-            Text _text = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, _cus_content);
-            _text.text = Localization.L.GetString("不管怎样，还是试试催眠吧");
-            Text _cast = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, _cus_content);
+            Text tryText = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, cus_content);
+            tryText.text = Localization.L.GetString("不管怎样，还是试试催眠吧");
+            Text priceText = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, cus_content);
             // The price is appended as a raw number, while treatment prices go through
             // FormatNumber.
-            _cast.text = Localization.L.GetString("价格：¥") + price;
-            Transform _cus_option = _cus_tran.Find("OptionContainer");
-            Button _btn_ok = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Option, _cus_option);
-            _btn_ok.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("求取仙药");
-            _btn_ok.GetComponent<Button>().onClick.AddListener(delegate ()
+            priceText.text = Localization.L.GetString("价格：¥") + price;
+            Transform cus_option = cus_tran.Find("OptionContainer");
+            Button btn_ok = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Option, cus_option);
+            btn_ok.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("求取仙药");
+            btn_ok.GetComponent<Button>().onClick.AddListener(delegate ()
             {
-                ShowResult(_cus_bg,price);
+                ShowResult(cus_bg,price);
             });
-            Button _btn_choice = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Option, _cus_option);
-            _btn_choice.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("我再想想");
-            _btn_choice.GetComponent<Button>().onClick.AddListener(delegate ()
+            Button btn_choice = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Option, cus_option);
+            btn_choice.transform.Find("Text").GetComponent<Text>().text = Localization.L.GetString("我再想想");
+            btn_choice.GetComponent<Button>().onClick.AddListener(delegate ()
             {
-                DestroyCus(_cus_bg);
+                DestroyCus(cus_bg);
             });
-            MonoSingleton<Dialog>.Instance().AddLast(_cus_bg);
+            MonoSingleton<Dialog>.Instance().AddLast(cus_bg);
         }
 
         /// <summary>
@@ -235,35 +235,35 @@ namespace MyLife
             // so the panels stay as they were.
             if (Singleton<UserInfo>.Instance.Money < price)
             {
-                GameObject _cus_bg = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
-                Transform _cus_tran = _cus_bg.transform.Find("Dialog");
-                _cus_tran.Find("Header").GetComponent<Text>().text = Localization.L.GetString("医疗");
-                _cus_tran.Find("Title").GetComponent<Text>().text = Localization.L.GetString("钱不够");
-                Transform _cus_content = _cus_tran.Find("Content");
-                Text _text = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, _cus_content);
-                _text.text = Localization.L.GetString("你所拥有的钱不足以支付本次催眠的费用");
-                Text _cast = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, _cus_content);
-                _cast.text = Localization.L.GetString("价格：¥") + price;
-                MonoSingleton<Dialog>.Instance().AddLast(_cus_bg);
+                GameObject cus_bg = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
+                Transform cus_tran = cus_bg.transform.Find("Dialog");
+                cus_tran.Find("Header").GetComponent<Text>().text = Localization.L.GetString("医疗");
+                cus_tran.Find("Title").GetComponent<Text>().text = Localization.L.GetString("钱不够");
+                Transform cus_content = cus_tran.Find("Content");
+                Text noticeText = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, cus_content);
+                noticeText.text = Localization.L.GetString("你所拥有的钱不足以支付本次催眠的费用");
+                Text priceText = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, cus_content);
+                priceText.text = Localization.L.GetString("价格：¥") + price;
+                MonoSingleton<Dialog>.Instance().AddLast(cus_bg);
             }
             else
             {
                 HideAllPanel();
                 Singleton<UserInfo>.Instance.UpdateMoney(-price);
-                GameObject _cus_bg = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
-                Transform _cus_tran = _cus_bg.transform.Find("Dialog");
-                _cus_tran.Find("Header").GetComponent<Text>().text = Localization.L.GetString("医疗");
-                _cus_tran.Find("Title").GetComponent<Text>().text = Localization.L.GetString("催眠治疗");
-                Transform _cus_content = _cus_tran.Find("Content");
-                Text _result = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, _cus_content);
-                _result.text = Localization.L.GetString("你经过催眠，睡了一个好觉");
+                GameObject cus_bg = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
+                Transform cus_tran = cus_bg.transform.Find("Dialog");
+                cus_tran.Find("Header").GetComponent<Text>().text = Localization.L.GetString("医疗");
+                cus_tran.Find("Title").GetComponent<Text>().text = Localization.L.GetString("催眠治疗");
+                Transform cus_content = cus_tran.Find("Content");
+                Text resultText = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, cus_content);
+                resultText.text = Localization.L.GetString("你经过催眠，睡了一个好觉");
                 // The int overload of Random.Range excludes its upper bound, so the gain is 0 to
                 // 5. A roll of 0 still costs the full price.
                 int health = Random.Range(0, 6);
                 Singleton<UserInfo>.Instance.UpdateHealth(health);
                 string historyText = Localization.L.GetString("我经过催眠睡一了个好觉");
                 MonoSingleton<HistoryRecord>.Instance().Append(historyText);
-                MonoSingleton<Dialog>.Instance().AddLast(_cus_bg);
+                MonoSingleton<Dialog>.Instance().AddLast(cus_bg);
             }
         }
 
@@ -320,16 +320,16 @@ namespace MyLife
         {
             GameObject.Destroy(cus);
             HideAllPanel();
-            GameObject _cus_bg = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
-            Transform _cus_tran = _cus_bg.transform.Find("Dialog");
-            _cus_tran.Find("Header").GetComponent<Text>().text = Localization.L.GetString("医疗");
-            _cus_tran.Find("Title").GetComponent<Text>().text = Localization.L.GetString("互助宴会");
-            Transform _cus_content = _cus_tran.Find("Content");
-            Text text = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, _cus_content);
+            GameObject cus_bg = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
+            Transform cus_tran = cus_bg.transform.Find("Dialog");
+            cus_tran.Find("Header").GetComponent<Text>().text = Localization.L.GetString("医疗");
+            cus_tran.Find("Title").GetComponent<Text>().text = Localization.L.GetString("互助宴会");
+            Transform cus_content = cus_tran.Find("Content");
+            Text text = GameObject.Instantiate(MonoSingleton<GameCanvas>.Instance().Text, cus_content);
             text.text = Localization.L.GetString("宴会上你了解到了成瘾症状的痛苦");
             string historyText = Localization.L.GetString("我参加了互助协会的宴会，了解到了成瘾症状的痛苦");
             MonoSingleton<HistoryRecord>.Instance().Append(historyText);
-            MonoSingleton<Dialog>.Instance().AddLast(_cus_bg);
+            MonoSingleton<Dialog>.Instance().AddLast(cus_bg);
         }
     }
 }
