@@ -76,8 +76,8 @@ namespace MyLife
             tempText.text = L.GetString("是否确定参加超级大脑活动");
             Text priceText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
             priceText.text = L.GetString("入场费：¥") + Utility.Text.FormatNumber(price);
-            Text ti = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
-            ti.text = L.GetString("温馨提示：答对五题获得奖励，之后，每对一题奖金增加，回答错误，奖金清零，选择放弃，获得当前所有奖金,最高奖励可达千万");
+            Text tipText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
+            tipText.text = L.GetString("温馨提示：答对五题获得奖励，之后，每对一题奖金增加，回答错误，奖金清零，选择放弃，获得当前所有奖金,最高奖励可达千万");
             Transform optionContainer = dialog.transform.Find("OptionContainer");
 
             Transform option = optionContainer.Find("Option");
@@ -147,8 +147,8 @@ namespace MyLife
             Transform content = dialog.transform.Find("Content");
             if (!string.IsNullOrEmpty(question.Content))
             {
-                Text toGo = content.Find("Text").GetComponent<Text>();
-                toGo.text = question.Content;
+                Text questionText = content.Find("Text").GetComponent<Text>();
+                questionText.text = question.Content;
             }
 
 
@@ -160,14 +160,14 @@ namespace MyLife
             // Answer[0] is always the correct answer; every other entry leads to ErrorAnswer.
             for (int i = 0; i < question.Answer.Count; i++)
             {
-                string title = question.Answer[i];
-                Button tempTitle;
+                string answer = question.Answer[i];
+                Button answerButton;
                 if (i == 0)
                 {
                     // The first answer reuses the prefab's own Option button; the rest are new
                     // instances, so the container holds exactly Answer.Count buttons.
-                    tempTitle = optionContainer.Find("Option").GetComponent<Button>();
-                    tempTitle.onClick.AddListener(delegate
+                    answerButton = optionContainer.Find("Option").GetComponent<Button>();
+                    answerButton.onClick.AddListener(delegate
                     {
                         Destroy(dialog);
                         Singleton<UserInfo>.Instance.RightNumber++;
@@ -176,12 +176,12 @@ namespace MyLife
                 }
                 else
                 {
-                    tempTitle = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
-                    tempTitle.onClick.AddListener(delegate { Destroy(dialog);
+                    answerButton = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
+                    answerButton.onClick.AddListener(delegate { Destroy(dialog);
                         ErrorAnswer();
                     });
                 }
-                tempTitle.transform.Find("Text").GetComponent<Text>().text = title;
+                answerButton.transform.Find("Text").GetComponent<Text>().text = answer;
             }
 
 
@@ -233,8 +233,8 @@ namespace MyLife
             dialog.Find("Header").GetComponent<Text>().text = L.GetString("超级大脑");   //标题
             dialog.Find("Title").GetComponent<Text>().text = L.GetString("游戏结束");    //题干
             Transform content = dialog.Find("Content");
-            Text cs = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
-            cs.text = L.GetString("恭喜获得最高大奖¥") + Utility.Text.FormatNumber(Singleton<UserInfo>.Instance.AllBrainMoney);
+            Text prizeText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
+            prizeText.text = L.GetString("恭喜获得最高大奖¥") + Utility.Text.FormatNumber(Singleton<UserInfo>.Instance.AllBrainMoney);
             // Pays the whole prize on top of the player's money; RightNumber is reset so the next
             // run starts from zero.
             Singleton<UserInfo>.Instance.UpdateMoney(Singleton<UserInfo>.Instance.AllBrainMoney);
@@ -264,11 +264,11 @@ namespace MyLife
             Text tempText = content.Find("Text").GetComponent<Text>();
             tempText.text = L.GetString("您当前答对题数：") + Singleton<UserInfo>.Instance.RightNumber;
 
-            Text reason = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
-            reason.text = L.GetString("请问是否继续");
+            Text continueText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
+            continueText.text = L.GetString("请问是否继续");
 
-            Text tempc = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
-            tempc.text = L.GetString("当前奖金数：¥") + Utility.Text.FormatNumber(Singleton<UserInfo>.Instance.AllBrainMoney);
+            Text prizeText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
+            prizeText.text = L.GetString("当前奖金数：¥") + Utility.Text.FormatNumber(Singleton<UserInfo>.Instance.AllBrainMoney);
             //选项
             Transform optionContainer = dialog.transform.Find("OptionContainer");
             Transform option = optionContainer.Find("Option");
@@ -293,8 +293,8 @@ namespace MyLife
             dialog.Find("Header").GetComponent<Text>().text = L.GetString("超级大脑");   //标题
             dialog.Find("Title").GetComponent<Text>().text = L.GetString("游戏结束");    //题干
             Transform content = dialog.Find("Content");
-            Text more = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
-            more.text = L.GetString("恭喜获得¥") + Utility.Text.FormatNumber(Singleton<UserInfo>.Instance.AllBrainMoney);
+            Text prizeText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
+            prizeText.text = L.GetString("恭喜获得¥") + Utility.Text.FormatNumber(Singleton<UserInfo>.Instance.AllBrainMoney);
             // Pays the last prize shown by SureFiveAsk.
             Singleton<UserInfo>.Instance.UpdateMoney(Singleton<UserInfo>.Instance.AllBrainMoney);
 
@@ -314,8 +314,8 @@ namespace MyLife
             dialog.Find("Title").GetComponent<Text>().text = L.GetString("可惜");    //题干
             Transform content = dialog.Find("Content");
 
-            Text cs = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
-            cs.text = L.GetString("回答错误，无法获得奖金");
+            Text resultText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
+            resultText.text = L.GetString("回答错误，无法获得奖金");
 
             string tempHistory = L.GetString("答题失败了，没有获得奖金");
             MonoSingleton<HistoryRecord>.Instance().Append(tempHistory);
