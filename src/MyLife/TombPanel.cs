@@ -75,7 +75,7 @@ namespace MyLife
         public void ShowTombPanel(string fileName)
         {
             // A file that fails to load as TombInfo is silently ignored.
-            TombInfo info = LocalSave.LoadTombInfo(fileName) as TombInfo;
+            TombInfo info = LocalSave.LoadTombInfo(fileName);
             if (info != null)
             {
                 MonoSingleton<GameCanvas>.Instance().DeathPanel.ShowDiedPanel(info, true);
