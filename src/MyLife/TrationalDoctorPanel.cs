@@ -88,8 +88,8 @@ namespace MyLife
         #region 另类医生
         private void AlternativeAction(AlternativeDoctor alt)
         {
-            string free = L.GetString("参加理疗");
-            string cast = L.GetString("费用：¥");
+            string optionText = L.GetString("参加理疗");
+            string feeLabel = L.GetString("费用：¥");
             switch (alt)
             {
                 case AlternativeDoctor.Acupuncture:
@@ -98,51 +98,51 @@ namespace MyLife
                     // match what Doit charges.
                     int price = 180;
                     string info = L.GetString("今天去做一下") + title;
-                    ShowAlternativeDoctor(price, 0, info, cast, free);
+                    ShowAlternativeDoctor(price, 0, info, feeLabel, optionText);
                     break;
                 case AlternativeDoctor.Chiropractor:
                     string massage = L.GetString("按摩");
                     int price2 = 160;
                     string info2 = L.GetString("今天去做一下") + massage;
-                    ShowAlternativeDoctor(price2, 1, info2, cast, free);
+                    ShowAlternativeDoctor(price2, 1, info2, feeLabel, optionText);
                     break;
                 case AlternativeDoctor.HomeopathicDoctor:
                     string footMassage = L.GetString("足疗");
                     int price3 = 168;
                     string info3 = L.GetString("今天去做一下") + footMassage;
-                    ShowAlternativeDoctor(price3, 2, info3, cast, free);
+                    ShowAlternativeDoctor(price3, 2, info3, feeLabel, optionText);
                     break;
                 case AlternativeDoctor.ColonHydrotherapy:
                     string hydrotherapy = L.GetString("水疗");
                     int price4 = 358;
                     string info4 = L.GetString("今天去做一下") + hydrotherapy;
-                    ShowAlternativeDoctor(price4, 3, info4, cast, free);
+                    ShowAlternativeDoctor(price4, 3, info4, feeLabel, optionText);
                     break;
             }
         }
 
-        private void ShowAlternativeDoctor(int price, int title, string info, string cast, string doit)
+        private void ShowAlternativeDoctor(int price, int type, string info, string feeLabel, string optionText)
         {
             GameObject customBg = Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialog, MonoSingleton<GameCanvas>.Instance().DialogContainer);
             Transform dialog = customBg.transform.Find("Dialog");
-            dialog.Find("Header").GetComponent<Text>().text = L.GetString("理疗"); ;   //标题
-            dialog.Find("Title").GetComponent<Text>().text = ActionNumber(title);
+            dialog.Find("Header").GetComponent<Text>().text = L.GetString("理疗");   //标题
+            dialog.Find("Title").GetComponent<Text>().text = ActionNumber(type);
             Transform content = dialog.Find("Content");
 
             Text tempText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
             tempText.text = info;
 
-            Text houstext1 = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
-            houstext1.text = cast + price;
+            Text priceText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
+            priceText.text = feeLabel + price;
             //选项
             Transform optionContainer = dialog.Find("OptionContainer");
 
             Button option = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
             option.gameObject.SetActive(true);
-            option.transform.Find("Text").GetComponent<Text>().text = doit;
+            option.transform.Find("Text").GetComponent<Text>().text = optionText;
             // The price and index are captured, so the charge matches the price shown even if
             // prices change later.
-            option.GetComponent<Button>().onClick.AddListener(delegate { Doit(customBg, price, title); });
+            option.GetComponent<Button>().onClick.AddListener(delegate { Doit(customBg, price, type); });
 
             Button noOption = Instantiate(MonoSingleton<GameCanvas>.Instance().Option, optionContainer);
             noOption.transform.Find("Text").GetComponent<Text>().text = L.GetString("我再想想");
@@ -156,7 +156,7 @@ namespace MyLife
             Destroy(cus);
         }
 
-        private void Doit(GameObject cus, int price, int title)
+        private void Doit(GameObject cus, int price, int type)
         {
             // The offer dialog is closed before the money check, so the player must reopen the
             // offer to try again.
@@ -171,10 +171,10 @@ namespace MyLife
                 Transform content = dialog.Find("Content");
 
                 Text tempText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
-                tempText.text = L.GetString("你所拥有的钱不足以支付本次理疗的费用") + ActionNumber(title);
+                tempText.text = L.GetString("你所拥有的钱不足以支付本次理疗的费用") + ActionNumber(type);
 
-                Text cs = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
-                cs.text = L.GetString("费用：¥") + price;
+                Text priceText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
+                priceText.text = L.GetString("费用：¥") + price;
                 MonoSingleton<Dialog>.Instance().AddLast(customBg, AnimType.Scale);
             }
             else
@@ -184,17 +184,17 @@ namespace MyLife
                 Instantiate(MonoSingleton<GameCanvas>.Instance().CustomDialogTapDestroy, MonoSingleton<GameCanvas>.Instance().DialogContainer);
                 Transform dialog = customBg.transform.Find("Dialog");
                 dialog.Find("Header").GetComponent<Text>().text = L.GetString("医疗");    //标题
-                dialog.Find("Title").GetComponent<Text>().text = ActionNumber(title);
+                dialog.Find("Title").GetComponent<Text>().text = ActionNumber(type);
                 Transform content = dialog.Find("Content");
 
                 Text tempText = Instantiate(MonoSingleton<GameCanvas>.Instance().Text, content);
-                tempText.text = Utility.Text.Format(L.GetString("你去做了一下{0}"), ActionNumber(title));
+                tempText.text = Utility.Text.Format(L.GetString("你去做了一下{0}"), ActionNumber(type));
 
                 // Only the first paid visit in a year raises stats; later visits in the same year
                 // cost money and record history but give nothing.
                 if (Singleton<UserInfo>.Instance.YearData.IsFirstDoSomething("enteralter"))
                 {
-                    switch (title)
+                    switch (type)
                     {
                         case 0:
                             // Random.Range with int arguments excludes the upper bound: (1, 3)
@@ -216,7 +216,7 @@ namespace MyLife
                     
                 }
 
-                string tempHistory = Utility.Text.Format(L.GetString("你去做了一下{0}"), ActionNumber(title));
+                string tempHistory = Utility.Text.Format(L.GetString("你去做了一下{0}"), ActionNumber(type));
                 MonoSingleton<HistoryRecord>.Instance().Append(tempHistory);
                 
                 MonoSingleton<Dialog>.Instance().AddLast(customBg, AnimType.Scale);
